@@ -1,0 +1,4 @@
+public class Identity<T>
+{
+    public T Value = default(T);
+}

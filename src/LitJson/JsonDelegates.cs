@@ -1,0 +1,35 @@
+using System;
+using System.Reflection;
+
+namespace LitJson
+{
+    enum Condition
+    {
+        InArray = 0,
+        InObject = 1,
+        NotAProperty = 2,
+        Property = 3,
+        Value = 4
+    }
+
+    /// <summary>
+    /// Internal object-typed delegates sit beside public generic ones of the same name.
+    /// </summary>
+    internal delegate void ExporterFunc(object obj, JsonWriter writer);
+    public delegate void ExporterFunc<T>(T obj, JsonWriter writer);
+
+    internal delegate object ImporterFunc(object input);
+    public delegate TValue ImporterFunc<TJson, TValue>(TJson input);
+
+    public delegate IJsonWrapper WrapperFactory();
+
+    /// <summary>
+    /// IsField tells whether Info is a field rather than a property.
+    /// </summary>
+    struct PropertyMetadata
+    {
+        public MemberInfo Info;
+        public bool IsField;
+        public Type Type;
+    }
+}
