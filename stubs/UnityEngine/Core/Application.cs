@@ -1,0 +1,88 @@
+// Stand-in for UnityEngine.Application: the player's paths, platform and settings, Quit and the log callbacks.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net.NetworkInformation;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
+		LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
+	}
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum SystemLanguage
+	{
+		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
+		Faroese, Finnish, French, German, Greek, Hebrew, Icelandic = 19, Indonesian, Italian, Japanese, Korean, Latvian,
+		Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish,
+		Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18
+	}
+
+	public class Application
+	{
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+		public delegate void LowMemoryCallback();
+		public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
+
+		public static event LogCallback logMessageReceived;
+		public static event LogCallback logMessageReceivedThreaded;
+		public static event LowMemoryCallback lowMemory;
+		static LogCallback s_legacyHandler;
+
+		public static string dataPath { get; internal set; } = Path.GetFullPath("Assets");
+		public static string streamingAssetsPath { get; internal set; } = Path.GetFullPath("Assets/StreamingAssets");
+		public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "game-persistent");
+		public static string temporaryCachePath => Path.Combine(Path.GetTempPath(), "game-cache");
+		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+		public static bool isEditor => false;
+		public static bool isPlaying => true;
+		public static bool isMobilePlatform => false;
+		public static bool isConsolePlatform => false;
+		public static bool isFocused => true;
+		public static string version { get; internal set; } = "1.0";
+		public static string unityVersion => "5.6.0f1";
+		public static string productName => "Game";
+		public static string companyName => "";
+		public static string identifier => "com.game.client";
+		public static string bundleIdentifier => identifier;
+		public static int targetFrameRate { get; set; } = -1;
+		public static bool runInBackground { get; set; }
+		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
+
+		public static NetworkReachability internetReachability =>
+			NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up || n.NetworkInterfaceType == NetworkInterfaceType.Loopback)
+				? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				CultureInfo c = CultureInfo.CurrentUICulture;
+				if (c.Name.StartsWith("zh")) return c.Name.Contains("Hant") || c.Name.EndsWith("TW") || c.Name.EndsWith("HK") ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
+				foreach (SystemLanguage l in Enum.GetValues(typeof(SystemLanguage)))
+					if (l.ToString() == c.EnglishName.Split(' ')[0]) return l;
+				return c.Name == "" ? SystemLanguage.English : SystemLanguage.Unknown;
+			}
+		}
+
+		public static void Quit() => PlayerLoop.s_quitRequested = true;
+		// no browser here: the URL goes to the log
+		public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
+
+		public static void RegisterLogCallback(LogCallback handler) => s_legacyHandler = handler;
+		public static void RegisterLogCallbackThreaded(LogCallback handler) => s_legacyHandler = handler;
+
+		internal static void RaiseLog(string condition, string stackTrace, LogType type)
+		{
+			s_legacyHandler?.Invoke(condition, stackTrace, type);
+			logMessageReceived?.Invoke(condition, stackTrace, type);
+			logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
+		}
+		internal static void RaiseLowMemory() => lowMemory?.Invoke();
+	}
+
+	public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+}

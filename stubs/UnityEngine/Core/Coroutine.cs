@@ -1,0 +1,117 @@
+// Stand-in for UnityEngine's coroutine types: Coroutine, YieldInstruction, WaitForSeconds, WaitForEndOfFrame,
+// WaitForFixedUpdate, CustomYieldInstruction, WaitForSecondsRealtime, WaitUntil, WaitWhile.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	// Contract with the asset side (AsyncOperation, WWW...): a yielded object implementing IWaitable keeps its
+	// coroutine waiting, checked once a frame after Update, while IsWaiting is true.
+	internal interface IWaitable
+	{
+		bool IsWaiting { get; }
+	}
+
+	public class YieldInstruction { }
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal float m_Seconds;
+		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+	}
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+	public abstract class CustomYieldInstruction : IEnumerator
+	{
+		public abstract bool keepWaiting { get; }
+		public object Current => null;
+		public bool MoveNext() => keepWaiting;
+		public virtual void Reset() { }
+	}
+	public class WaitForSecondsRealtime : CustomYieldInstruction
+	{
+		readonly float m_end;
+		public WaitForSecondsRealtime(float time) { m_end = Time.realtimeSinceStartup + time; }
+		public override bool keepWaiting => Time.realtimeSinceStartup < m_end;
+	}
+	public sealed class WaitUntil : CustomYieldInstruction
+	{
+		readonly Func<bool> m_predicate;
+		public WaitUntil(Func<bool> predicate) { m_predicate = predicate; }
+		public override bool keepWaiting => !m_predicate();
+	}
+	public sealed class WaitWhile : CustomYieldInstruction
+	{
+		readonly Func<bool> m_predicate;
+		public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
+		public override bool keepWaiting => m_predicate();
+	}
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal enum Wait { Frame, Seconds, EndOfFrame, FixedUpdate, Routine, Waitable }
+
+		internal readonly MonoBehaviour m_owner;
+		internal readonly IEnumerator m_routine;
+		internal readonly string m_methodName;
+		readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
+		internal bool m_done;
+		internal Wait m_wait;
+		internal int m_waitFrame, m_waitSeq;
+		internal float m_until;
+		internal object m_on;
+
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		{
+			m_owner = owner;
+			m_routine = routine;
+			m_methodName = methodName;
+			m_stack.Push(routine);
+		}
+
+		internal void Stop() { m_done = true; m_stack.Clear(); }
+
+		// is the coroutine ready to go on in this phase of the frame (phaseSeq: wait sequence at the start of the phase)
+		internal bool Ready(Wait phase, int phaseSeq)
+		{
+			if (m_done) return false;
+			switch (m_wait)
+			{
+				case Wait.Frame: return phase == Wait.Frame && Time.frameCount > m_waitFrame;
+				case Wait.Seconds: return phase == Wait.Frame && Time.frameCount > m_waitFrame && Time.time >= m_until;
+				case Wait.Waitable: return phase == Wait.Frame && Time.frameCount > m_waitFrame && !((IWaitable)m_on).IsWaiting;
+				case Wait.Routine: return ((Coroutine)m_on).m_done;
+				default: return phase == m_wait && m_waitSeq <= phaseSeq;
+			}
+		}
+
+		// run until the next yield that waits
+		internal void Step()
+		{
+			while (!m_done)
+			{
+				if (m_stack.Count == 0) { m_done = true; break; }
+				IEnumerator top = m_stack.Peek();
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Debug.LogException(e); Stop(); break; }
+				if (!more) { m_stack.Pop(); continue; }
+				object y = top.Current;
+				m_waitFrame = Time.frameCount;
+				m_waitSeq = ++PlayerLoop.s_waitSeq;
+				m_on = y;
+				if (y is IEnumerator e2) { m_stack.Push(e2); continue; }
+				if (y is WaitForSeconds ws) { m_wait = Wait.Seconds; m_until = Time.time + ws.m_Seconds; }
+				else if (y is WaitForEndOfFrame) m_wait = Wait.EndOfFrame;
+				else if (y is WaitForFixedUpdate) m_wait = Wait.FixedUpdate;
+				else if (y is Coroutine c) { if (c.m_done) continue; m_wait = Wait.Routine; }
+				else if (y is IWaitable w) { if (!w.IsWaiting) { m_wait = Wait.Frame; } else m_wait = Wait.Waitable; }
+				else m_wait = Wait.Frame;
+				return;
+			}
+			PlayerLoop.ResumeWaitersOf(this);
+		}
+	}
+}

@@ -1,0 +1,50 @@
+// Stand-in for UnityEngine.MonoBehaviour: script base class with coroutines and Invoke; the player loop calls its messages.
+using System;
+using System.Collections;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool m_awoken, m_started;
+
+		public bool useGUILayout { get; set; } = true;
+		public static void print(object message) => Debug.Log(message);
+
+		public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
+		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine, null);
+		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			MethodInfo m = PlayerLoop.FindMethod(GetType(), methodName);
+			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
+			return StartCoroutine((IEnumerator)m.Invoke(this, args), methodName);
+		}
+		Coroutine StartCoroutine(IEnumerator routine, string methodName)
+		{
+			if (routine == null) throw new NullReferenceException("routine is null");
+			if (m_destroyed || m_go == null || !m_go.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				return null;
+			}
+			var c = new Coroutine(this, routine, methodName);
+			PlayerLoop.s_coroutines.Add(c);
+			c.Step();
+			return c;
+		}
+		public void StopCoroutine(IEnumerator routine) => PlayerLoop.StopCoroutines(c => c.m_owner == this && c.m_routine == routine);
+		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
+		public void StopCoroutine(string methodName) => PlayerLoop.StopCoroutines(c => c.m_owner == this && c.m_methodName == methodName);
+		public void StopAllCoroutines() => PlayerLoop.StopCoroutines(c => c.m_owner == this);
+
+		public void Invoke(string methodName, float time) => PlayerLoop.AddInvoke(this, methodName, time, -1f);
+		public void InvokeRepeating(string methodName, float time, float repeatRate) => PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
+		public void CancelInvoke() => PlayerLoop.s_invokes.RemoveAll(i => i.owner == this);
+		public void CancelInvoke(string methodName) => PlayerLoop.s_invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+		public bool IsInvoking() => PlayerLoop.s_invokes.Exists(i => i.owner == this);
+		public bool IsInvoking(string methodName) => PlayerLoop.s_invokes.Exists(i => i.owner == this && i.method == methodName);
+	}
+}
