@@ -108,6 +108,7 @@ public class CGameSession
         Console.WriteLine(" password = ******");
         Console.WriteLine(" statusd ip = " + StatusdIp);
         Console.WriteLine(" statusd port = " + StatusdPort);
+        NetwokManager.Instance.CallBack = CallBack;
         NetwokManager.Instance.Open(IP, Port, UserName, Password, StatusdIp, StatusdPort);
         return true;
     }
@@ -150,8 +151,8 @@ public class CGameSession
     {
         // An empty vector is passed for both the roles and camp lists.
         var l = new LANRAREL.Common.LongVector();
-        // Reuses the shared octets buffer, so sending is not reentrant across these two ByPtr
-        // methods.
+        // A new buffer per message: Connection keeps it in its resend history.
+        octets = new LANRAREL.Common.Octets();
         octets.replace(msg, size);
         l.Clear();
         LANRAREL.Connection.GetInstance().SendGameProtocol(octets, l, l);
@@ -159,6 +160,7 @@ public class CGameSession
 
     public void SendGameProtocolByPtr2(IntPtr msg, Int32 size, string roles, string camp)
     {
+        octets = new LANRAREL.Common.Octets();
         octets.replace(msg, size);
         var v = new LongVector();
         if (!string.IsNullOrEmpty(roles))

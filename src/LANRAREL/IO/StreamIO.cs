@@ -40,7 +40,7 @@ namespace LANRAREL.IO
             }
 
             // Pending output is discarded because the session is closing.
-            session.obuffer.clear();
+            lock (session.ilock) session.obuffer.clear();
             session.closing = true;
         }
         internal override void PollOut()
