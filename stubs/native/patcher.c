@@ -589,6 +589,8 @@ EXPORT int Patcher_localupdate(const u16 *packPath, const u16 *packExpID, double
         progress(progressBegin + (progressEnd - progressBegin) * ftell(f) / (st.st_size ? st.st_size : 1), 1);
     }
 done:
+    if (ret == OK)
+        progress(progressEnd, 1);
     if (f)
         fclose(f);
     free(pack);
