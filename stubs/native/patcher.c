@@ -52,7 +52,7 @@ EXPORT unsigned char Patcher_downloadFile_callOnProgressChange(unsigned char (*f
 EXPORT void Patcher_downloadFile_callOnRetError(void (*f)(void *, int), void *param, int err) { f(param, err); }
 EXPORT void Patcher_downloadFile_callOnNetError(void (*f)(void *, int, int), void *param, int err, int http) { f(param, err, http); }
 
-static Ver s_miniVer, s_baseVer, s_local = { -1, 0, 0 }, s_server = { -1, 0, 0 };
+static Ver s_baseVer, s_local = { -1, 0, 0 }, s_server = { -1, 0, 0 };
 static char *s_basePath, *s_resPath, *s_strTab, *s_addr;
 static volatile int s_cancel, s_stage;
 static long long s_total, s_doneBytes;
@@ -338,7 +338,6 @@ EXPORT void Patcher_init(Config cfg)
     free(s_resPath);
     free(s_strTab);
     free(s_addr);
-    s_miniVer = cfg.MiniVer;
     s_baseVer = cfg.ResBaseVer;
     s_basePath = to8(cfg.ResBasePath);
     s_resPath = to8(cfg.ResPath);
