@@ -294,7 +294,7 @@ public class CGame
 
         try
         {
-            file_stream = new FileStream(filePath, FileMode.Truncate, FileAccess.Write);
+            file_stream = new FileStream(filePath, FileMode.Create, FileAccess.Write);
         } catch (Exception)
         {
         }
