@@ -2,20 +2,19 @@
 // <streamingAssetsPath>/<pckLuaRoot> (pckLuaRoot is LuaConst.PckLuaDir, "lua"); a name without
 // ".lua" gets it; a path not found there is tried as given (absolute or from the working directory).
 using System.IO;
+using UnityEngine;
 
 namespace LuaInterface
 {
     public class LuaFileUtils
     {
         public static LuaFileUtils Instance = new LuaFileUtils();
-        public static string pckLuaRoot = "lua";
-        // The folder that holds the Lua roots; LuaClient sets it to Application.streamingAssetsPath.
-        public static string dataRoot = ".";
+        public static string pckLuaRoot = LuaConst.PckLuaDir;
 
         public string FindFile(string fileName)
         {
             if (!fileName.EndsWith(".lua")) fileName += ".lua";
-            string path = Path.Combine(dataRoot, pckLuaRoot, fileName);
+            string path = Path.Combine(Application.streamingAssetsPath, pckLuaRoot, fileName);
             return File.Exists(path) ? path : File.Exists(fileName) ? fileName : null;
         }
 

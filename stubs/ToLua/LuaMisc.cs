@@ -100,7 +100,7 @@ namespace LuaInterface
         public static bool CheckDelegateType(Type t, IntPtr L, int pos)
         {
             int lt = LuaDLL.lua_type(L, pos);
-            return lt <= LuaDLL.LUA_TNIL || lt == LuaDLL.LUA_TFUNCTION || t.IsInstanceOfType(LuaState.Get(L).GetObject(pos));
+            return lt <= LuaDLL.LUA_TNIL || lt == LuaDLL.LUA_TFUNCTION || t.IsInstanceOfType(LuaState.Get(L).GetObject(L, pos));
         }
     }
 }

@@ -55,7 +55,6 @@ return wrap, setmetatable({}, {__mode = 'v'}), traceback, index, newindex
 ";
 
         static readonly Dictionary<IntPtr, LuaState> states = new Dictionary<IntPtr, LuaState>();
-        static LuaState mainState;
         static readonly LuaCSFunction gcFunction = CollectObject;
         static readonly IntPtr gcPointer = Marshal.GetFunctionPointerForDelegate(gcFunction);
 
@@ -75,7 +74,10 @@ return wrap, setmetatable({}, {__mode = 'v'}), traceback, index, newindex
         {
             L = LuaDLL.luaL_newstate();
             LuaDLL.luaL_openlibs(L);
-            lock (states) { states[L] = this; mainState = this; }
+            lock (states) { states[L] = this; }
+            LuaDLL.lua_pushstring(L, "tolua.state");
+            LuaDLL.lua_pushnumber(L, (long)L);
+            LuaDLL.lua_rawset(L, LuaDLL.LUA_REGISTRYINDEX);
             byte[] code = Encoding.UTF8.GetBytes(Boot);
             LuaDLL.luaL_loadbuffer(L, code, (UIntPtr)code.Length, "=tolua");
             PushRaw(LogFunction);
@@ -93,13 +95,19 @@ return wrap, setmetatable({}, {__mode = 'v'}), traceback, index, newindex
             LuaDLL.lua_pop(L, 1);
         }
 
+        // L may be a coroutine of the state: its registry names the main thread.
         public static LuaState Get(IntPtr L)
         {
             LuaState state;
-            lock (states) { return states.TryGetValue(L, out state) ? state : mainState; }
+            lock (states) { if (states.TryGetValue(L, out state)) return state; }
+            LuaDLL.lua_pushstring(L, "tolua.state");
+            LuaDLL.lua_rawget(L, LuaDLL.LUA_REGISTRYINDEX);
+            IntPtr main = (IntPtr)(long)LuaDLL.lua_tonumber(L, -1);
+            LuaDLL.lua_pop(L, 1);
+            lock (states) { return states.TryGetValue(main, out state) ? state : null; }
         }
 
-        internal static void Log(string msg) { Console.WriteLine(msg); }
+        internal static void Log(string msg) { UnityEngine.Debug.Log(msg); }
 
         static int LogFunction(IntPtr L)
         {
@@ -285,7 +293,7 @@ return wrap, setmetatable({}, {__mode = 'v'}), traceback, index, newindex
         }
 
         // Pushes o as userdata: the same object always gives the same userdata while Lua holds it.
-        internal void PushObject(object o)
+        internal void PushObject(IntPtr L, object o)
         {
             int id;
             bool byRef = !o.GetType().IsValueType;
@@ -313,7 +321,7 @@ return wrap, setmetatable({}, {__mode = 'v'}), traceback, index, newindex
         }
 
         // The object of the userdata at pos, or null when it is not one of this state's objects.
-        internal object GetObject(int pos)
+        internal object GetObject(IntPtr L, int pos)
         {
             if (LuaDLL.lua_type(L, pos) != LuaDLL.LUA_TUSERDATA) return null;
             IntPtr ud = LuaDLL.lua_touserdata(L, pos);
@@ -476,11 +484,7 @@ return wrap, setmetatable({}, {__mode = 'v'}), traceback, index, newindex
         {
             if (L == IntPtr.Zero) return;
             LuaDLL.lua_close(L);
-            lock (states)
-            {
-                states.Remove(L);
-                if (mainState == this) mainState = null;
-            }
+            lock (states) { states.Remove(L); }
             L = IntPtr.Zero;
         }
     }

@@ -87,7 +87,7 @@ namespace LuaInterface
                 int i = (int)d;
                 return i == d ? (object)i : d;
             }
-            return t == LuaDLL.LUA_TUSERDATA ? LuaState.Get(L).GetObject(pos) : ToVarObject(L, pos);
+            return t == LuaDLL.LUA_TUSERDATA ? LuaState.Get(L).GetObject(L, pos) : ToVarObject(L, pos);
         }
 
         // The value at pos as C# sees it untyped: double, string, bool, LuaTable, LuaFunction, object.
@@ -98,7 +98,7 @@ namespace LuaInterface
                 case LuaDLL.LUA_TNUMBER: return LuaDLL.lua_tonumber(L, pos);
                 case LuaDLL.LUA_TSTRING: return LuaDLL.lua_tostring(L, pos);
                 case LuaDLL.LUA_TBOOLEAN: return LuaDLL.lua_toboolean(L, pos);
-                case LuaDLL.LUA_TUSERDATA: return LuaState.Get(L).GetObject(pos);
+                case LuaDLL.LUA_TUSERDATA: return LuaState.Get(L).GetObject(L, pos);
                 case LuaDLL.LUA_TTABLE:
                     LuaDLL.lua_pushvalue(L, pos);
                     return new LuaTable(LuaDLL.luaL_ref(L, LuaDLL.LUA_REGISTRYINDEX), LuaState.Get(L));
@@ -165,7 +165,7 @@ namespace LuaInterface
                     }
                     return true;
                 case LuaDLL.LUA_TUSERDATA:
-                    object o = LuaState.Get(L).GetObject(pos);
+                    object o = LuaState.Get(L).GetObject(L, pos);
                     if (o == null || !u.IsInstanceOfType(o)) return false;
                     v = o;
                     return true;
@@ -176,7 +176,7 @@ namespace LuaInterface
         public static void PushObject(IntPtr L, object o)
         {
             if (o == null) LuaDLL.lua_pushnil(L);
-            else LuaState.Get(L).PushObject(o);
+            else LuaState.Get(L).PushObject(L, o);
         }
 
         public static void PushSealed<T>(IntPtr L, T o)
