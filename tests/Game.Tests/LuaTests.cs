@@ -1,18 +1,25 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using LuaInterface;
 using UnityEngine;
 using Xunit;
 
+[Collection("AFileWrapper")]
 public class LuaTests
 {
+    static string DataFolder([CallerFilePath] string file = "")
+    {
+        return Path.Combine(Path.GetDirectoryName(file), "../../Assets/StreamingAssets/data");
+    }
+
     [Fact]
     public void LuaClientRunsMainAndLuaReachesAWrapAndIsCalledByName()
     {
-        string root = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
-        PlayerHost.Setup(Path.Combine(root, "Assets"), Path.Combine(Path.GetTempPath(), "lua-tests"));
+        AFileWrapper.exp_af_CloseAllFilePackages();
+        AFileWrapper.exp_af_SetBaseDir(string.Empty);
+        AFileWrapper.exp_af_SetBackupBaseDir(DataFolder());
         var log = new List<string>();
         Application.LogCallback onLog = (msg, stack, type) => log.Add(msg);
         Application.logMessageReceived += onLog;
