@@ -19,7 +19,6 @@ public class LuaClient
 		try
 		{
 			luaState = new LuaState();
-			luaState.Start();
 			LuaBinder.Bind(luaState);
 			// TODO: DelegateFactory.Init(); when DelegateFactory*.cs join the build.
 			// TODO: SysWarp.Bind(luaState); when SysWarp.cs joins the build.

@@ -167,10 +167,6 @@ return wrap, setmetatable({}, {__mode = 'v'}), traceback, index, newindex
             LuaDLL.lua_pcall(L, 1, 1, 0);
         }
 
-        public void Start()
-        {
-        }
-
         public void BeginModule(string name)
         {
             if (name == null)
