@@ -3,11 +3,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
 	// Contract with the asset side (AsyncOperation, WWW...): a yielded object implementing IWaitable keeps its
-	// coroutine waiting, checked once a frame after Update, while IsWaiting is true.
+	// coroutine waiting while IsWaiting is true; so does a yielded object with a public bool isDone that is false.
+	// Both are checked once a frame after Update, after PlayerLoop.Tick.
 	internal interface IWaitable
 	{
 		bool IsWaiting { get; }
@@ -71,6 +73,13 @@ namespace UnityEngine
 			m_stack.Push(routine);
 		}
 
+		static PropertyInfo IsDoneProperty(object y)
+		{
+			PropertyInfo p = y?.GetType().GetProperty("isDone", BindingFlags.Instance | BindingFlags.Public);
+			return p != null && p.PropertyType == typeof(bool) ? p : null;
+		}
+		static bool Waiting(object y) => y is IWaitable w ? w.IsWaiting : !(bool)IsDoneProperty(y).GetValue(y);
+
 		internal void Stop() { m_done = true; m_stack.Clear(); }
 
 		// is the coroutine ready to go on in this phase of the frame (phaseSeq: wait sequence at the start of the phase)
@@ -81,7 +90,7 @@ namespace UnityEngine
 			{
 				case Wait.Frame: return phase == Wait.Frame && Time.frameCount > m_waitFrame;
 				case Wait.Seconds: return phase == Wait.Frame && Time.frameCount > m_waitFrame && Time.time >= m_until;
-				case Wait.Waitable: return phase == Wait.Frame && Time.frameCount > m_waitFrame && !((IWaitable)m_on).IsWaiting;
+				case Wait.Waitable: return phase == Wait.Frame && Time.frameCount > m_waitFrame && !Waiting(m_on);
 				case Wait.Routine: return ((Coroutine)m_on).m_done;
 				default: return phase == m_wait && m_waitSeq <= phaseSeq;
 			}
@@ -107,7 +116,7 @@ namespace UnityEngine
 				else if (y is WaitForEndOfFrame) m_wait = Wait.EndOfFrame;
 				else if (y is WaitForFixedUpdate) m_wait = Wait.FixedUpdate;
 				else if (y is Coroutine c) { if (c.m_done) continue; m_wait = Wait.Routine; }
-				else if (y is IWaitable w) { if (!w.IsWaiting) { m_wait = Wait.Frame; } else m_wait = Wait.Waitable; }
+				else if (y is IWaitable || IsDoneProperty(y) != null) m_wait = Waiting(y) ? Wait.Waitable : Wait.Frame;
 				else m_wait = Wait.Frame;
 				return;
 			}

@@ -18,7 +18,7 @@ namespace UnityEngine
 		internal static int s_waitSeq;
 		internal static bool s_quitRequested;
 		static float s_fixedAccum;
-		// engine components (animation, audio, async loads...) that advance once a frame, after Update
+		// engine parts (async loads, animation, audio...) that advance once a frame: after Update, before coroutines resume
 		internal static event Action Tick;
 
 		internal static void Register(MonoBehaviour b) => s_behaviours.Add(b);
@@ -123,8 +123,8 @@ namespace UnityEngine
 			}
 			CallAll("Update", true);
 			RunInvokes();
-			RunCoroutines(Coroutine.Wait.Frame);
 			Tick?.Invoke();
+			RunCoroutines(Coroutine.Wait.Frame);
 			CallAll("LateUpdate", true);
 			RunCoroutines(Coroutine.Wait.EndOfFrame);
 			RunDestroyQueue();

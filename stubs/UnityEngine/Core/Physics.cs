@@ -1,0 +1,102 @@
+// Stand-in for UnityEngine.Physics.Raycast, LayerMask, Collider and BoxCollider: rays hit colliders' world bounds.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		// Unity's built-in layers; the project's own layers take the free slots from 8 in the order they are first named
+		static readonly string[] s_names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null };
+		static readonly List<string> s_layers = new List<string>(s_names);
+
+		int m_Mask;
+		public int value { get => m_Mask; set => m_Mask = value; }
+
+		public static implicit operator int(LayerMask mask) => mask.m_Mask;
+		public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
+
+		public static int NameToLayer(string layerName)
+		{
+			if (string.IsNullOrEmpty(layerName)) return -1;
+			int i = s_layers.IndexOf(layerName);
+			if (i >= 0) return i;
+			if (s_layers.Count >= 32) return -1;
+			s_layers.Add(layerName);
+			return s_layers.Count - 1;
+		}
+		public static string LayerToName(int layer) => layer >= 0 && layer < s_layers.Count ? s_layers[layer] ?? "" : "";
+		public static int GetMask(params string[] layerNames)
+		{
+			int mask = 0;
+			foreach (string n in layerNames)
+			{
+				int l = NameToLayer(n);
+				if (l >= 0) mask |= 1 << l;
+			}
+			return mask;
+		}
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point { get; set; }
+		public Vector3 normal { get; set; }
+		public float distance { get; set; }
+		public Collider collider { get; internal set; }
+		public Transform transform => collider != null ? collider.transform : null;
+		public Rigidbody rigidbody => null;
+	}
+
+	// no rigid bodies are simulated; the type is named by RaycastHit
+	public class Rigidbody : Component { }
+
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public Vector3 size { get; set; } = Vector3.one;
+
+		// world box around the eight transformed corners
+		public override Bounds bounds
+		{
+			get
+			{
+				Matrix4x4 m = transform.localToWorldMatrix;
+				var b = new Bounds(m.MultiplyPoint3x4(center), Vector3.zero);
+				for (int i = 0; i < 8; i++)
+					b.Encapsulate(m.MultiplyPoint3x4(center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) * 2 - 1, (i & 2) - 1, (i & 4) / 2 - 1))));
+				return b;
+			}
+		}
+	}
+
+	public class Physics
+	{
+		public const int DefaultRaycastLayers = ~4;
+		public const int IgnoreRaycastLayer = 4;
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			hitInfo = default;
+			bool hit = false;
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				if (!c.enabled || c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				if (!c.bounds.IntersectRay(ray, out float d) || d > maxDistance || hit && d >= hitInfo.distance) continue;
+				hitInfo = new RaycastHit { point = ray.GetPoint(d), distance = d, normal = -ray.direction, collider = c };
+				hit = true;
+			}
+			return hit;
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
+			Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
+	}
+}

@@ -1,0 +1,58 @@
+// Stand-in for UnityEngine.QualitySettings, SystemInfo and UnityEngine.Rendering's enums: settings that code sets and reads;
+// the system has no graphics device.
+using System;
+
+namespace UnityEngine
+{
+	public enum ShadowQuality { Disable, HardOnly, All }
+	public enum ShadowResolution { Low, Medium, High, VeryHigh }
+	public enum ShadowProjection { CloseFit, StableFit }
+	public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
+
+	public sealed class QualitySettings
+	{
+		public static string[] names => new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
+		static int s_level = 5;
+
+		public static int GetQualityLevel() => s_level;
+		public static void SetQualityLevel(int index) => SetQualityLevel(index, true);
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) => s_level = Mathf.Clamp(index, 0, names.Length - 1);
+
+		public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
+		public static ShadowResolution shadowResolution { get; set; } = ShadowResolution.Medium;
+		public static ShadowProjection shadowProjection { get; set; } = ShadowProjection.StableFit;
+		public static float shadowDistance { get; set; } = 150f;
+		public static float shadowNearPlaneOffset { get; set; } = 3f;
+		public static int shadowCascades { get; set; } = 4;
+		public static float shadowCascade2Split { get; set; } = 1f / 3f;
+		public static Vector3 shadowCascade4Split { get; set; } = new Vector3(0.06666667f, 0.2f, 0.46666667f);
+		public static int masterTextureLimit { get; set; }
+		public static bool softVegetation { get; set; } = true;
+		public static bool softParticles { get; set; } = true;
+		public static bool realtimeReflectionProbes { get; set; } = true;
+		public static int pixelLightCount { get; set; } = 4;
+		public static float lodBias { get; set; } = 2f;
+		public static AnisotropicFiltering anisotropicFiltering { get; set; } = AnisotropicFiltering.ForceEnable;
+	}
+
+	public sealed class SystemInfo
+	{
+		public static Rendering.GraphicsDeviceType graphicsDeviceType => Rendering.GraphicsDeviceType.Null;
+	}
+}
+
+namespace UnityEngine.Rendering
+{
+	public enum GraphicsDeviceType
+	{
+		OpenGL2 = 0, Direct3D9 = 1, Direct3D11 = 2, PlayStation3 = 3, Null = 4, Xbox360 = 6, OpenGLES2 = 8, OpenGLES3 = 11,
+		PlayStationVita = 12, PlayStation4 = 13, XboxOne = 14, PlayStationMobile = 15, Metal = 16, OpenGLCore = 17,
+		Direct3D12 = 18, N3DS = 19, Vulkan = 21
+	}
+	public enum BlendMode
+	{
+		Zero, One, DstColor, SrcColor, OneMinusDstColor, SrcAlpha, OneMinusSrcColor, DstAlpha, OneMinusDstAlpha,
+		SrcAlphaSaturate, OneMinusSrcAlpha
+	}
+	public enum CullMode { Off, Front, Back }
+}
