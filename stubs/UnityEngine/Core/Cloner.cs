@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+#pragma warning disable SYSLIB0050 // IsSerializable/IsNotSerialized: Unity's own serialization rules
 
 namespace UnityEngine
 {
