@@ -22,6 +22,9 @@ namespace UnityEngine
 		public float depth { get; set; } = -1f;
 		public int cullingMask { get; set; } = -1;
 		public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
+		// per-layer cull distance, 0 = the far clip plane
+		public float[] layerCullDistances { get => (float[])m_layerCull.Clone(); set => Array.Copy(value, m_layerCull, Math.Min(32, value.Length)); }
+		readonly float[] m_layerCull = new float[32];
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		// viewport rectangle, 0..1 of the screen
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.QualitySettings, SystemInfo and UnityEngine.Rendering's enums: settings that code sets and reads;
+// Stand-in for UnityEngine.QualitySettings, SystemInfo, TextureFormat and UnityEngine.Rendering's enums: settings that code sets and reads;
 // the system has no graphics device.
 using System;
 
@@ -38,6 +38,16 @@ namespace UnityEngine
 	public sealed class SystemInfo
 	{
 		public static Rendering.GraphicsDeviceType graphicsDeviceType => Rendering.GraphicsDeviceType.Null;
+		// textures stay in memory as they are: the uncompressed formats are supported, the GPU-compressed ones not
+		public static bool SupportsTextureFormat(TextureFormat format) =>
+			Enum.IsDefined(typeof(TextureFormat), format) && format < TextureFormat.DXT1 || format == TextureFormat.RGBA4444 || format == TextureFormat.BGRA32;
+	}
+
+	public enum TextureFormat
+	{
+		Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, R16 = 9, DXT1 = 10, DXT5 = 12,
+		RGBA4444 = 13, BGRA32 = 14, PVRTC_RGB4 = 32, PVRTC_RGBA4 = 33, ETC_RGB4 = 34, ETC2_RGB = 45, ETC2_RGBA8 = 47,
+		ASTC_RGB_4x4 = 48, ASTC_RGBA_4x4 = 54
 	}
 }
 
