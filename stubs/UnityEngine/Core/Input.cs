@@ -32,24 +32,16 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; private set; }
 		public static int touchCount => s_touches.Length;
-		public static Touch[] touches => (Touch[])s_touches.Clone();
-		public static bool touchSupported => false;
-		public static bool multiTouchEnabled { get; set; } = true;
 		public static bool anyKey => false;
 		public static bool anyKeyDown => false;
-		public static bool mousePresent => false;
 
 		public static Touch GetTouch(int index) => s_touches[index];
 		public static bool GetKey(KeyCode key) => false;
 		public static bool GetKeyDown(KeyCode key) => false;
 		public static bool GetKeyUp(KeyCode key) => false;
-		public static bool GetKey(string name) => false;
-		public static bool GetKeyDown(string name) => false;
-		public static bool GetKeyUp(string name) => false;
 		public static bool GetMouseButton(int button) => false;
 		public static bool GetMouseButtonDown(int button) => false;
 		public static bool GetMouseButtonUp(int button) => false;
 		public static float GetAxis(string axisName) => 0f;
-		public static float GetAxisRaw(string axisName) => 0f;
 	}
 }

@@ -26,7 +26,6 @@ namespace UnityEngine
 	public sealed class RectTransform : Transform
 	{
 		public delegate void ReapplyDrivenProperties(RectTransform driven);
-		public static event ReapplyDrivenProperties reapplyDrivenProperties;
 		internal RectTransform() { }
 	}
 }

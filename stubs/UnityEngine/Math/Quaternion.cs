@@ -48,7 +48,7 @@ namespace UnityEngine
 		{
 			a %= 360f;
 			if (a < 0f) a += 360f;
-			return a >= 360f - 1E-04f ? 0f : a;
+			return a >= 360f - 1E-04f || a == 0f ? 0f : a;
 		}
 
 		public static Quaternion Euler(float x, float y, float z) =>
