@@ -1,0 +1,182 @@
+// Stand-in for UnityEngine's renderers, MeshFilter, Material and Shader: they hold their state and draw nothing.
+using System.Collections.Generic;
+using UnityEngine.Rendering;
+
+namespace UnityEngine
+{
+	public class Renderer : Component
+	{
+		Material[] m_materials = new Material[0];
+		bool m_instanced;
+
+		public bool enabled { get; set; } = true;
+
+		public LightProbeUsage lightProbeUsage { get; set; } = LightProbeUsage.BlendProbes;
+
+		public Material sharedMaterial
+		{
+			get => m_materials.Length > 0 ? m_materials[0] : null;
+			set
+			{
+				if (m_materials.Length == 0)
+					m_materials = new Material[1];
+				m_materials[0] = value;
+				m_instanced = false;
+			}
+		}
+
+		public Material[] sharedMaterials
+		{
+			get => (Material[])m_materials.Clone();
+			set { m_materials = (Material[])value.Clone(); m_instanced = false; }
+		}
+
+		/// <summary>The renderer's own copies of its shared materials, made on first use as Unity does.</summary>
+		public Material material
+		{
+			get { Instance(); return sharedMaterial; }
+			set { sharedMaterial = value; m_instanced = true; }
+		}
+
+		public Material[] materials
+		{
+			get { Instance(); return sharedMaterials; }
+			set { sharedMaterials = value; m_instanced = true; }
+		}
+
+		void Instance()
+		{
+			if (m_instanced)
+				return;
+			for (int i = 0; i < m_materials.Length; i++)
+				if (m_materials[i] != null)
+					m_materials[i] = new Material(m_materials[i]) { name = m_materials[i].name + " (Instance)" };
+			m_instanced = true;
+		}
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class SkinnedMeshRenderer : Renderer
+	{
+		public Mesh sharedMesh { get; set; }
+
+		public Transform[] bones { get; set; } = new Transform[0];
+
+		public Transform rootBone { get; set; }
+	}
+
+	public sealed class MeshFilter : Component
+	{
+		Mesh m_mesh;
+		bool m_instanced;
+
+		public Mesh sharedMesh
+		{
+			get => m_mesh;
+			set { m_mesh = value; m_instanced = false; }
+		}
+
+		/// <summary>The filter's own copy of its shared mesh, made on first use as Unity does.</summary>
+		public Mesh mesh
+		{
+			get
+			{
+				if (!m_instanced)
+				{
+					m_mesh = m_mesh != null ? (Mesh)Instantiate(m_mesh) : new Mesh();
+					m_instanced = true;
+				}
+				return m_mesh;
+			}
+			set { m_mesh = value; m_instanced = true; }
+		}
+	}
+
+	public class Material : Object
+	{
+		readonly Dictionary<string, object> m_props;
+
+		public Material(Shader shader) { this.shader = shader; m_props = new Dictionary<string, object>(); }
+
+		public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; m_props = new Dictionary<string, object>(source.m_props); name = source.name; }
+
+		internal Material() : this((Shader)null) { }
+
+		public Shader shader { get; set; }
+
+		public int renderQueue { get; set; } = -1;
+
+		public Color color
+		{
+			get => GetColor("_Color");
+			set => SetColor("_Color", value);
+		}
+
+		public Texture mainTexture
+		{
+			get => GetTexture("_MainTex");
+			set => SetTexture("_MainTex", value);
+		}
+
+		T Get<T>(string name) => m_props.TryGetValue(name, out object v) && v is T t ? t : default(T);
+
+		public bool HasProperty(string name) => m_props.ContainsKey(name);
+
+		public void SetFloat(string name, float value) => m_props[name] = value;
+
+		public float GetFloat(string name) => Get<float>(name);
+
+		public void SetInt(string name, int value) => m_props[name] = (float)value;
+
+		public int GetInt(string name) => (int)Get<float>(name);
+
+		public void SetColor(string name, Color value) => m_props[name] = value;
+
+		public Color GetColor(string name) => Get<Color>(name);
+
+		public void SetTexture(string name, Texture value) => m_props[name] = value;
+
+		public Texture GetTexture(string name) => Get<Texture>(name);
+
+		internal override Object CloneObject() => new Material(this);
+	}
+
+	public sealed class Shader : Object
+	{
+		static readonly Dictionary<string, Shader> s_found = new Dictionary<string, Shader>();
+
+		internal Shader() { }
+
+		public static int globalMaximumLOD { get; set; } = int.MaxValue;
+
+		/// <summary>The one shader object of that name.</summary>
+		public static Shader Find(string name)
+		{
+			if (!s_found.TryGetValue(name, out Shader s))
+				s_found[name] = s = new Shader { name = name };
+			return s;
+		}
+
+		public static void WarmupAllShaders() { }
+	}
+
+	public sealed class RenderSettings
+	{
+		public static Color ambientSkyColor { get; set; }
+
+		public static Color ambientEquatorColor { get; set; }
+
+		public static Color ambientGroundColor { get; set; }
+	}
+}
+
+namespace UnityEngine.Rendering
+{
+	public enum LightProbeUsage
+	{
+		Off = 0,
+		BlendProbes = 1,
+		UseProxyVolume = 2
+	}
+}
