@@ -65,9 +65,8 @@ namespace UnityEngine
 			if (componentType == typeof(Transform)) return transform;
 			foreach (object a in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				var rc = (RequireComponent)a;
-				foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (req != null && GetComponent(req) == null) AddComponent(req);
+				Type req = ((RequireComponent)a).m_Type0;
+				if (GetComponent(req) == null) AddComponent(req);
 			}
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			c.m_go = this;
