@@ -159,13 +159,13 @@ namespace UnityEngine
 
 		internal AssetBundleRequest(Func<Object[]> load) { m_load = load; }
 
-		public Object[] allAssets { get; private set; }
+		Object[] m_assets;
 
-		public Object asset => allAssets != null && allAssets.Length > 0 ? allAssets[0] : null;
+		public Object asset => m_assets != null && m_assets.Length > 0 ? m_assets[0] : null;
 
 		internal override bool Step()
 		{
-			allAssets = m_load();
+			m_assets = m_load();
 			return true;
 		}
 	}

@@ -3,16 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode
-	{
-		Default = 0,
-		Once = 1,
-		Clamp = 1,
-		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
-	}
-
 	public enum AnimationCullingType
 	{
 		AlwaysAnimate = 0,
@@ -27,16 +17,14 @@ namespace UnityEngine
 
 	public sealed class AnimationClip : Object
 	{
-		public AnimationClip() { }
+		internal AnimationClip() { }
 
-		public float length { get; set; }
-
-		public WrapMode wrapMode { get; set; }
+		public float length { get; internal set; }
 	}
 
 	public sealed class AnimationState
 	{
-		float m_time, m_at, m_speed = 1f;
+		float m_time, m_at;
 		bool m_enabled;
 
 		internal AnimationState(AnimationClip clip, string name) { this.clip = clip; this.name = name; }
@@ -47,19 +35,11 @@ namespace UnityEngine
 
 		public float length => clip != null ? clip.length : 0f;
 
-		public WrapMode wrapMode { get; set; }
-
-		/// <summary>Seconds into the clip; while enabled it advances with Time.time times speed.</summary>
+		/// <summary>Seconds into the clip; while enabled it advances with Time.time.</summary>
 		public float time
 		{
-			get => m_enabled ? m_time + (Time.time - m_at) * m_speed : m_time;
+			get => m_enabled ? m_time + Time.time - m_at : m_time;
 			set { m_time = value; m_at = Time.time; }
-		}
-
-		public float speed
-		{
-			get => m_speed;
-			set { time = time; m_speed = value; }
 		}
 
 		public bool enabled
@@ -68,12 +48,8 @@ namespace UnityEngine
 			set { time = time; m_enabled = value; }
 		}
 
-		/// <summary>Enabled, and either repeating or not yet at its end.</summary>
-		internal bool Playing(WrapMode fallback)
-		{
-			WrapMode wrap = wrapMode != WrapMode.Default ? wrapMode : fallback;
-			return m_enabled && (wrap == WrapMode.Loop || wrap == WrapMode.PingPong || wrap == WrapMode.ClampForever || time < length);
-		}
+		/// <summary>Enabled and not yet at the clip's end.</summary>
+		internal bool Playing => m_enabled && time < length;
 	}
 
 	public sealed class Animation : Behaviour
@@ -82,22 +58,18 @@ namespace UnityEngine
 
 		public AnimationClip clip { get; set; }
 
-		public WrapMode wrapMode { get; set; }
-
 		public AnimationCullingType cullingType { get; set; }
 
 		public AnimationState this[string name] => m_states.Find(s => s.name == name);
 
-		public bool isPlaying => m_states.Exists(s => s.Playing(wrapMode));
-
-		public bool IsPlaying(string name) => this[name] != null && this[name].Playing(wrapMode);
+		public bool isPlaying => m_states.Exists(s => s.Playing);
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			AnimationState old = this[newName];
 			if (old != null)
 				m_states.Remove(old);
-			m_states.Add(new AnimationState(clip, newName) { wrapMode = clip.wrapMode });
+			m_states.Add(new AnimationState(clip, newName));
 		}
 
 		/// <summary>Plays the default clip, which is one of the states as in Unity.</summary>
@@ -119,7 +91,7 @@ namespace UnityEngine
 			foreach (AnimationState s in m_states)
 				if (s != state)
 					s.enabled = false;
-			if (!state.Playing(wrapMode))
+			if (!state.Playing)
 				state.time = 0f;
 			state.enabled = true;
 			return true;

@@ -99,45 +99,29 @@ namespace UnityEngine
 
 		public Material(Shader shader) { this.shader = shader; m_props = new Dictionary<string, object>(); }
 
-		public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; m_props = new Dictionary<string, object>(source.m_props); name = source.name; }
+		public Material(Material source) { shader = source.shader; m_props = new Dictionary<string, object>(source.m_props); name = source.name; }
 
 		internal Material() : this((Shader)null) { }
 
-		public Shader shader { get; set; }
-
-		public int renderQueue { get; set; } = -1;
+		public Shader shader { get; }
 
 		public Color color
 		{
-			get => GetColor("_Color");
-			set => SetColor("_Color", value);
+			get => Get<Color>("_Color");
+			set => m_props["_Color"] = value;
 		}
 
 		public Texture mainTexture
 		{
-			get => GetTexture("_MainTex");
+			get => Get<Texture>("_MainTex");
 			set => SetTexture("_MainTex", value);
 		}
 
 		T Get<T>(string name) => m_props.TryGetValue(name, out object v) && v is T t ? t : default(T);
 
-		public bool HasProperty(string name) => m_props.ContainsKey(name);
-
-		public void SetFloat(string name, float value) => m_props[name] = value;
-
-		public float GetFloat(string name) => Get<float>(name);
-
-		public void SetInt(string name, int value) => m_props[name] = (float)value;
-
-		public int GetInt(string name) => (int)Get<float>(name);
-
-		public void SetColor(string name, Color value) => m_props[name] = value;
-
-		public Color GetColor(string name) => Get<Color>(name);
+		public void SetInt(string name, int value) => m_props[name] = value;
 
 		public void SetTexture(string name, Texture value) => m_props[name] = value;
-
-		public Texture GetTexture(string name) => Get<Texture>(name);
 
 		internal override Object CloneObject() => new Material(this);
 	}
