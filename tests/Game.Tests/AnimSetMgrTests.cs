@@ -1,0 +1,24 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class AnimSetMgrTests
+{
+    [Fact]
+    public void AnimSetMgrLoadsTheTableAndParsesEachDataString()
+    {
+        PlayerHost.Setup(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(Path.GetTempPath(), "timer-tests"));
+        Assert.True(AnimSetMgr.Instance.Init());
+        AnimSetMgr.Instance.Convet2StaticData();
+
+        AnimSet hit = AnimSetMgr.Instance.anim_name_Dic["common_hit"];
+        Assert.Equal("hit", hit.anim);
+        GfxData gfx = Assert.Single(hit.gfx_list);
+        Assert.Equal("gfx/hit", gfx.param.strFilePath);
+        Assert.Equal("HH Spine", gfx.param.parentName);
+        Assert.Equal(new Vector3(0, 1, 0), gfx.param.vPos);
+        Assert.Equal(2, Assert.Single(hit.sfx_list).param.sound_type);
+        Assert.Empty(AnimSetMgr.Instance.anim_name_Dic["idle_fx"].gfx_list);
+    }
+}
