@@ -1,14 +1,17 @@
-using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
+[Collection("Player loop")]
 public class AnimSetMgrTests
 {
+    static string DataDir([CallerFilePath] string file = "") => Path.Combine(Path.GetDirectoryName(file), "Data");
+
     [Fact]
     public void AnimSetMgrLoadsTheTableAndParsesEachDataString()
     {
-        PlayerHost.Setup(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(Path.GetTempPath(), "timer-tests"));
+        PlayerHost.Setup(Path.Combine(DataDir(), "Assets"), Path.Combine(Path.GetTempPath(), "timer-tests"));
         Assert.True(AnimSetMgr.Instance.Init());
         AnimSetMgr.Instance.Convet2StaticData();
 

@@ -4,6 +4,8 @@ using FenreVio.AnimSet;
 using FenreVio.AnimTimer;
 using Xunit;
 
+// Shares AnimSetMgr.Instance with AnimSetMgrTests.
+[Collection("Player loop")]
 public class TimerTests
 {
     class Note : TimerEvent
