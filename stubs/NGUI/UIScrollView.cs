@@ -1,0 +1,185 @@
+// Stand-in for NGUI's UIScrollView, UIWrapContent and UICenterOnChild: a panel's content moved by drags or
+// springs (the clip offset following), items re-used as they leave the view, and centring on a child.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIScrollView : MonoBehaviour
+{
+    public delegate void OnDragNotification();
+    public enum Movement { Horizontal, Vertical, Unrestricted }
+
+    public Movement movement = Movement.Horizontal;
+    public OnDragNotification onDragStarted;
+    public OnDragNotification onDragFinished;
+    private bool mPressed;
+    private bool mDragStarted;
+
+    /// <summary>Moves the content by relative; the panel's clip offset moves back so the view slides.</summary>
+    public void MoveRelative(Vector3 relative)
+    {
+        transform.localPosition += relative;
+        UIPanel panel = GetComponent<UIPanel>();
+        if (panel != null) panel.clipOffset -= new Vector2(relative.x, relative.y);
+    }
+
+    public void Press(bool pressed)
+    {
+        mPressed = pressed;
+        if (pressed || !mDragStarted) return;
+        mDragStarted = false;
+        if (onDragFinished != null) onDragFinished();
+    }
+
+    /// <summary>Follows UICamera's current touch delta along the allowed movement.</summary>
+    public void Drag()
+    {
+        if (!mPressed) return;
+        if (!mDragStarted)
+        {
+            mDragStarted = true;
+            if (onDragStarted != null) onDragStarted();
+        }
+        Vector3 d = UICamera.currentTouch.delta;
+        Camera cam = UICamera.currentCamera;
+        if (cam != null && transform.parent != null)
+        {
+            Vector3 p = UICamera.currentTouch.pos;
+            d = transform.parent.InverseTransformVector(cam.ScreenToWorldPoint(p) - cam.ScreenToWorldPoint(p - d));
+        }
+        if (movement == Movement.Horizontal) d.y = 0f;
+        else if (movement == Movement.Vertical) d.x = 0f;
+        MoveRelative(new Vector3(d.x, d.y, 0f));
+    }
+}
+
+/// <summary>
+/// Children in a line itemSize apart; when the panel's view moves, children beyond it jump to the other end
+/// and onInitializeItem gets their new index (x / itemSize, or y / itemSize going negative downwards).
+/// </summary>
+public class UIWrapContent : MonoBehaviour
+{
+    public delegate void OnInitializeItem(GameObject go, int wrapIndex, int realIndex);
+
+    public int itemSize = 100;
+    // allowed real indices; equal values allow any
+    public int minIndex;
+    public int maxIndex;
+    public OnInitializeItem onInitializeItem;
+    private readonly List<Transform> mChildren = new List<Transform>();
+    private UIPanel mPanel;
+
+    private bool horizontal
+    {
+        get
+        {
+            UIScrollView sv = GetComponentInParent<UIScrollView>();
+            return sv == null || sv.movement != UIScrollView.Movement.Vertical;
+        }
+    }
+
+    void Start()
+    {
+        SortBasedOnScrollMovement();
+        WrapContent();
+        mPanel = GetComponentInParent<UIPanel>();
+        if (mPanel != null) mPanel.onClipMove += delegate { WrapContent(); };
+    }
+
+    /// <summary>Lines the children up in their current order along the scroll axis and initialises each.</summary>
+    public void SortBasedOnScrollMovement()
+    {
+        bool h = horizontal;
+        mChildren.Clear();
+        for (int i = 0; i < transform.childCount; ++i) mChildren.Add(transform.GetChild(i));
+        mChildren.Sort((a, b) => h ? a.localPosition.x.CompareTo(b.localPosition.x) : b.localPosition.y.CompareTo(a.localPosition.y));
+        for (int i = 0; i < mChildren.Count; ++i)
+        {
+            mChildren[i].localPosition = h ? new Vector3(i * itemSize, 0f, 0f) : new Vector3(0f, -i * itemSize, 0f);
+            UpdateItem(mChildren[i], i);
+        }
+    }
+
+    public void WrapContent()
+    {
+        UIPanel panel = mPanel != null ? mPanel : GetComponentInParent<UIPanel>();
+        if (panel == null || mChildren.Count == 0) return;
+        bool h = horizontal;
+        Vector4 cr = panel.finalClipRegion;
+        Vector3 center = transform.InverseTransformPoint(panel.transform.TransformPoint(new Vector3(cr.x, cr.y, 0f)));
+        float extents = itemSize * mChildren.Count * 0.5f;
+        for (int i = 0; i < mChildren.Count; ++i)
+        {
+            Transform t = mChildren[i];
+            Vector3 pos = t.localPosition;
+            float distance = h ? pos.x - center.x : pos.y - center.y;
+            float shift = distance < -extents ? extents * 2f : distance > extents ? -extents * 2f : 0f;
+            if (shift == 0f) continue;
+            if (h) pos.x += shift;
+            else pos.y += shift;
+            int realIndex = Mathf.RoundToInt((h ? pos.x : pos.y) / itemSize);
+            if (minIndex != maxIndex && (realIndex < minIndex || realIndex > maxIndex)) continue;
+            t.localPosition = pos;
+            UpdateItem(t, i);
+        }
+    }
+
+    private void UpdateItem(Transform item, int index)
+    {
+        if (onInitializeItem == null) return;
+        Vector3 pos = item.localPosition;
+        onInitializeItem(item.gameObject, index, Mathf.RoundToInt((horizontal ? pos.x : pos.y) / itemSize));
+    }
+}
+
+public class UICenterOnChild : MonoBehaviour
+{
+    public delegate void OnCenterCallback(GameObject centeredObject);
+
+    public float springStrength = 8f;
+    public SpringPanel.OnFinished onFinished;
+    public OnCenterCallback onCenter;
+    private GameObject mCenteredObject;
+
+    public GameObject centeredObject { get { return mCenteredObject; } }
+
+    /// <summary>Centres on the active child nearest to the middle of the panel's view.</summary>
+    public void Recenter()
+    {
+        UIPanel panel = GetComponentInParent<UIPanel>();
+        if (panel == null) return;
+        Vector3 middle = ViewCenter(panel);
+        Transform closest = null;
+        float best = float.MaxValue;
+        for (int i = 0; i < transform.childCount; ++i)
+        {
+            Transform t = transform.GetChild(i);
+            if (!t.gameObject.activeInHierarchy) continue;
+            float d = (t.position - middle).sqrMagnitude;
+            if (d < best)
+            {
+                best = d;
+                closest = t;
+            }
+        }
+        CenterOn(closest);
+    }
+
+    /// <summary>Springs the panel so that target comes to the middle of its view.</summary>
+    public void CenterOn(Transform target)
+    {
+        UIPanel panel = GetComponentInParent<UIPanel>();
+        if (panel == null || target == null) return;
+        Transform pt = panel.transform;
+        Vector3 offset = pt.InverseTransformPoint(target.position) - pt.InverseTransformPoint(ViewCenter(panel));
+        offset.z = 0f;
+        SpringPanel.Begin(panel.gameObject, pt.localPosition - offset, springStrength).onFinished = onFinished;
+        mCenteredObject = target.gameObject;
+        if (onCenter != null) onCenter(mCenteredObject);
+    }
+
+    private static Vector3 ViewCenter(UIPanel panel)
+    {
+        Vector4 cr = panel.finalClipRegion;
+        return panel.transform.TransformPoint(new Vector3(cr.x, cr.y, 0f));
+    }
+}
