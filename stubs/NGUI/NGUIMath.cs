@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static class NGUIMath
 {
-    /// <summary>Bounds of content's widgets in relativeTo's space (zero when there are none).</summary>
+    /// <summary>Bounds of content's widgets in relativeTo's space (a point at content's origin when there are none).</summary>
     public static Bounds CalculateRelativeWidgetBounds(Transform relativeTo, Transform content, bool considerInactive, bool considerChildren)
     {
         return Encapsulate(relativeTo, content, considerInactive, considerChildren);
@@ -33,6 +33,7 @@ public static class NGUIMath
                 any = true;
             }
         }
+        if (!any) b = new Bounds(relativeTo != null ? relativeTo.InverseTransformPoint(content.position) : content.position, Vector3.zero);
         return b;
     }
 }

@@ -65,4 +65,39 @@ public class NGUITests
         label.text = "ab cd";
         Assert.Equal(2f * two.y, label.printedSize.y);
     }
+
+    [Fact]
+    public void JoystickThumbFollowsAPressAndItsDragThenGoesBackOnRelease()
+    {
+        GameObject camGo = new GameObject("ui camera");
+        Camera cam = camGo.AddComponent<Camera>();
+        cam.orthographic = true;
+        cam.orthographicSize = 1f;
+        UICamera uiCamera = camGo.AddComponent<UICamera>();
+        GameObject bg = new GameObject("joystick");
+        bg.SetActive(false);
+        Transform thumb = new GameObject("thumb").transform;
+        thumb.parent = bg.transform;
+        thumb.localPosition = new Vector3(0.5f, -0.3f, 0f);
+        JoyStickBackground stick = bg.AddComponent<JoyStickBackground>();
+        stick.thumb = thumb;
+        stick.panel = bg.AddComponent<UIPanel>();
+        bg.SetActive(true);
+
+        // 72 px across a 1280x720 screen is 0.2 units of a camera 2 units high
+        UICamera.currentTouch.current = bg;
+        UICamera.currentTouch.pos = new Vector2(640f, 360f);
+        uiCamera.ProcessTouch(true, false);
+        Assert.Equal(0f, thumb.position.x, 4);
+        for (int i = 1; i <= 2; i++)
+        {
+            UICamera.currentTouch.pos = new Vector2(640f + 72f * i, 360f);
+            uiCamera.ProcessTouch(false, false);
+        }
+        Assert.Equal(0.2f, thumb.position.x, 4);
+        Assert.Equal(-0.1f, stick.OffsetFromOrigin.x, 4);
+
+        uiCamera.ProcessTouch(false, true);
+        Assert.Equal(new Vector3(0.5f, -0.3f, 0f), thumb.localPosition);
+    }
 }
