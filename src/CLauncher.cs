@@ -6,6 +6,7 @@ using System.Diagnostics;
 using Downloader;
 using PatcherSpace;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 public class CLauncher
 {

@@ -8,11 +8,11 @@ internal enum ExpansionPackRecordState
 	/// <summary>
 	/// Downloaded but not installed, so contents in the pack cannot be used.
 	/// </summary>
-	Downloaded,
+	Downloaded = 1,
 	/// <summary>
 	/// Downloaded and installed, so contents in the pack can be used.
 	/// </summary>
-	Installed
+	Installed = 2
 }
 
 /// <summary>

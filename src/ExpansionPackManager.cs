@@ -734,18 +734,12 @@ public struct ExpansionPackInfo
     {
         switch (ValidCondition)
         {
-            case e_ExpPackValidCondition.ALWAYS_VALID:
+            case e_ExpPackValidCondition.Always:
                 return true;
             default:
                 return false;
         }
     }
-}
-
-enum ExpansionPackRecordState
-{
-    Downloaded = 1,
-    Installed = 2,
 }
 
 struct ExpansionPackRecord

@@ -73,7 +73,7 @@ public static class ResourceUpdate
                 yield return null;
             }
             // The update stage runs only when init succeeded and updating is not skipped.
-            if (CPatcher.instance.ErrCode == CPatcher.e_ErrorCode.Success && !bSkipResourceUpdate)
+            if (CPatcher.instance.ErrCode == CPatcher.e_ErrorCode.OK && !bSkipResourceUpdate)
             {
                 foreach (var res2 in RunPatcherStage(updatePanel, () =>
                 {
@@ -85,7 +85,7 @@ public static class ResourceUpdate
                 {
                     yield return null;
                 }
-                if (CPatcher.instance.ErrCode != CPatcher.e_ErrorCode.Success && CPatcher.instance.ErrCode != CPatcher.e_ErrorCode.Restart)
+                if (CPatcher.instance.ErrCode != CPatcher.e_ErrorCode.OK && CPatcher.instance.ErrCode != CPatcher.e_ErrorCode.Restart)
                 {
                     CGame.Instance.Exit();
                     yield break;
@@ -129,7 +129,7 @@ public static class ResourceUpdate
             yield return null;
         }
         CPatcher.e_ErrorCode errorCode = CPatcher.instance.ErrCode;
-        if (errorCode == CPatcher.e_ErrorCode.Success || errorCode == CPatcher.e_ErrorCode.Cancel || errorCode == CPatcher.e_ErrorCode.Restart)
+        if (errorCode == CPatcher.e_ErrorCode.OK || errorCode == CPatcher.e_ErrorCode.Cancel || errorCode == CPatcher.e_ErrorCode.Restart)
         {
             Debug.Log("Status: " + CPatcher.instance.StateText);
             result.value_0 = true;

@@ -4,7 +4,7 @@ namespace Downloader
     {
         public static bool CanStart(this DownloadTaskStatus status)
         {
-            return status == DownloadTaskStatus.Default || status == DownloadTaskStatus.Failed;
+            return status == DownloadTaskStatus.Paused || status == DownloadTaskStatus.Failed;
         }
         public static bool CanPause(this DownloadTaskStatus status)
         {
