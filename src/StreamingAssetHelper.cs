@@ -22,6 +22,9 @@ public static class StreamingAssetHelper
             return false;
         }
         Debug.Log(statusText);
+        // Here StreamingAssets is a plain folder: when the base data is read where it ships, nothing is copied.
+        if (Path.GetFullPath(src).TrimEnd('/') == Path.GetFullPath(dstFullPath).TrimEnd('/'))
+            return true;
         try
         {
             foreach (string file in Directory.GetFiles(src, "*", SearchOption.AllDirectories))
