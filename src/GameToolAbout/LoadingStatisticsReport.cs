@@ -3,7 +3,9 @@ using System.Text;
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
+#if LOADING_REPORT_A
 using Logger = Thanos.Debugger.Logger;
+#endif
 namespace GameToolAbout
 {
     /// <summary>
@@ -72,6 +74,7 @@ namespace GameToolAbout
         public Dictionary<string, Dictionary<string, LoadingTask>> m_modules = new Dictionary<string, Dictionary<string, LoadingTask>>();
     }
 
+#if LOADING_REPORT_A // another version of the report; the build takes LoadingStatisticsReport.2.cs, which its Lua wrap was made for
     /// <summary>
     /// Records timings for one snap at a time. Most methods dereference m_curSnap, so they must be
     /// called between BeginSnap and EndSnap.
@@ -361,4 +364,5 @@ namespace GameToolAbout
         /// </summary>
         public static readonly LoadingStatisticsReport instance = new LoadingStatisticsReport();
     }
+#endif
 }
