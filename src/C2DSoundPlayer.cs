@@ -7,7 +7,7 @@ using UnityEngine;
 public class C2DSoundPlayer : MonoBehaviour
 {
     /// <summary>Sounds are named without extension; this is the one their files have.</summary>
-    public const string SoundExt = ".ogg";
+    public const string SoundExt = ".wav";
 
     public float m_fadeTime = 1f;
     public float m_playDelta = 0.5f;

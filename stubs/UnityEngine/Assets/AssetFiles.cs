@@ -39,12 +39,26 @@ namespace UnityEngine
 				obj = new TextAsset(read());
 			else if (kind == typeof(AssetBundleManifest))
 				obj = new AssetBundleManifest(Encoding.UTF8.GetString(read()));
+			else if (kind == typeof(AudioClip))
+				obj = new AudioClip { length = ext.ToLowerInvariant() == ".wav" ? WavLength(read()) : 0f };
 			else if (!kind.IsAbstract && typeof(Object).IsAssignableFrom(kind) && !typeof(Component).IsAssignableFrom(kind) && kind.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
 				obj = (Object)Activator.CreateInstance(kind, true);
 			else
 				return null;
 			obj.name = name;
 			return obj;
+		}
+
+		/// <summary>A WAV file's seconds from its RIFF header: the "data" chunk's size over the byte rate (0 if not a WAV).</summary>
+		static float WavLength(byte[] b)
+		{
+			if (b.Length < 44 || Encoding.ASCII.GetString(b, 0, 4) != "RIFF")
+				return 0f;
+			int byteRate = BitConverter.ToInt32(b, 28);
+			for (int pos = 12; pos + 8 <= b.Length; pos += 8 + BitConverter.ToInt32(b, pos + 4))
+				if (Encoding.ASCII.GetString(b, pos, 4) == "data")
+					return byteRate > 0 ? (float)BitConverter.ToInt32(b, pos + 4) / byteRate : 0f;
+			return 0f;
 		}
 
 		static Type KindOf(string ext)
