@@ -1,0 +1,67 @@
+using LuaInterface;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Map 900 (mapdata/900.txt) is 10 x 6 units.
+[Collection("Resources")]
+public class SceneTests
+{
+    public SceneTests()
+    {
+        PlayerHost.Reset();
+        GameObject ep = new GameObject("ep");
+        GameObject.DontDestroyOnLoad(ep);
+        GameEngine.Instance.Ep = ep.AddComponent<ResTestData.Ep>();
+        ResourcesManager.Instance.useABResources = false;
+    }
+
+    [Fact]
+    public void LoadsASceneByNameAtOnce()
+    {
+        string loaded = null;
+        UnityAction<Scene, LoadSceneMode> on = (s, m) => loaded = s.name;
+        SceneManager.sceneLoaded += on;
+        SceneLoader_LoadLevel loader = new SceneLoader_LoadLevel();
+        Assert.True(loader.LoadScene("login"));
+        Assert.Equal(LoadState.e_loaded, loader.state);
+        ResTestData.Frames(1);
+        SceneManager.sceneLoaded -= on;
+        Assert.Equal("login", loaded);
+    }
+
+    [Fact]
+    public void LoadsASceneAndItsMapAsyncWithTheCallbackThenSwitchesQuality()
+    {
+        using LuaState lua = new LuaState();
+        lua.DoString("done = 0 function OnLoaded() done = done + 1 end function Done() return done end");
+        bool finished = false;
+        GlobalEventDispatcher.CommonEvent2 fin = () => finished = true;
+        GlobalEventDispatcher.Instance.addEventListener(GlobalEvents.e_LoadSceneFinished, fin);
+        Assert.True(CGamePathFinder.InitMapDataPool());
+        GameSceneManager gsm = GameSceneManager.instance;
+        gsm.Init();
+
+        gsm.LoadScene("900", false, 0, lua.GetFunction("OnLoaded"));
+        ResTestData.Frames(2);
+        GlobalEventDispatcher.Instance.removeEventListener(GlobalEvents.e_LoadSceneFinished, fin);
+        Assert.True(finished);
+        Assert.Equal(1, lua.GetFunction("Done").Invoke<int>());
+        Assert.Equal(10, CGamePathFinder.GetMapWidth());
+
+        GameObject sun = new GameObject("sun");
+        sun.tag = "DirectionalLight";
+        Light light = sun.AddComponent<Light>();
+        gsm.SetSceneQuality(2);
+        ResTestData.Frames(1);
+        Assert.True(light.enabled);
+        Assert.Equal(LightShadows.Hard, light.shadows);
+        gsm.SetSceneQuality(0);
+        Assert.False(light.enabled);
+        gsm.SetSceneQuality(1);
+        Assert.True(light.enabled);
+        Assert.Equal(LightShadows.None, light.shadows);
+        gsm.ClearScene();
+    }
+}
