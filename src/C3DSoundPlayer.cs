@@ -11,7 +11,6 @@ public class C3DSoundPlayer : MonoBehaviour
     private AudioSource m_source;
     private Transform m_follow;
     private bool m_following;
-    private float m_maxDistance;
 
     public bool isPlaying
     {
@@ -22,9 +21,9 @@ public class C3DSoundPlayer : MonoBehaviour
     public void Init(int id, string path, Vector3 pos, float maxDistance, float volume)
     {
         this.id = id;
-        m_maxDistance = maxDistance;
         transform.position = pos;
         m_source = GetComponent<AudioSource>();
+        m_source.maxDistance = maxDistance;
         m_source.loop = false;
         m_source.volume = volume;
         m_source.clip = ResourcesManager.Instance.LoadResource<AudioClip>(path, C2DSoundPlayer.SoundExt);

@@ -40,23 +40,23 @@ public class SceneTests
         GlobalEventDispatcher.CommonEvent2 fin = () => finished = true;
         GlobalEventDispatcher.Instance.addEventListener(GlobalEvents.e_LoadSceneFinished, fin);
         Assert.True(CGamePathFinder.InitMapDataPool());
+        GameObject sun = new GameObject("sun");
+        sun.tag = "DirectionalLight";
+        GameObject.DontDestroyOnLoad(sun);
+        Light light = sun.AddComponent<Light>();
         GameSceneManager gsm = GameSceneManager.instance;
         gsm.Init();
+        gsm.SetSceneQuality(2);
 
         gsm.LoadScene("900", false, 0, lua.GetFunction("OnLoaded"));
-        ResTestData.Frames(2);
+        ResTestData.Frames(3);
         GlobalEventDispatcher.Instance.removeEventListener(GlobalEvents.e_LoadSceneFinished, fin);
         Assert.True(finished);
         Assert.Equal(1, lua.GetFunction("Done").Invoke<int>());
         Assert.Equal(10, CGamePathFinder.GetMapWidth());
-
-        GameObject sun = new GameObject("sun");
-        sun.tag = "DirectionalLight";
-        Light light = sun.AddComponent<Light>();
-        gsm.SetSceneQuality(2);
-        ResTestData.Frames(1);
         Assert.True(light.enabled);
         Assert.Equal(LightShadows.Hard, light.shadows);
+
         gsm.SetSceneQuality(0);
         Assert.False(light.enabled);
         gsm.SetSceneQuality(1);

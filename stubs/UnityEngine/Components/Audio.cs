@@ -25,6 +25,8 @@ namespace UnityEngine
 
 		public bool loop { get; set; }
 
+		public float maxDistance { get; set; } = 500f;
+
 		/// <summary>Seconds into the clip; while playing it advances with Time.time.</summary>
 		public float time
 		{
