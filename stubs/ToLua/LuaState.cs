@@ -92,6 +92,10 @@ return wrap, setmetatable({}, {__mode = 'v'}), traceback, index, newindex
             BeginClass(typeof(object), null);
             RegFunction("__tostring", ToLua.op_ToString);
             EndClass();
+            BeginClass(typeof(Delegate), typeof(object));
+            RegFunction("__call", ToLua.op_CallDelegate);
+            RegFunction("__tostring", ToLua.op_ToString);
+            EndClass();
             LuaDLL.lua_pop(L, 1);
         }
 

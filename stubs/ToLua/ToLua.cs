@@ -4,6 +4,8 @@
 // every other object is a userdata of its class (LuaState.PushObject).
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace LuaInterface
 {
@@ -19,6 +21,22 @@ namespace LuaInterface
         {
             object o = ToObject(L, 1);
             LuaDLL.lua_pushstring(L, o == null ? "null" : o.ToString());
+            return 1;
+        }
+
+        // __call of a C# delegate pushed to Lua: the arguments convert to its parameter types.
+        public static int op_CallDelegate(IntPtr L)
+        {
+            Delegate d = (Delegate)CheckObject(L, 1, typeof(Delegate));
+            MethodInfo invoke = d.GetType().GetMethod("Invoke");
+            ParameterInfo[] ps = invoke.GetParameters();
+            object[] args = new object[ps.Length];
+            for (int i = 0; i < ps.Length; i++) args[i] = CheckObject(L, i + 2, ps[i].ParameterType);
+            object r = null;
+            try { r = d.DynamicInvoke(args); }
+            catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            if (invoke.ReturnType == typeof(void)) return 0;
+            PushVariant(L, r);
             return 1;
         }
 
