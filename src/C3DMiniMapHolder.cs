@@ -2,7 +2,7 @@ using UnityEngine;
 using AssetBundleSystem;
 using FenreVio;
 
-public class C3DMiniMapHolder : FenreVio.IAsyncObject
+public class C3DMiniMapHolder : IAsyncObject
 {
     public GameObject icon = null;
 
@@ -62,9 +62,9 @@ public class C3DMiniMapHolder : FenreVio.IAsyncObject
             return false;
         }
 
-        AssetBundleSystem.AsyncLoadInfo ai = ResourcesManager.Instance.AsyncLoadGameObject(
+        AsyncLoadInfo ai = ResourcesManager.Instance.AsyncLoadGameObject(
                                                                                     iconPath, 
-                                                                                    AssetBundleSystem.LoadPriority.eLow, 
+                                                                                    LoadPriority.eLow, 
                                                                                     AssetBundleSystem.AssetBundleUnloadMode.Early,
                                                                                     false);
 

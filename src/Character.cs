@@ -1,6 +1,5 @@
 using UnityEngine;
 using FenreVio;
-using Debugger;
 using System.Collections.Generic;
 
 public static class CharacterConst

@@ -20,7 +20,7 @@ namespace FenreVio
 
     enum AnimEvent
     {
-        e_PlayAnim = 0,
+        e_AnimPlay = 0,
         e_AnimLoop,
         e_AnimStop,
     }

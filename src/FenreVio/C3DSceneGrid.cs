@@ -1,4 +1,3 @@
-using Engine.Utility;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -133,6 +132,7 @@ namespace FenreVio
 
         private void updateLuaVisableTab(SceneNodeComponent sn, bool add)
         {
+            visiter.OnVisable(sn.owner, add);
             if (_visableTable == null)
             {
                 return;

@@ -156,7 +156,7 @@ namespace FenreVio
             // deferred DelayInit runs initialisation once instead.
             if (m_uiModel != null && m_animIniter.CheckReady() && m_resLoader.CheckReady())
             {
-                m_delayTaskID = DelayTaskManager.instance.DoItDelay(DelayInit);
+                m_delayTaskID = DelayTaskManager.instance.DoItDelay(DelayInit, 1);
             }
         }
 

@@ -153,7 +153,7 @@ namespace FenreVio
 
             if (m_gameObj != null && m_animIniter.CheckReady() && m_resLoader.CheckReady())
             {
-                m_delayTaskID = DelayTaskManager.instance.DoItDelay(DelayInit);
+                m_delayTaskID = DelayTaskManager.instance.DoItDelay(DelayInit, 1);
             }
         }
 
@@ -330,7 +330,7 @@ namespace FenreVio
                 if (_cacheList[i].m_rider.isReady)
                 {
                     // Riders are bound with a -90 degree yaw offset relative to the mount point.
-                    m_BinderMgr.Bind(_cacheList[i].m_mount, _cacheList[i].m_rider, Vector3.zero, Quaternion.Euler(0, -90, 0));
+                    m_BinderMgr.Bind(_cacheList[i].m_mount, _cacheList[i].m_rider, Vector3.zero, Quaternion.Euler(0, -90, 0), 1f);
                     _cacheList[i].m_rider.OnRideStateChanged(true);
                     _cacheList.RemoveAt(i);
                 }

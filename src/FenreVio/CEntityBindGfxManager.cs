@@ -26,7 +26,7 @@ namespace FenreVio
 		/// </summary>
 		internal int BindGfx( string prefabPath, string mount, Vector3 offset, Vector3 rotation )
 		{
-			Transform transform = m_owner.GetMountPoint(mount);
+			Transform transform = m_owner.GetMountPoint(mount, 0);
 			if (transform == null)
 			{
 				return -1;

@@ -405,7 +405,7 @@ public class C3DCharacter : Entity
         }
         else
         {
-            m_resLoader.OnResLoaded(loadInfo);
+            m_resLoader.OnResLoaded(loadInfo, true);
         }
 
         // Init runs once the model, all clips and entity resources are present, whichever of them
@@ -492,10 +492,10 @@ public class C3DCharacter : Entity
                 // cache turn or replay.
                 if (isSkill || isBeControl)
                 {
-                    m_asm.SetState( CharStates.e_aim == m_stateCache ? CharStates.e_nomal_stand : CharStates.e_nomal_idle);
+                    m_asm.SetState( CharStates.e_aim == m_stateCache ? CharStates.e_aim : CharStates.e_idle);
                 }
                 else
-                    ToState(CharStates.e_aim == m_stateCache ? CharStates.e_nomal_stand : CharStates.e_nomal_idle);
+                    ToState(CharStates.e_aim == m_stateCache ? CharStates.e_aim : CharStates.e_idle);
                 LuaFunction callback = LuaCallBackHolder.GetFunction("RoleManager.MoveStopCallback");
                 if (callback != null)
                 {
@@ -653,8 +653,8 @@ public class C3DCharacter : Entity
             m_moveAgent.Stop();
             if(isReady && !m_BadResFlag)
                 ToState(CharStates.e_aim == m_stateCache 
-                        ? CharStates.e_nomal_stand 
-                        : CharStates.e_nomal_idle, ignoreCache);
+                        ? CharStates.e_aim 
+                        : CharStates.e_idle, ignoreCache);
         }
     }
     /// <summary>

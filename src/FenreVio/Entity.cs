@@ -4,7 +4,6 @@ using FenreVio.AnimSet;
 using System.Collections.Generic;
 using System;
 
-using logic;
 namespace FenreVio
 {
     /// <summary>

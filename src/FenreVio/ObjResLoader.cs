@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using AssetBundleSystem;
-using Assets.Scripts.ECWrapper;
 
 namespace FenreVio
 {
@@ -47,7 +46,7 @@ namespace FenreVio
                     if (mesh.m_refcount == 0)
                     {
                         mesh.m_state = LoadState.e_loading;
-                        AsyncLoadInfo meshArg = ResourcesManager.Instance.AsyncLoadResource<Mesh>(es.m_renderSt[i].m_meshPath, ".asset", AssetBundleSystem.LoadPriority.eHigh,
+                        AsyncLoadInfo meshArg = ResourcesManager.Instance.AsyncLoadResource<Mesh>(es.m_renderSt[i].m_meshPath, ".asset", LoadPriority.eHigh,
                            AssetBundleUnloadMode.Early);
                         loader.m_owner.WaitforResource(Singleton<AsyncObjectQueue>.instance, meshArg);
                     }
@@ -77,7 +76,7 @@ namespace FenreVio
                     if (mat.m_refcount == 0)
                     {
                         mat.m_state = LoadState.e_loading;
-                        AsyncLoadInfo matarg = ResourcesManager.Instance.AsyncLoadResource<Material>(es.m_renderSt[i].m_materialPath, ".mat", AssetBundleSystem.LoadPriority.eHigh,
+                        AsyncLoadInfo matarg = ResourcesManager.Instance.AsyncLoadResource<Material>(es.m_renderSt[i].m_materialPath, ".mat", LoadPriority.eHigh,
                            AssetBundleUnloadMode.Early);
                         loader.m_owner.WaitforResource(Singleton<AsyncObjectQueue>.instance, matarg);
                     }

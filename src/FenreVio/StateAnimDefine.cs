@@ -42,12 +42,6 @@ namespace FenreVio
         e_End,
     }
 
-    enum TaskType
-    {
-        noparam,
-        count
-    }
-
     enum AffectorType
     {
         none = 0,
