@@ -60,7 +60,7 @@ public class UIChatFormat : MonoBehaviour
         // from each line's right edge.
         isCreater = mLabelText.pivot == UIWidget.Pivot.TopRight;
 
-        float screenRady = Screen.width / Screen.height;
+        float screenRady = (float)Screen.width / Screen.height;
         float readyX = 1280 / (float)Screen.width;
         float readyY = 720 / (float)Screen.height;
 
