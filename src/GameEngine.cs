@@ -2,12 +2,7 @@ using LuaInterface;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Network;
-using StateMachine;
 using FenreVio;
-using FenreVio.Terrain;
-using FenreVio.AnimAbout;
-using FenreVio.MethodInfos;
 using FenreVio.AnimTimer;
 
 public class GameEngine

@@ -1,7 +1,6 @@
 using FenreVio;
 using UnityEngine;
 using LuaInterface;
-using SA.Common.Models;
 using Debug = UnityEngine.Debug;
 
 
