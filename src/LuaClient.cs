@@ -20,8 +20,8 @@ public class LuaClient
 		{
 			luaState = new LuaState();
 			LuaBinder.Bind(luaState);
-			// TODO: DelegateFactory.Init(); when DelegateFactory*.cs join the build.
-			// TODO: SysWarp.Bind(luaState); when SysWarp.cs joins the build.
+			DelegateFactory.Init();
+			SysWarp.Bind(luaState);
 			LuaFileUtils.pckLuaRoot = LuaConst.PckLuaDir;
 			luaState.DoFile("Main.lua");
 			LuaFunction main = luaState.GetFunction("Main");
