@@ -9,18 +9,18 @@ using Xunit;
 [Collection("AFileWrapper")]
 public class EntityTests
 {
-    static string DataFolder([CallerFilePath] string file = "")
+    static string Assets([CallerFilePath] string file = "")
     {
-        return Path.Combine(Path.GetDirectoryName(file), "../../Assets/StreamingAssets/data");
+        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "../../Assets"));
     }
 
     // A 64 x 64 scene (8 x 8 cells) with the hero prefab's clips registered and Lua running.
     static C3DObjectManager Scene()
     {
-        PlayerHost.Setup(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(Path.GetTempPath(), "entity-tests"));
+        PlayerHost.Setup(Assets(), Path.Combine(Path.GetTempPath(), "entity-tests"));
         AFileWrapper.exp_af_CloseAllFilePackages();
         AFileWrapper.exp_af_SetBaseDir(string.Empty);
-        AFileWrapper.exp_af_SetBackupBaseDir(DataFolder());
+        AFileWrapper.exp_af_SetBackupBaseDir(Path.Combine(Assets(), "StreamingAssets/data"));
         Assert.True(LuaClient.Instance.Init());
         ResourcesManager.Instance.Init();
         AnimDB.RegAnimationCluster(1, 1, 0, 0);
@@ -34,6 +34,7 @@ public class EntityTests
     {
         C3DObjectManager.Instance.ClearAll();
         C3DSceneGrid.instance.Clear();
+        LuaCallBackHolder.Release();
         LuaClient.Instance.Release();
     }
 
