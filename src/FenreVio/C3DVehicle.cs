@@ -280,8 +280,6 @@ namespace FenreVio
         public override void reset()
         {
             AllPassengerOff();
-            DestoryObject();
-            // DestoryObject runs after AllPassengerOff, so it finds no passengers left to unbind.
             m_stateCache = CharStates.e_begin;
             m_enableAnimEvt = false;
             System.Array.Clear(_stateAnimSets, 0, _stateAnimSets.Length);
