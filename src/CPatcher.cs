@@ -506,7 +506,9 @@ public partial class CPatcher
         {
             if (m_thread != null)
             {
-                m_thread.Abort();
+                // Thread.Abort is not supported on .NET; the cancel above ends the patcher's work,
+                // and Interrupt wakes the thread if it is blocked waiting on the main thread.
+                m_thread.Interrupt();
                 m_thread = null;
             }
         }
