@@ -23,11 +23,9 @@ public class CDataManager
 
     public void InitPaths()
     {
-        if (string.IsNullOrEmpty(OuterDataParentFullPath))
-        {
-            OuterDataParentFullPath = Application.persistentDataPath;
-        }
-        OuterDataFullPath = Path.Combine(OuterDataParentFullPath, "outerdata").Replace('\\', '/');
+        // The option (GameEntry) is kept as given, so each call without it follows persistentDataPath.
+        string parent = string.IsNullOrEmpty(OuterDataParentFullPath) ? Application.persistentDataPath : OuterDataParentFullPath;
+        OuterDataFullPath = Path.Combine(parent, "outerdata").Replace('\\', '/');
         InnerDataFullPath = Path.Combine(Application.streamingAssetsPath, InnerDataPath).Replace('\\', '/');
         ServerListPath = Path.Combine(OuterDataFullPath, "serverlist").Replace('\\', '/');
         Directory.CreateDirectory(OuterDataFullPath);

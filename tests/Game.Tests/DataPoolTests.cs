@@ -14,10 +14,15 @@ public class DataPoolTests : IDisposable
         f.MakePack(f.Inner, "datapool");
         Assert.True(PackFolders.Open("datapool", false));
         DataPoolMgr.Instance.isReadDPC = false;
+        // The test's own entry script, loose in the inner data's Lua root.
+        Directory.CreateDirectory(Path.Combine(f.Inner, "lua"));
+        File.WriteAllText(Path.Combine(f.Inner, "lua", "Main.lua"), "function Main() end");
+        Assert.True(LuaClient.Instance.Init());
     }
 
     public void Dispose()
     {
+        LuaClient.Instance.Release();
         DataPoolMgr.Instance.Release();
         f.Dispose();
     }
