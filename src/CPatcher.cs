@@ -506,7 +506,7 @@ public partial class CPatcher
         {
             if (m_thread != null)
             {
-                m_thread.Abort();
+                m_thread.Interrupt(); // Thread.Abort is not supported on .NET; the cancelled operation returns, a wait is interrupted
                 m_thread = null;
             }
         }

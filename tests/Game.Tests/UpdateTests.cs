@@ -51,6 +51,7 @@ public class UpdateTests : IDisposable
     {
         PlayerHost.Reset();
         PlayerHost.Setup(Path.Combine(Root, "Assets"), Path.Combine(Root, "persistent"));
+        GameEngine.Instance.Ep = new GameObject("entry").AddComponent<Runner>();
         if (Directory.Exists(Path.Combine(Root, "persistent/outerdata")))
             Directory.Delete(Path.Combine(Root, "persistent/outerdata"), true);
         GameEngine.Instance.DataMgr.InitPaths();
