@@ -85,6 +85,8 @@ public class ResourcesTests
         using (PackFolders f = new PackFolders())
         {
             string pck = ResTestData.BundlePack(f);
+            // CGame makes its loader on the engine's behaviour, which the player loop resets between tests.
+            CGame.Instance.abLoader = new AssetBundleLoader(new GameObject("ep").AddComponent<ResTestData.Ep>());
             Assert.True(CGame.Instance.abLoader.Init(Path.Combine(f.Outer, "package"), Path.Combine(f.Inner, "package"), ""));
             ResourcesManager rm = ResourcesManager.Instance;
             rm.useABResources = true;
@@ -100,6 +102,11 @@ public class ResourcesTests
             Texture stone = rm.LoadResource<Texture>("other/stone", ".png");
             Assert.Equal("stone", stone.name);
             Assert.True(ResTestData.IsClosed(pck, "other/stone.png.ab"));
+
+            AsyncLoadInfo early = rm.AsyncLoadGameObject("other/box", LoadPriority.eNormal);
+            ResTestData.Frames(8, Tick);
+            Assert.Equal("box", early.asset.name);
+            Assert.True(ResTestData.IsClosed(pck, "other/box.prefab.ab"));
             rm.useABResources = false;
         }
     }

@@ -1,4 +1,7 @@
+using System.IO;
+using System.Runtime.CompilerServices;
 using LuaInterface;
+using FenreVio;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -8,6 +11,8 @@ using Xunit;
 [Collection("Resources")]
 public class SceneTests
 {
+    static string LuaData([CallerFilePath] string file = "") => Path.Combine(Path.GetDirectoryName(file), "../../Assets/StreamingAssets/data");
+
     public SceneTests()
     {
         PlayerHost.Reset();
@@ -34,7 +39,12 @@ public class SceneTests
     [Fact]
     public void LoadsASceneAndItsMapAsyncWithTheCallbackThenSwitchesQuality()
     {
-        using LuaState lua = new LuaState();
+        // The scene grid fills the game's Lua tables once the scene is in, so the game's Lua runs as in CGame.
+        AFileWrapper.exp_af_CloseAllFilePackages();
+        AFileWrapper.exp_af_SetBaseDir(string.Empty);
+        AFileWrapper.exp_af_SetBackupBaseDir(LuaData());
+        Assert.True(LuaClient.Instance.Init());
+        LuaState lua = LuaClient.Instance.Lua;
         lua.DoString("done = 0 function OnLoaded() done = done + 1 end function Done() return done end");
         bool finished = false;
         GlobalEventDispatcher.CommonEvent2 fin = () => finished = true;
@@ -54,6 +64,7 @@ public class SceneTests
         Assert.True(finished);
         Assert.Equal(1, lua.GetFunction("Done").Invoke<int>());
         Assert.Equal(10, CGamePathFinder.GetMapWidth());
+        Assert.Equal((2, 1), (C3DSceneGrid.instance.CellNumW, C3DSceneGrid.instance.CellNumH));
         Assert.True(light.enabled);
         Assert.Equal(LightShadows.Hard, light.shadows);
 
@@ -63,5 +74,7 @@ public class SceneTests
         Assert.True(light.enabled);
         Assert.Equal(LightShadows.None, light.shadows);
         gsm.ClearScene();
+        Assert.False(C3DSceneGrid.instance.isReady);
+        LuaClient.Instance.Release();
     }
 }
