@@ -51,7 +51,10 @@ public static class AFileWrapper
         string folder = Encoding.UTF8.GetString(szFolder, 0, iFolderLen);
         Pack pack = OpenPack(s_baseDir, name, folder, false) ?? OpenPack(s_backupBaseDir, name, folder, true);
         if (pack != null)
+        {
             s_packs.Add(pack);
+            UnityEngine.Debug.Log("pack opened: " + pack.file);
+        }
         return pack != null;
     }
 
@@ -65,6 +68,7 @@ public static class AFileWrapper
 
     public static void exp_af_CloseAllFilePackages()
     {
+        UnityEngine.Debug.Log("packs closed");
         s_packs.Clear();
         s_backupPacks.Clear();
     }

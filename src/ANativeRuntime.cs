@@ -4,5 +4,6 @@ public static class ANativeRuntime
     public static void Init()
     {
         CppLog.SetCppLog();
+        UnityEngine.Debug.Log("engine: native runtime started");
     }
 }

@@ -57,6 +57,7 @@ public class AnimSetMgr
             set.sfx_list = set.sfx_list ?? new SfxData[0];
             anim_name_Dic[set.name] = set;
         }
+        Debug.Log(string.Format("anim sets loaded: {0}", anim_name_Dic.Count));
         return true;
     }
 

@@ -45,6 +45,7 @@ public class DataPool
             return false;
         bool ok = Parse(image.GetBuffer());
         image.Close();
+        Debug.Log(string.Format("data pool {0}: {1}", path, ok ? "loaded" : "bad"));
         return ok;
     }
 

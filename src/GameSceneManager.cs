@@ -18,6 +18,7 @@ public class GameSceneManager : Singleton<GameSceneManager>
     public void Init()
     {
         m_loader = new SceneLoader_LoadLevel();
+        UnityEngine.Debug.Log("GameSceneManager ready");
     }
 
     /// <summary>

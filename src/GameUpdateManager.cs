@@ -30,6 +30,7 @@ public class GameUpdateManager
         {
             stringTable.LoadText(stringtableAsset.text);
         }
+        Debug.Log(string.Format("update step: program update {0}, resource update {1}", noProgramUpdate ? "off" : "on", noResourceUpdate ? "off" : "on"));
         if (!noProgramUpdate)
         {
             CReturnTuple<ProgrameUpdateResult> programResult = new CReturnTuple<ProgrameUpdateResult>();

@@ -30,6 +30,7 @@ public class LuaClient
 			updateFunc = luaState.GetFunction("Update", false);
 			lateUpdateFunc = luaState.GetFunction("LateUpdate", false);
 			fixedUpdateFunc = luaState.GetFunction("FixedUpdate", false);
+			Debug.Log("Lua started");
 			return true;
 		}
 		catch (LuaException e)
@@ -76,5 +77,6 @@ public class LuaClient
 		updateFunc = lateUpdateFunc = fixedUpdateFunc = null;
 		luaState.Dispose();
 		luaState = null;
+		Debug.Log("Lua released");
 	}
 }

@@ -50,6 +50,7 @@ namespace FenreVio
         public void Init()
         {
             ClearAll();
+            Debug.Log("C3DObjectManager ready");
         }
 
         private Dictionary<long, Entity> TableOf(ObjectType ot)

@@ -39,6 +39,7 @@ public static class Program
             if (wait > 0)
                 Thread.Sleep(wait);
         }
+        UnityEngine.Debug.Log("player: quit");
         PlayerHost.Quit();
         return 0;
     }

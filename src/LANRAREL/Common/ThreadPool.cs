@@ -48,6 +48,7 @@ namespace LANRAREL.Common
                     t.Join();
             lock (tasks)
                 tasks.Clear();
+            UnityEngine.Debug.Log("network threads stopped");
         }
 
         private static void Work(int g)
