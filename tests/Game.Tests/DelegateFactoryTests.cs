@@ -2,6 +2,8 @@ using System;
 using LuaInterface;
 using Xunit;
 
+// LuaClient.Init (LuaTests) fills the same factory table.
+[Collection("AFileWrapper")]
 public class DelegateFactoryTests
 {
     [Fact]

@@ -2,11 +2,14 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using GameServer;
 using LANRAREL;
 using LANRAREL.Common;
 using LANRAREL.IO;
+using UnityEngine;
 using Xunit;
 
 public class MarshalTests
@@ -54,93 +57,124 @@ public class MarshalTests
     }
 }
 
-public class NetTests : IDisposable
+// The player loop's tests run alone: a booted game also holds the packs (AFileWrapper) and LuaClient.Instance.
+[CollectionDefinition("Player loop", DisableParallelization = true)]
+public class PlayerLoopCollection { }
+
+/// <summary>The game booted once, as the player does: GameEntry on a GameObject, run frame by frame until Lua is up.</summary>
+public class BootedGame : IDisposable
 {
-    class Client : IGameClient
+    public readonly List<string> log = new List<string>();
+    readonly string persistent = Path.Combine(Path.GetTempPath(), "net-tests-" + Guid.NewGuid().ToString("N"));
+
+    static string Repo([CallerFilePath] string file = "") => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
+
+    public BootedGame()
     {
-        public List<string> received = new List<string>();
-        public int authFailed, reloads, kickout = -1;
-        public void OnClientOutOfDate() { }
-        public void OnServerMaintaining(Octets info) { }
-        public void OnAuthFailed() { authFailed++; }
-        public void OnSendGameProtocolTimeout() { }
-        public void OnTimeoutClear() { }
-        public void OnKickout(int reason) { kickout = reason; }
-        public void DoReload() { reloads++; }
-        public void OnRecvGameProtocol(Octets p) { lock (received) received.Add(p.getString()); }
-        public Octets GetClientId() { return new Octets("1"); }
-        public Octets GetExeVer() { return new Octets("1.0"); }
-        public Octets GetResVer() { return new Octets("0.0.1"); }
-        public int GetLocalTime() { return (int)(GetLocalTimeInMicroSec() / 1000000); }
-        public long GetLocalTimeInMicroSec() { return (DateTime.UtcNow - DateTime.UnixEpoch).Ticks / 10; }
-        public string GetDeviceID() { return "device"; }
-        public int RandomInt() { return 4; }
+        PlayerHost.Reset();
+        PlayerHost.Setup(Path.Combine(Repo(), "Assets"), persistent);
+        Application.logMessageReceived += OnLog;
+        var entry = new GameObject("GameEntry").AddComponent<GameEntry>();
+        RunUntil(() => entry.deviceID != null);
     }
 
-    readonly Server server = new Server(new Settings { account = "test", password = "secret" });
-    readonly Client client = new Client();
-    Connection conn = Connection.GetInstance();
-
-    public NetTests()
+    void OnLog(string message, string stack, LogType type)
     {
-        ProtocolList.RegisterProtocols();
-        PollIO.Init();
+        lock (log) log.Add(message);
+    }
+
+    public bool Logged(string line)
+    {
+        lock (log) return log.Contains(line);
+    }
+
+    public void RunUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 500 && !done(); i++)
+        {
+            PlayerHost.RunFrame(0.02f);
+            Thread.Sleep(10);
+        }
+        Assert.True(done());
+    }
+
+    public void Dispose()
+    {
+        PlayerHost.Quit();
+        Application.logMessageReceived -= OnLog;
+        PlayerHost.Reset();
+        Directory.Delete(persistent, true);
+    }
+}
+
+[Collection("Player loop")]
+public class NetTests : IClassFixture<BootedGame>, IDisposable
+{
+    readonly Server server = new Server(new Settings { account = "test", password = "secret" });
+    readonly BootedGame game;
+
+    public NetTests(BootedGame game)
+    {
+        this.game = game;
+        lock (game.log) game.log.Clear();
         server.Start();
     }
 
     public void Dispose()
     {
-        conn.Close();
+        CGame.Instance.GameSession.Close();
         server.Stop();
     }
 
-    static void WaitFor(Func<bool> done)
-    {
-        for (int i = 0; i < 500 && !done(); i++)
-            Thread.Sleep(20);
-        Assert.True(done());
-    }
-
+    // As the game's scripts do: InitNetwork names the server and the account, then the session logs in.
     void Login(string password)
     {
-        conn.Open(client, "127.0.0.1", (ushort)server.GatePort, "test", password, "127.0.0.1", (ushort)server.StatusPort);
+        LuaClient.Instance.Lua.DoString(string.Format(@"
+            function InitNetwork()
+              NetConnectionInfo = {{ ip = '127.0.0.1', port = {0}, statusdIP = '127.0.0.1', statusdPort = {1}, username = 'test', password = '{2}' }}
+            end
+            function DeserializeAndProcessCommand(self, data) print('received ' .. data) end", server.GatePort, server.StatusPort, password));
+        Assert.True(CGame.Instance.GameSession.Init());
     }
 
     void Send(string s)
     {
-        conn.SendGameProtocol(new Octets(s), new LongVector(), new LongVector());
+        LuaClient.Instance.Lua.DoString(string.Format("sys.SendGameProtocol('{0}', {1})", s, s.Length));
     }
 
     [Fact]
-    public void LogsInEchoesAGameProtocolAndIsKickedOut()
+    public void LogsInFromLuaEchoesAGameProtocolAndIsKickedOut()
     {
         Login("secret");
-        WaitFor(() => conn.IsEstablished() && client.reloads == 1);
+        game.RunUntil(() => game.Logged("NetworkCmdEventMgr.ServerFunc(1)") && game.Logged("NetworkCmdEventMgr.Reload()"));
         Send("hello");
-        WaitFor(() => client.received.Contains("hello"));
+        game.RunUntil(() => game.Logged("received hello"));
         server.Kickout(5);
-        WaitFor(() => client.kickout == 5);
-        Assert.False(conn.IsOpened());
+        game.RunUntil(() => game.Logged("NetworkCmdEventMgr.ServerKickOut(5)"));
+        Assert.False(Connection.GetInstance().IsOpened());
     }
 
     [Fact]
     public void ResendsWhatWasLostWhenTheLinkDropped()
     {
         Login("secret");
-        WaitFor(() => conn.IsEstablished());
+        game.RunUntil(() => game.Logged("NetworkCmdEventMgr.ServerFunc(1)"));
         server.DropNextGameProtocol = true;
         Send("lost once");
-        WaitFor(() => client.received.Count == 1);
-        Assert.Equal("lost once", client.received[0]);
-        Assert.Equal(1, client.reloads);
+        game.RunUntil(() => game.Logged("received lost once"));
+        lock (game.log)
+        {
+            Assert.Single(game.log, l => l.StartsWith("received"));
+            Assert.Single(game.log, "NetworkCmdEventMgr.ServerFunc(1)");
+        }
     }
 
     [Fact]
     public void AWrongPasswordEndsInAuthFailed()
     {
         Login("guess");
-        WaitFor(() => client.authFailed == 1);
-        Assert.False(conn.IsOpened());
-        Assert.Equal(0, client.reloads);
+        game.RunUntil(() => game.Logged("NetworkCmdEventMgr.AuthFailed()"));
+        Assert.False(Connection.GetInstance().IsOpened());
+        Assert.False(game.Logged("NetworkCmdEventMgr.ServerFunc(1)"));
     }
 }

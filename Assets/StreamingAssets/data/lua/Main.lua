@@ -16,9 +16,10 @@ Main = logged('Main')
 BeginLuaProfiler = logged('BeginLuaProfiler')
 
 -- CGameSession: InitNetwork fills NetConnectionInfo, read right after: the gate and status
--- servers of stubs/GameServer (settings.json) on this machine.
+-- servers and the account of stubs/GameServer (settings.json) on this machine.
 InitNetwork = logged('InitNetwork')
-NetConnectionInfo = { ip = '127.0.0.1', port = 29000, statusdIP = '127.0.0.1', statusdPort = 29002 }
+NetConnectionInfo = { ip = '127.0.0.1', port = 29000, statusdIP = '127.0.0.1', statusdPort = 29002,
+                      username = 'test', password = 'test' }
 
 -- CGameSession.Tick: (nil, message bytes) for each received protocol
 function DeserializeAndProcessCommand(self, data)
