@@ -57,10 +57,6 @@ public class MarshalTests
     }
 }
 
-// The player loop's tests run alone: a booted game also holds the packs (AFileWrapper) and LuaClient.Instance.
-[CollectionDefinition("Player loop", DisableParallelization = true)]
-public class PlayerLoopCollection { }
-
 /// <summary>The game booted once, as the player does: GameEntry on a GameObject, run frame by frame until Lua is up.</summary>
 public class BootedGame : IDisposable
 {
