@@ -39,6 +39,16 @@ public class AFileImage
         return nReadLength > 0;
     }
 
+    /// <summary>Moves the read position (AFileBase.Seek); false when it would leave the file.</summary>
+    public bool Seek(long lOffset, SeekOrigin origin)
+    {
+        long pos = lOffset + (origin == SeekOrigin.Begin ? 0 : origin == SeekOrigin.Current ? m_pos : m_buffer.Length);
+        if (pos < 0 || pos > m_buffer.Length)
+            return false;
+        m_pos = (int)pos;
+        return true;
+    }
+
     public byte[] GetBuffer()
     {
         return m_buffer;

@@ -83,7 +83,7 @@ public static class CFileSystem
     {
         ClearDir(strDirFullPath, delegate(string strFullPath, bool bDir)
         {
-            return bDir == bSubDir && Path.GetFileName(strFullPath) == strSubName;
+            return !(bDir == bSubDir && Path.GetFileName(strFullPath) == strSubName);
         });
     }
 
@@ -221,7 +221,7 @@ public static class CFileSystem
             {
                 buffer = new byte[dataIdx.Len];
                 int num;
-                if (!image.Read(buffer, dataIdx.Pos, dataIdx.Len, out num) || num != dataIdx.Len)
+                if (!image.Seek(dataIdx.Pos, SeekOrigin.Begin) || !image.Read(buffer, 0, dataIdx.Len, out num) || num != dataIdx.Len)
                 {
                     CLog.LogFormat(e_LogLevel.Warning, null, "Failed to read file: {0}", new object[] { strPath });
                     buffer = null;

@@ -7,7 +7,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material[] m_materials = new Material[0];
-		bool m_instanced;
 
 		public bool enabled { get; set; } = true;
 
@@ -21,37 +20,34 @@ namespace UnityEngine
 				if (m_materials.Length == 0)
 					m_materials = new Material[1];
 				m_materials[0] = value;
-				m_instanced = false;
 			}
 		}
 
 		public Material[] sharedMaterials
 		{
 			get => (Material[])m_materials.Clone();
-			set { m_materials = (Material[])value.Clone(); m_instanced = false; }
+			set => m_materials = (Material[])value.Clone();
 		}
 
-		/// <summary>The renderer's own copies of its shared materials, made on first use as Unity does.</summary>
+		/// <summary>The renderer's own copies of its materials, made on first read as Unity does: a material
+		/// that this renderer did not copy (one assigned, shared or another renderer's) is copied then.</summary>
 		public Material material
 		{
 			get { Instance(); return sharedMaterial; }
-			set { sharedMaterial = value; m_instanced = true; }
+			set => sharedMaterial = value;
 		}
 
 		public Material[] materials
 		{
 			get { Instance(); return sharedMaterials; }
-			set { sharedMaterials = value; m_instanced = true; }
+			set => sharedMaterials = value;
 		}
 
 		void Instance()
 		{
-			if (m_instanced)
-				return;
 			for (int i = 0; i < m_materials.Length; i++)
-				if (m_materials[i] != null)
-					m_materials[i] = new Material(m_materials[i]) { name = m_materials[i].name + " (Instance)" };
-			m_instanced = true;
+				if (m_materials[i] != null && m_materials[i].m_owner != this)
+					m_materials[i] = new Material(m_materials[i]) { name = m_materials[i].name + " (Instance)", m_owner = this };
 		}
 	}
 
@@ -96,6 +92,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, object> m_props;
+		internal Renderer m_owner;
 
 		public Material(Shader shader) { this.shader = shader; m_props = new Dictionary<string, object>(); }
 
