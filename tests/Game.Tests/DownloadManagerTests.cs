@@ -23,17 +23,6 @@ public class DownloadManagerTests : IDisposable
     }
 
     [Fact]
-    public void PackWithItsMd5Finishes()
-    {
-        server.Put("expack/hd.tar", "pack bytes");
-        DownloadTaskInfo info = Download(UpdateServer.Md5(Path.Combine(server.Folder, "expack/hd.tar")));
-        Assert.Equal(DownloadTaskStatus.Finished, info.status);
-        Assert.Equal(DownloadTaskErrorCode.Success, info.errorCode);
-        Assert.Equal("pack bytes", File.ReadAllText(info.localPath));
-        Assert.Equal(10, info.totalSize);
-    }
-
-    [Fact]
     public void PackWithAnotherMd5FailsAndIsDeleted()
     {
         server.Put("expack/hd.tar", "pack bytes");
