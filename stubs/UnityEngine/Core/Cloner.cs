@@ -1,4 +1,4 @@
-// Object.Instantiate's copy of a GameObject hierarchy (no Unity API): components and their serialized fields, with
+// Part of the UnityEngine stand-in: Object.Instantiate's copy of a GameObject hierarchy (no Unity API): components and their serialized fields, with
 // references to objects inside the copied hierarchy pointed at their copies.
 using System;
 using System.Collections;
