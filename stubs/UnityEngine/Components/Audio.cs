@@ -42,12 +42,6 @@ namespace UnityEngine
 			m_playing = true;
 		}
 
-		public void Pause()
-		{
-			time = time;
-			m_playing = false;
-		}
-
 		public void Stop()
 		{
 			m_playing = false;

@@ -8,8 +8,6 @@ namespace UnityEngine
 	{
 		Material[] m_materials = new Material[0];
 
-		public bool enabled { get; set; } = true;
-
 		public LightProbeUsage lightProbeUsage { get; set; } = LightProbeUsage.BlendProbes;
 
 		public Material sharedMaterial
@@ -157,7 +155,6 @@ namespace UnityEngine.Rendering
 	public enum LightProbeUsage
 	{
 		Off = 0,
-		BlendProbes = 1,
-		UseProxyVolume = 2
+		BlendProbes = 1
 	}
 }

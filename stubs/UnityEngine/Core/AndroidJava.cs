@@ -5,13 +5,11 @@ namespace UnityEngine
 {
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) => throw NoJava(className);
 		internal AndroidJavaObject() { }
 
 		internal static Exception NoJava(string name) => new InvalidOperationException("AndroidJavaObject: no Java VM on this platform (" + name + ")");
 
 		public T Call<T>(string methodName, params object[] args) => throw NoJava(methodName);
-		public void Call(string methodName, params object[] args) => throw NoJava(methodName);
 		public T CallStatic<T>(string methodName, params object[] args) => throw NoJava(methodName);
 		public void CallStatic(string methodName, params object[] args) => throw NoJava(methodName);
 		public T GetStatic<T>(string fieldName) => throw NoJava(fieldName);

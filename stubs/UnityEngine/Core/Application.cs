@@ -9,8 +9,8 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-		LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
+		OSXEditor = 0, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
+		LinuxPlayer = 13, LinuxEditor = 16
 	}
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage
@@ -35,22 +35,9 @@ namespace UnityEngine
 		public static string dataPath { get; internal set; } = Path.GetFullPath("Assets");
 		public static string streamingAssetsPath { get; internal set; } = Path.GetFullPath("Assets/StreamingAssets");
 		public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "game-persistent");
-		public static string temporaryCachePath => Path.Combine(Path.GetTempPath(), "game-cache");
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-		public static bool isEditor => false;
-		public static bool isPlaying => true;
-		public static bool isMobilePlatform => false;
-		public static bool isConsolePlatform => false;
-		public static bool isFocused => true;
 		public static string version { get; internal set; } = "1.0";
-		public static string unityVersion => "5.6.0f1";
-		public static string productName => "Game";
-		public static string companyName => "";
 		public static string identifier => "com.game.client";
-		public static string bundleIdentifier => identifier;
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
 
 		public static NetworkReachability internetReachability =>
 			NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up || n.NetworkInterfaceType == NetworkInterfaceType.Loopback)
@@ -72,17 +59,13 @@ namespace UnityEngine
 		// no browser here: the URL goes to the log
 		public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
 
-		public static void RegisterLogCallback(LogCallback handler) => s_legacyHandler = handler;
-		public static void RegisterLogCallbackThreaded(LogCallback handler) => s_legacyHandler = handler;
-
 		internal static void RaiseLog(string condition, string stackTrace, LogType type)
 		{
 			s_legacyHandler?.Invoke(condition, stackTrace, type);
 			logMessageReceived?.Invoke(condition, stackTrace, type);
 			logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
 		}
-		internal static void RaiseLowMemory() => lowMemory?.Invoke();
 	}
 
-	public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+	public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2 }
 }

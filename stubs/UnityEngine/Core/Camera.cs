@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, Color = 2 }
 
 	public class Camera : Behaviour
 	{
@@ -25,12 +25,9 @@ namespace UnityEngine
 		// per-layer cull distance, 0 = the far clip plane
 		public float[] layerCullDistances { get => (float[])m_layerCull.Clone(); set => Array.Copy(value, m_layerCull, Math.Min(32, value.Length)); }
 		readonly float[] m_layerCull = new float[32];
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		// viewport rectangle, 0..1 of the screen
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
-		public int pixelWidth => (int)pixelRect.width;
-		public int pixelHeight => (int)pixelRect.height;
 		public float aspect => pixelRect.height > 0f ? pixelRect.width / pixelRect.height : 1f;
 
 		// enabled camera tagged MainCamera
@@ -43,14 +40,10 @@ namespace UnityEngine
 			}
 		}
 		public static Camera[] allCameras { get { s_cameras.RemoveAll(c => c.m_destroyed); return s_cameras.FindAll(c => c.m_on).ToArray(); } }
-		public static int allCamerasCount => allCameras.Length;
 
 		// camera space looks down -z (as Unity's view matrix)
 		public Matrix4x4 worldToCameraMatrix => Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse;
 		public Matrix4x4 cameraToWorldMatrix => worldToCameraMatrix.inverse;
-		public Matrix4x4 projectionMatrix => orthographic
-			? Matrix4x4.Ortho(-orthographicSize * aspect, orthographicSize * aspect, -orthographicSize, orthographicSize, nearClipPlane, farClipPlane)
-			: Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
 
 		// viewport x, y in 0..1 and z = distance in front of the camera
 		public Vector3 WorldToViewportPoint(Vector3 position)

@@ -17,29 +17,16 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) => m_go.GetComponent(type);
 		public T GetComponent<T>() => m_go.GetComponent<T>();
-		public Component GetComponent(string type) => m_go.GetComponent(type);
-		public Component[] GetComponents(Type type) => m_go.GetComponents(type);
 		public T[] GetComponents<T>() => m_go.GetComponents<T>();
-		public void GetComponents<T>(List<T> results) => m_go.GetComponents(results);
-		public Component GetComponentInChildren(Type t) => m_go.GetComponentInChildren(t);
-		public Component GetComponentInChildren(Type t, bool includeInactive) => m_go.GetComponentInChildren(t, includeInactive);
 		public T GetComponentInChildren<T>() => m_go.GetComponentInChildren<T>();
-		public T GetComponentInChildren<T>(bool includeInactive) => m_go.GetComponentInChildren<T>(includeInactive);
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) => m_go.GetComponentsInChildren(t, includeInactive);
 		public T[] GetComponentsInChildren<T>() => m_go.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => m_go.GetComponentsInChildren<T>(includeInactive);
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) => m_go.GetComponentsInChildren(includeInactive, result);
-		public void GetComponentsInChildren<T>(List<T> results) => m_go.GetComponentsInChildren(results);
-		public Component GetComponentInParent(Type t) => m_go.GetComponentInParent(t);
 		public T GetComponentInParent<T>() => m_go.GetComponentInParent<T>();
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_go.GetComponentsInParent<T>(includeInactive);
 
 		public void SendMessage(string methodName) => m_go.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => m_go.SendMessage(methodName, value);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => m_go.SendMessage(methodName, value, options);
 		public void SendMessage(string methodName, SendMessageOptions options) => m_go.SendMessage(methodName, options);
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_go.BroadcastMessage(methodName, parameter, options);
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_go.SendMessageUpwards(methodName, value, options);
 
 		internal override Object CloneObject() => throw new InvalidOperationException();
 
@@ -64,7 +51,6 @@ namespace UnityEngine
 			get => m_enabled;
 			set { if (m_enabled == value) return; m_enabled = value; RefreshState(); }
 		}
-		public bool isActiveAndEnabled => m_on;
 
 		// bring the behaviour in line with enabled and its GameObject's active state (Awake/OnEnable/OnDisable)
 		internal void RefreshState()

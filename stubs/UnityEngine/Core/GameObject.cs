@@ -22,7 +22,6 @@ namespace UnityEngine
 			if (components != null)
 				foreach (Type t in components) AddComponent(t);
 		}
-		internal GameObject(string name, bool noTransform) { SetName(name); }
 
 		void Init(string name)
 		{

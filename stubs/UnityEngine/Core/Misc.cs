@@ -11,7 +11,7 @@ namespace UnityEngine
 	}
 
 	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill }
 
 	public class Handheld
 	{

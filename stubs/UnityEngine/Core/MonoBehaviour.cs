@@ -9,12 +9,9 @@ namespace UnityEngine
 	{
 		internal bool m_awoken, m_started;
 
-		public bool useGUILayout { get; set; } = true;
 		public static void print(object message) => Debug.Log(message);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine, null);
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			MethodInfo m = PlayerLoop.FindMethod(GetType(), methodName);
@@ -35,16 +32,9 @@ namespace UnityEngine
 			c.Step();
 			return c;
 		}
-		public void StopCoroutine(IEnumerator routine) => PlayerLoop.StopCoroutines(c => c.m_owner == this && c.m_routine == routine);
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-		public void StopCoroutine(string methodName) => PlayerLoop.StopCoroutines(c => c.m_owner == this && c.m_methodName == methodName);
 		public void StopAllCoroutines() => PlayerLoop.StopCoroutines(c => c.m_owner == this);
 
 		public void Invoke(string methodName, float time) => PlayerLoop.AddInvoke(this, methodName, time, -1f);
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
 		public void CancelInvoke() => PlayerLoop.s_invokes.RemoveAll(i => i.owner == this);
-		public void CancelInvoke(string methodName) => PlayerLoop.s_invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-		public bool IsInvoking() => PlayerLoop.s_invokes.Exists(i => i.owner == this);
-		public bool IsInvoking(string methodName) => PlayerLoop.s_invokes.Exists(i => i.owner == this && i.method == methodName);
 	}
 }

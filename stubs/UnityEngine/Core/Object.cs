@@ -7,8 +7,8 @@ namespace UnityEngine
 	[Flags]
 	public enum HideFlags
 	{
-		None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8,
-		DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
+		None = 0,
+		HideAndDontSave = 61
 	}
 
 	public class Object
@@ -23,7 +23,6 @@ namespace UnityEngine
 		internal virtual void SetName(string value) { m_name = value; }
 		public HideFlags hideFlags { get; set; }
 
-		public int GetInstanceID() => m_id;
 		public override int GetHashCode() => m_id;
 		public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
 		public override string ToString() => IsNull(this) ? "null" : name + " (" + GetType().FullName + ")";
@@ -42,7 +41,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) PlayerLoop.QueueDestroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) obj.DestroyNow(); }
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
-		public static void DestroyObject(Object obj) => Destroy(obj);
 		internal virtual void DestroyNow() { m_destroyed = true; }
 
 		public static void DontDestroyOnLoad(Object target)
@@ -68,10 +66,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate(original, null, true, position, rotation);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Instantiate(original, parent, true, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
 		static Object Instantiate(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
 		{

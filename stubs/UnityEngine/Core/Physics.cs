@@ -24,17 +24,6 @@ namespace UnityEngine
 			s_layers.Add(layerName);
 			return s_layers.Count - 1;
 		}
-		public static string LayerToName(int layer) => layer >= 0 && layer < s_layers.Count ? s_layers[layer] ?? "" : "";
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames)
-			{
-				int l = NameToLayer(n);
-				if (l >= 0) mask |= 1 << l;
-			}
-			return mask;
-		}
 	}
 
 	public struct RaycastHit
@@ -44,7 +33,6 @@ namespace UnityEngine
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
 		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody rigidbody => null;
 	}
 
 	// no rigid bodies are simulated; the type is named by RaycastHit
@@ -57,29 +45,9 @@ namespace UnityEngine
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public Vector3 size { get; set; } = Vector3.one;
-
-		// world box around the eight transformed corners
-		public override Bounds bounds
-		{
-			get
-			{
-				Matrix4x4 m = transform.localToWorldMatrix;
-				var b = new Bounds(m.MultiplyPoint3x4(center), Vector3.zero);
-				for (int i = 0; i < 8; i++)
-					b.Encapsulate(m.MultiplyPoint3x4(center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) * 2 - 1, (i & 2) - 1, (i & 4) / 2 - 1))));
-				return b;
-			}
-		}
-	}
-
 	public class Physics
 	{
 		public const int DefaultRaycastLayers = ~4;
-		public const int IgnoreRaycastLayer = 4;
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);

@@ -16,13 +16,6 @@ namespace UnityEngine
 
 		public static bool QuitRequested => PlayerLoop.s_quitRequested;
 
-		// the application pauses or resumes (OnApplicationFocus, then OnApplicationPause, to every live behaviour)
-		public static void Pause(bool paused)
-		{
-			PlayerLoop.Broadcast("OnApplicationFocus", !paused);
-			PlayerLoop.Broadcast("OnApplicationPause", paused);
-		}
-
 		// the player quits: OnApplicationQuit to every live behaviour
 		public static void Quit()
 		{

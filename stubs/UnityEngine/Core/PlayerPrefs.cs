@@ -46,16 +46,6 @@ namespace UnityEngine
 			return b.ToString();
 		}
 
-		public static void SetInt(string key, int value) { Prefs[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { Prefs[key] = value; Save(); }
-		public static void SetString(string key, string value) { Prefs[key] = value ?? ""; Save(); }
-		public static int GetInt(string key, int defaultValue = 0) => Prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => Prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		public static bool HasKey(string key) => Prefs.ContainsKey(key);
-		public static void DeleteKey(string key) { Prefs.Remove(key); Save(); }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
-
 		public static void Save()
 		{
 			var sb = new StringBuilder();

@@ -5,7 +5,7 @@ using System;
 namespace UnityEngine
 {
 	public enum ShadowQuality { Disable, HardOnly, All }
-	public enum ShadowResolution { Low, Medium, High, VeryHigh }
+	public enum ShadowResolution { Low, Medium, High }
 	public enum ShadowProjection { CloseFit, StableFit }
 	public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
 
@@ -55,14 +55,12 @@ namespace UnityEngine.Rendering
 {
 	public enum GraphicsDeviceType
 	{
-		OpenGL2 = 0, Direct3D9 = 1, Direct3D11 = 2, PlayStation3 = 3, Null = 4, Xbox360 = 6, OpenGLES2 = 8, OpenGLES3 = 11,
-		PlayStationVita = 12, PlayStation4 = 13, XboxOne = 14, PlayStationMobile = 15, Metal = 16, OpenGLCore = 17,
-		Direct3D12 = 18, N3DS = 19, Vulkan = 21
+		Null = 4
 	}
 	public enum BlendMode
 	{
 		Zero, One, DstColor, SrcColor, OneMinusDstColor, SrcAlpha, OneMinusSrcColor, DstAlpha, OneMinusDstAlpha,
-		SrcAlphaSaturate, OneMinusSrcAlpha
+		SrcAlphaSaturate
 	}
-	public enum CullMode { Off, Front, Back }
+	public enum CullMode { Off, Front }
 }

@@ -11,18 +11,13 @@ namespace UnityEngine
 
 		public static float deltaTime => s_inFixedStep ? fixedDeltaTime : s_deltaTime;
 		public static float unscaledDeltaTime => s_unscaledDeltaTime;
-		public static float smoothDeltaTime => s_deltaTime;
 		public static float time => s_time;
 		public static float unscaledTime => s_unscaledTime;
-		public static float fixedTime => s_fixedTime;
-		public static float timeSinceLevelLoad => s_time - s_levelLoadTime;
 		public static float realtimeSinceStartup => (float)s_clock.Elapsed.TotalSeconds;
 		public static int frameCount { get; private set; }
-		public static int renderedFrameCount => frameCount;
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float maximumDeltaTime { get; set; } = 1f / 3f;
-		public static int captureFramerate { get; set; }
 
 		internal static void BeginFrame(float dt)
 		{

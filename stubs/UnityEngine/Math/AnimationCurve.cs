@@ -24,11 +24,6 @@ namespace UnityEngine
 			Array.Sort(m_keys, (a, b) => a.time.CompareTo(b.time));
 		}
 
-		public Keyframe[] keys { get => (Keyframe[])m_keys.Clone(); set => m_keys = new AnimationCurve(value).m_keys; }
-		public int length => m_keys.Length;
-		public Keyframe this[int index] => m_keys[index];
-
-		public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
 		public int AddKey(Keyframe key)
 		{
 			var list = new System.Collections.Generic.List<Keyframe>(m_keys) { key };
@@ -50,13 +45,5 @@ namespace UnityEngine
 			return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * dt * a.outTangent
 				+ (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * dt * b.inTangent;
 		}
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float s = (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, s), new Keyframe(timeEnd, valueEnd, s, 0f));
-		}
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
-			new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
 	}
 }

@@ -5,8 +5,6 @@ namespace UnityEngine
 	{
 		static System.Random s_rng = new System.Random();
 
-		public static void InitState(int seed) => s_rng = new System.Random(seed);
-
 		// [0, 1] inclusive
 		public static float value => (float)(s_rng.Next(0, 16777217) / 16777216.0);
 		// min inclusive, max exclusive (max when min >= max)
@@ -23,14 +21,5 @@ namespace UnityEngine
 			}
 		}
 		public static Vector3 insideUnitSphere => onUnitSphere * Mathf.Pow(value, 1f / 3f);
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				float a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value);
-				return new Vector2(r * Mathf.Cos(a), r * Mathf.Sin(a));
-			}
-		}
-		public static Quaternion rotation => Quaternion.AngleAxis(Range(0f, 360f), onUnitSphere);
 	}
 }
