@@ -115,11 +115,6 @@ public class UIInput : MonoBehaviour
         }
     }
 
-    public void Submit()
-    {
-        Run(onSubmit);
-    }
-
     private void Run(List<EventDelegate> list)
     {
         UIInput before = current;

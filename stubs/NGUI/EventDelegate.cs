@@ -13,12 +13,6 @@ public class EventDelegate
 
     public EventDelegate(Callback call) { mCallback = call; }
 
-    public EventDelegate(MonoBehaviour target, string methodName)
-    {
-        this.target = target;
-        this.methodName = methodName;
-    }
-
     /// <summary>Calls the target; false when there is nothing to call.</summary>
     public bool Execute()
     {

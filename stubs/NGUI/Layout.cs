@@ -6,7 +6,7 @@ using UnityEngine;
 public class UIGrid : MonoBehaviour
 {
     public delegate void OnReposition();
-    public enum Arrangement { Horizontal, Vertical }
+    public enum Arrangement { Horizontal }
 
     public Arrangement arrangement = Arrangement.Horizontal;
     // cells per line; 0 puts all children on one line
@@ -43,7 +43,7 @@ public class UIGrid : MonoBehaviour
 public class UITable : MonoBehaviour
 {
     public delegate void OnReposition();
-    public enum Direction { Down, Up }
+    public enum Direction { Down }
 
     // children per row; 0 puts all children on one row
     public int columns;

@@ -39,12 +39,6 @@ public static class Localization
         return key != null && mDictionary.TryGetValue(key, out val) ? val : key;
     }
 
-    public static bool Exists(string key)
-    {
-        if (mLanguage == null) language = "English";
-        return key != null && mDictionary.ContainsKey(key);
-    }
-
     private static void Load(string lang)
     {
         mDictionary.Clear();

@@ -38,8 +38,6 @@ public class UICamera : MonoBehaviour
 
     public class Touch
     {
-        public int fingerId;
-        public Vector2 position;
     }
 
     public static Camera currentCamera;
@@ -59,19 +57,6 @@ public class UICamera : MonoBehaviour
     private static GameObject mSelected;
 
     public Camera cachedCamera { get { return GetComponent<Camera>(); } }
-
-    public static GameObject hoveredObject
-    {
-        get { return mHover; }
-        set
-        {
-            if (mHover == value) return;
-            GameObject old = mHover;
-            mHover = value;
-            if (old != null) Raise(old, "OnHover", false);
-            if (value != null) Raise(value, "OnHover", true);
-        }
-    }
 
     public static GameObject selectedObject
     {

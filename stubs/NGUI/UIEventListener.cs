@@ -10,7 +10,6 @@ public class UIEventListener : MonoBehaviour
     public delegate void ObjectDelegate(GameObject go, GameObject obj);
     public delegate void KeyCodeDelegate(GameObject go, KeyCode key);
 
-    public object parameter;
     public VoidDelegate onClick;
     public BoolDelegate onHover;
     public BoolDelegate onPress;

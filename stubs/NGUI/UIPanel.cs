@@ -9,7 +9,6 @@ public class UIPanel : UIRect
     public delegate Material OnCreateMaterial(UIWidget widget, Material mat);
 
     public OnClippingMoved onClipMove;
-    public int depth;
     // centre x, y and size w, h in the panel's space; a zero size clips to the screen
     public Vector4 baseClipRegion;
     private float mAlpha = 1f;

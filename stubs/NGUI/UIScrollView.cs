@@ -6,7 +6,7 @@ using UnityEngine;
 public class UIScrollView : MonoBehaviour
 {
     public delegate void OnDragNotification();
-    public enum Movement { Horizontal, Vertical, Unrestricted }
+    public enum Movement { Horizontal, Vertical }
 
     public Movement movement = Movement.Horizontal;
     public OnDragNotification onDragStarted;
@@ -20,35 +20,6 @@ public class UIScrollView : MonoBehaviour
         transform.localPosition += relative;
         UIPanel panel = GetComponent<UIPanel>();
         if (panel != null) panel.clipOffset -= new Vector2(relative.x, relative.y);
-    }
-
-    public void Press(bool pressed)
-    {
-        mPressed = pressed;
-        if (pressed || !mDragStarted) return;
-        mDragStarted = false;
-        if (onDragFinished != null) onDragFinished();
-    }
-
-    /// <summary>Follows UICamera's current touch delta along the allowed movement.</summary>
-    public void Drag()
-    {
-        if (!mPressed) return;
-        if (!mDragStarted)
-        {
-            mDragStarted = true;
-            if (onDragStarted != null) onDragStarted();
-        }
-        Vector3 d = UICamera.currentTouch.delta;
-        Camera cam = UICamera.currentCamera;
-        if (cam != null && transform.parent != null)
-        {
-            Vector3 p = UICamera.currentTouch.pos;
-            d = transform.parent.InverseTransformVector(cam.ScreenToWorldPoint(p) - cam.ScreenToWorldPoint(p - d));
-        }
-        if (movement == Movement.Horizontal) d.y = 0f;
-        else if (movement == Movement.Vertical) d.x = 0f;
-        MoveRelative(new Vector3(d.x, d.y, 0f));
     }
 }
 
@@ -139,30 +110,6 @@ public class UICenterOnChild : MonoBehaviour
     public SpringPanel.OnFinished onFinished;
     public OnCenterCallback onCenter;
     private GameObject mCenteredObject;
-
-    public GameObject centeredObject { get { return mCenteredObject; } }
-
-    /// <summary>Centres on the active child nearest to the middle of the panel's view.</summary>
-    public void Recenter()
-    {
-        UIPanel panel = GetComponentInParent<UIPanel>();
-        if (panel == null) return;
-        Vector3 middle = ViewCenter(panel);
-        Transform closest = null;
-        float best = float.MaxValue;
-        for (int i = 0; i < transform.childCount; ++i)
-        {
-            Transform t = transform.GetChild(i);
-            if (!t.gameObject.activeInHierarchy) continue;
-            float d = (t.position - middle).sqrMagnitude;
-            if (d < best)
-            {
-                best = d;
-                closest = t;
-            }
-        }
-        CenterOn(closest);
-    }
 
     /// <summary>Springs the panel so that target comes to the middle of its view.</summary>
     public void CenterOn(Transform target)

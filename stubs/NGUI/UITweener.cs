@@ -22,12 +22,6 @@ public abstract class UITweener : MonoBehaviour
     private float mFactor;
     private bool mForward = true;
 
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
-    }
-
     void Update()
     {
         float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
@@ -83,8 +77,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public void PlayForward() { Play(true); }
-
-    public void PlayReverse() { Play(false); }
 
     /// <summary>Back to the start of the current direction (from, or to when reversed); the delay runs again.</summary>
     public void ResetToBeginning()

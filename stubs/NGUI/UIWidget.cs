@@ -9,7 +9,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom }
 
     public delegate void OnDimensionsChanged();
     public delegate void OnPostFillCallback(UIWidget widget, int bufferOffset, List<Vector3> verts, List<Vector2> uvs, List<Color> cols);
@@ -18,7 +18,6 @@ public class UIWidget : UIRect
     public OnDimensionsChanged onChange;
     public Color color = Color.white;
     public Pivot pivot = Pivot.Center;
-    public int depth;
     private int mWidth = 100;
     private int mHeight = 100;
 
