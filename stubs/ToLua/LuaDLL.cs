@@ -26,8 +26,8 @@ namespace LuaInterface
         public const int LUA_REGISTRYINDEX = -10000;
         public const int LUA_GLOBALSINDEX = -10002;
         public const int LUA_MULTRET = -1;
-        public const int LUA_TNONE = -1, LUA_TNIL = 0, LUA_TBOOLEAN = 1, LUA_TLIGHTUSERDATA = 2, LUA_TNUMBER = 3,
-            LUA_TSTRING = 4, LUA_TTABLE = 5, LUA_TFUNCTION = 6, LUA_TUSERDATA = 7, LUA_TTHREAD = 8;
+        public const int LUA_TNIL = 0, LUA_TBOOLEAN = 1, LUA_TNUMBER = 3,
+            LUA_TSTRING = 4, LUA_TTABLE = 5, LUA_TFUNCTION = 6, LUA_TUSERDATA = 7;
 
         [ThreadStatic] internal static string pendingError;
 
@@ -58,12 +58,10 @@ namespace LuaInterface
         [DllImport(LUADLL)] public static extern void lua_rawgeti(IntPtr L, int idx, int n);
         [DllImport(LUADLL)] public static extern void lua_createtable(IntPtr L, int narr, int nrec);
         [DllImport(LUADLL)] public static extern IntPtr lua_newuserdata(IntPtr L, UIntPtr size);
-        [DllImport(LUADLL)] public static extern int lua_getmetatable(IntPtr L, int idx);
         [DllImport(LUADLL)] public static extern void lua_rawset(IntPtr L, int idx);
         [DllImport(LUADLL)] public static extern void lua_rawseti(IntPtr L, int idx, int n);
         [DllImport(LUADLL)] public static extern int lua_setmetatable(IntPtr L, int idx);
         [DllImport(LUADLL)] public static extern int lua_pcall(IntPtr L, int nargs, int nresults, int errfunc);
-        [DllImport(LUADLL)] public static extern int lua_gc(IntPtr L, int what, int data);
         [DllImport(LUADLL)] public static extern int luaL_ref(IntPtr L, int t);
         [DllImport(LUADLL)] public static extern void luaL_unref(IntPtr L, int t, int r);
         [DllImport(LUADLL)] public static extern int luaL_loadbuffer(IntPtr L, byte[] buff, UIntPtr sz, string name);

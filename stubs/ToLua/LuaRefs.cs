@@ -101,10 +101,6 @@ namespace LuaInterface
         public void PushByteBuffer(byte[] buffer, int len = -1) { LuaDLL.lua_pushlstring(L, buffer, len < 0 ? buffer.Length : len); }
 
         // Results are read in order after PCall.
-        public double CheckNumber() { return LuaDLL.luaL_checknumber(L, ++cursor); }
-        public bool CheckBoolean() { return LuaDLL.luaL_checkboolean(L, ++cursor); }
-        public string CheckString() { return ToLua.CheckString(L, ++cursor); }
-        public object CheckObject(Type t) { return ToLua.CheckObject(L, ++cursor, t); }
         public T CheckValue<T>() { return (T)ToLua.CheckObject(L, ++cursor, typeof(T)); }
 
         public void Call() { BeginPCall(); PCall(); EndPCall(); }
@@ -162,11 +158,6 @@ namespace LuaInterface
             ToLua.PushVariant(L, value);
             LuaDLL.lua_rawset(L, -3);
             LuaDLL.lua_pop(L, 1);
-        }
-
-        public LuaFunction GetLuaFunction(string name)
-        {
-            return this[name] as LuaFunction;
         }
     }
 }

@@ -360,13 +360,6 @@ return wrap, setmetatable({}, {__mode = 'v'}), traceback, index, newindex
             Run(code, "@" + fileName);
         }
 
-        public void Require(string fileName)
-        {
-            LuaFunction require = GetFunction("require");
-            require.Call(fileName);
-            require.Dispose();
-        }
-
         void Run(byte[] code, string chunkName)
         {
             int top = LuaDLL.lua_gettop(L);

@@ -223,11 +223,6 @@ namespace LuaInterface
             PushObject(L, d);
         }
 
-        public static void Push(IntPtr L, object o)
-        {
-            PushVariant(L, o);
-        }
-
         public static void PushGeneric<T>(IntPtr L, T o)
         {
             if (StackTraits<T>.Push != null) StackTraits<T>.Push(L, o);
