@@ -99,7 +99,6 @@ public class UIInput : MonoBehaviour
     // 0: no limit
     public int characterLimit;
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    public List<EventDelegate> onSubmit = new List<EventDelegate>();
     private string mValue = "";
 
     public string value

@@ -53,7 +53,6 @@ public class UICamera : MonoBehaviour
     public static VectorDelegate onDrag;
 
     private static readonly List<UICamera> list = new List<UICamera>();
-    private static GameObject mHover;
     private static GameObject mSelected;
 
     public Camera cachedCamera { get { return GetComponent<Camera>(); } }

@@ -74,7 +74,7 @@ public class UIDrawCall : MonoBehaviour
 
 public class UIRoot : MonoBehaviour
 {
-    public enum Scaling { Flexible, Constrained, ConstrainedOnMobiles }
+    public enum Scaling { Flexible, ConstrainedOnMobiles = 2 }
 
     public Scaling scalingStyle = Scaling.Flexible;
     public int manualHeight = 720;

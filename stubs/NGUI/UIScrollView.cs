@@ -9,18 +9,6 @@ public class UIScrollView : MonoBehaviour
     public enum Movement { Horizontal, Vertical }
 
     public Movement movement = Movement.Horizontal;
-    public OnDragNotification onDragStarted;
-    public OnDragNotification onDragFinished;
-    private bool mPressed;
-    private bool mDragStarted;
-
-    /// <summary>Moves the content by relative; the panel's clip offset moves back so the view slides.</summary>
-    public void MoveRelative(Vector3 relative)
-    {
-        transform.localPosition += relative;
-        UIPanel panel = GetComponent<UIPanel>();
-        if (panel != null) panel.clipOffset -= new Vector2(relative.x, relative.y);
-    }
 }
 
 /// <summary>
@@ -110,19 +98,6 @@ public class UICenterOnChild : MonoBehaviour
     public SpringPanel.OnFinished onFinished;
     public OnCenterCallback onCenter;
     private GameObject mCenteredObject;
-
-    /// <summary>Springs the panel so that target comes to the middle of its view.</summary>
-    public void CenterOn(Transform target)
-    {
-        UIPanel panel = GetComponentInParent<UIPanel>();
-        if (panel == null || target == null) return;
-        Transform pt = panel.transform;
-        Vector3 offset = pt.InverseTransformPoint(target.position) - pt.InverseTransformPoint(ViewCenter(panel));
-        offset.z = 0f;
-        SpringPanel.Begin(panel.gameObject, pt.localPosition - offset, springStrength).onFinished = onFinished;
-        mCenteredObject = target.gameObject;
-        if (onCenter != null) onCenter(mCenteredObject);
-    }
 
     private static Vector3 ViewCenter(UIPanel panel)
     {

@@ -29,7 +29,6 @@ namespace UnityEngine
 
 		public static event LogCallback logMessageReceived;
 		public static event LogCallback logMessageReceivedThreaded;
-		public static event LowMemoryCallback lowMemory;
 		static LogCallback s_legacyHandler;
 
 		public static string dataPath { get; internal set; } = Path.GetFullPath("Assets");
@@ -37,7 +36,6 @@ namespace UnityEngine
 		public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "game-persistent");
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 		public static string version { get; internal set; } = "1.0";
-		public static string identifier => "com.game.client";
 
 		public static NetworkReachability internetReachability =>
 			NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up || n.NetworkInterfaceType == NetworkInterfaceType.Loopback)
@@ -66,6 +64,4 @@ namespace UnityEngine
 			logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
 		}
 	}
-
-	public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2 }
 }

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2 }
-
 	public class Camera : Behaviour
 	{
 		public delegate void CameraCallback(Camera cam);

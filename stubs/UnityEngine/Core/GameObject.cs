@@ -82,35 +82,23 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components)
-				if (c.GetType().Name == type) return c;
-			return null;
-		}
-		public Component[] GetComponents(Type type) => Collect<Component>(type, false, false, false);
 		public T[] GetComponents<T>() => Collect<T>(typeof(T), false, false, false);
 		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
-		public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			Component[] all = Collect<Component>(type, true, false, includeInactive);
 			return all.Length > 0 ? all[0] : null;
 		}
 		public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T), false);
-		public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Collect<Component>(type, true, false, includeInactive);
 		public T[] GetComponentsInChildren<T>() => Collect<T>(typeof(T), true, false, false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => Collect<T>(typeof(T), true, false, includeInactive);
 		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(Collect<T>(typeof(T), true, false, includeInactive)); }
-		public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
 		public Component GetComponentInParent(Type type)
 		{
 			Component[] all = Collect<Component>(type, false, true, false);
 			return all.Length > 0 ? all[0] : null;
 		}
 		public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => Collect<T>(typeof(T), false, true, includeInactive);
 
 		T[] Collect<T>(Type type, bool children, bool parents, bool includeInactive)
 		{
@@ -146,16 +134,6 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb) any |= PlayerLoop.CallMessage(mb, methodName, value);
 			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (Transform t in GetComponentsInChildren<Transform>())
-				t.m_go.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			for (Transform t = transform; t != null; t = t.m_parent)
-				t.m_go.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
 		public static GameObject Find(string name)

@@ -2,7 +2,7 @@
 // and the pointer stays where it is.
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended }
+	public enum TouchPhase { Began, Moved, Ended = 3 }
 
 	public struct Touch
 	{
@@ -12,13 +12,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Clear = 12,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11,
-		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt,
-		Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5
+		I = 105, J, K, L, O = 111, P, S = 115, U = 117
 	}
 
 	public sealed class Input

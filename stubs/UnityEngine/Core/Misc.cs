@@ -10,8 +10,8 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text) => false;
 	}
 
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill }
+	public enum FullScreenMovieControlMode { CancelOnInput = 2 }
+	public enum FullScreenMovieScalingMode { AspectFill = 2 }
 
 	public class Handheld
 	{

@@ -7,7 +7,6 @@ namespace UnityEngine
 	[Flags]
 	public enum HideFlags
 	{
-		None = 0,
 		HideAndDontSave = 61
 	}
 
@@ -61,10 +60,6 @@ namespace UnityEngine
 		}
 
 		public static Object Instantiate(Object original) => Instantiate(original, null, true, null, null);
-		public static Object Instantiate(Object original, Transform parent) => Instantiate(original, parent, false, null, null);
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Instantiate(original, parent, instantiateInWorldSpace, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate(original, null, true, position, rotation);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Instantiate(original, parent, true, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 
 		static Object Instantiate(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)

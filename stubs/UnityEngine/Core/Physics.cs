@@ -35,9 +35,6 @@ namespace UnityEngine
 		public Transform transform => collider != null ? collider.transform : null;
 	}
 
-	// no rigid bodies are simulated; the type is named by RaycastHit
-	public class Rigidbody : Component { }
-
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;

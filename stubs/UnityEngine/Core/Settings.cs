@@ -5,9 +5,9 @@ using System;
 namespace UnityEngine
 {
 	public enum ShadowQuality { Disable, HardOnly, All }
-	public enum ShadowResolution { Low, Medium, High }
-	public enum ShadowProjection { CloseFit, StableFit }
-	public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
+	public enum ShadowResolution { Medium = 1 }
+	public enum ShadowProjection { StableFit = 1 }
+	public enum AnisotropicFiltering { ForceEnable = 2 }
 
 	public sealed class QualitySettings
 	{
@@ -59,8 +59,7 @@ namespace UnityEngine.Rendering
 	}
 	public enum BlendMode
 	{
-		Zero, One, DstColor, SrcColor, OneMinusDstColor, SrcAlpha, OneMinusSrcColor, DstAlpha, OneMinusDstAlpha,
-		SrcAlphaSaturate
+		Zero, OneMinusDstColor = 4
 	}
-	public enum CullMode { Off, Front }
+	public enum CullMode { Off }
 }

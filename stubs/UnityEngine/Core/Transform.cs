@@ -122,14 +122,6 @@ namespace UnityEngine
 			foreach (Transform t in m_children.ToArray()) t.RefreshActive();
 		}
 
-		public void SetSiblingIndex(int index)
-		{
-			if (m_parent == null) return;
-			List<Transform> list = m_parent.m_children;
-			list.Remove(this);
-			list.Insert(Mathf.Clamp(index, 0, list.Count), this);
-		}
-
 		// path of child names separated by '/'
 		public Transform Find(string n)
 		{

@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public float time, value, inTangent, outTangent;
 
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{
 			this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
@@ -22,13 +21,6 @@ namespace UnityEngine
 		{
 			m_keys = (Keyframe[])(keys ?? new Keyframe[0]).Clone();
 			Array.Sort(m_keys, (a, b) => a.time.CompareTo(b.time));
-		}
-
-		public int AddKey(Keyframe key)
-		{
-			var list = new System.Collections.Generic.List<Keyframe>(m_keys) { key };
-			m_keys = new AnimationCurve(list.ToArray()).m_keys;
-			return Array.IndexOf(m_keys, key);
 		}
 
 		// before the first key and after the last the curve holds the end values
