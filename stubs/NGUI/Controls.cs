@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UIProgressBar, UISlider, UIToggle and UIInput: they keep the value callers set and
-// run their onChange lists (with `current` set to the control) when it changes.
+// Stand-in for NGUI's UIProgressBar, UISlider and UIToggle: they keep the value callers set and run their
+// onChange lists (with `current` set to the control) when it changes; and UIInput (its delegate type only).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -94,31 +94,4 @@ public class UIToggle : MonoBehaviour
 public class UIInput : MonoBehaviour
 {
     public delegate char OnValidate(string text, int charIndex, char addedChar);
-
-    public static UIInput current;
-    // 0: no limit
-    public int characterLimit;
-    public List<EventDelegate> onChange = new List<EventDelegate>();
-    private string mValue = "";
-
-    public string value
-    {
-        get { return mValue; }
-        set
-        {
-            string v = value ?? "";
-            if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
-            if (mValue == v) return;
-            mValue = v;
-            Run(onChange);
-        }
-    }
-
-    private void Run(List<EventDelegate> list)
-    {
-        UIInput before = current;
-        current = this;
-        EventDelegate.Execute(list);
-        current = before;
-    }
 }

@@ -66,17 +66,6 @@ public class SpringPanel : MonoBehaviour
         if (onFinished != null) onFinished();
         current = old;
     }
-
-    public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
-    {
-        SpringPanel sp = go.GetComponent<SpringPanel>();
-        if (sp == null) sp = go.AddComponent<SpringPanel>();
-        sp.target = pos;
-        sp.strength = strength;
-        sp.onFinished = null;
-        sp.enabled = true;
-        return sp;
-    }
 }
 
 internal static class Spring

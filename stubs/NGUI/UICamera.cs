@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UICamera: the event camera. Touches handed to it (currentTouch, then ProcessTouch)
-// become OnPress/OnDrag/OnClick messages to the touched object; hover and select as their setters.
+// become OnPress/OnDrag/OnClick messages to the touched object; OnSelect from the selectedObject setter.
 using System.Collections.Generic;
 using UnityEngine;
 

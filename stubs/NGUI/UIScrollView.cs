@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UIScrollView, UIWrapContent and UICenterOnChild: a panel's content moved by drags or
-// springs (the clip offset following), items re-used as they leave the view, and centring on a child.
+// Stand-in for NGUI's UIScrollView (its movement), UIWrapContent (items re-used as they leave the view) and
+// UICenterOnChild (its delegate type only).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -93,15 +93,4 @@ public class UIWrapContent : MonoBehaviour
 public class UICenterOnChild : MonoBehaviour
 {
     public delegate void OnCenterCallback(GameObject centeredObject);
-
-    public float springStrength = 8f;
-    public SpringPanel.OnFinished onFinished;
-    public OnCenterCallback onCenter;
-    private GameObject mCenteredObject;
-
-    private static Vector3 ViewCenter(UIPanel panel)
-    {
-        Vector4 cr = panel.finalClipRegion;
-        return panel.transform.TransformPoint(new Vector3(cr.x, cr.y, 0f));
-    }
 }

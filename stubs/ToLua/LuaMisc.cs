@@ -67,11 +67,6 @@ namespace LuaInterface
         {
             return (T)create.DynamicInvoke(func, null, false);
         }
-
-        public static T Create(LuaFunction func, LuaTable self)
-        {
-            return (T)create.DynamicInvoke(func, self, true);
-        }
     }
 
     public static class TypeTraits<T>

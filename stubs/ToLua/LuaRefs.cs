@@ -117,7 +117,6 @@ namespace LuaInterface
         public R Invoke<T1, T2, R>(T1 a1, T2 a2) { BeginPCall(); PushGeneric(a1); PushGeneric(a2); PCall(); return Result<R>(); }
         public R Invoke<T1, T2, T3, R>(T1 a1, T2 a2, T3 a3) { BeginPCall(); PushGeneric(a1); PushGeneric(a2); PushGeneric(a3); PCall(); return Result<R>(); }
         public R Invoke<T1, T2, T3, T4, R>(T1 a1, T2 a2, T3 a3, T4 a4) { BeginPCall(); PushGeneric(a1); PushGeneric(a2); PushGeneric(a3); PushGeneric(a4); PCall(); return Result<R>(); }
-        public R Invoke<T1, T2, T3, T4, T5, R>(T1 a1, T2 a2, T3 a3, T4 a4, T5 a5) { BeginPCall(); PushGeneric(a1); PushGeneric(a2); PushGeneric(a3); PushGeneric(a4); PushGeneric(a5); PCall(); return Result<R>(); }
 
         // Calls with any arguments and returns every result untyped.
         public object[] LazyCall(params object[] args)

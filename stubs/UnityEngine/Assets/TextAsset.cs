@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.TextAsset: the text and bytes of a file.
+// Stand-in for UnityEngine.TextAsset: the text of a file.
 using System.Text;
 
 namespace UnityEngine
@@ -10,7 +10,5 @@ namespace UnityEngine
 		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
 
 		public string text => Encoding.UTF8.GetString(m_bytes);
-
-		public byte[] bytes => m_bytes;
 	}
 }

@@ -16,8 +16,6 @@ namespace UnityEngine
 	{
 		public bool isPlaying { get; private set; }
 
-		public void Play() => isPlaying = true;
-
 		public void Stop() => isPlaying = false;
 	}
 }

@@ -35,7 +35,6 @@ namespace UnityEngine
 		public static string streamingAssetsPath { get; internal set; } = Path.GetFullPath("Assets/StreamingAssets");
 		public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "game-persistent");
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-		public static string version { get; internal set; } = "1.0";
 
 		public static NetworkReachability internetReachability =>
 			NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up || n.NetworkInterfaceType == NetworkInterfaceType.Loopback)

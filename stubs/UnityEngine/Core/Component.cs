@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Component and Behaviour: what is attached to a GameObject, and the enabled state.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -10,7 +9,6 @@ namespace UnityEngine
 
 		public GameObject gameObject => m_go;
 		public Transform transform => m_go?.transform;
-		public string tag { get => m_go.tag; set => m_go.tag = value; }
 		internal override string GetName() => m_go != null ? m_go.name : base.GetName();
 		internal override void SetName(string value) { if (m_go != null) m_go.name = value; else base.SetName(value); }
 		public bool CompareTag(string tag) => m_go.CompareTag(tag);
@@ -22,11 +20,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() => m_go.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => m_go.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => m_go.GetComponentInParent<T>();
-
-		public void SendMessage(string methodName) => m_go.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => m_go.SendMessage(methodName, value);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => m_go.SendMessage(methodName, value, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => m_go.SendMessage(methodName, options);
 
 		internal override Object CloneObject() => throw new InvalidOperationException();
 

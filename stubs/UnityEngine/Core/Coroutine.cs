@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's coroutine types: Coroutine, YieldInstruction, WaitForSeconds, WaitForEndOfFrame,
-// WaitForFixedUpdate, CustomYieldInstruction, WaitForSecondsRealtime, WaitUntil, WaitWhile.
+// WaitForFixedUpdate, CustomYieldInstruction.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -92,7 +92,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T), false);
 		public T[] GetComponentsInChildren<T>() => Collect<T>(typeof(T), true, false, false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => Collect<T>(typeof(T), true, false, includeInactive);
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(Collect<T>(typeof(T), true, false, includeInactive)); }
 		public Component GetComponentInParent(Type type)
 		{
 			Component[] all = Collect<Component>(type, false, true, false);
@@ -124,9 +123,6 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c)) found.Add((T)(object)c);
 		}
 
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool any = false;

@@ -1,15 +1,12 @@
-// Stand-in for UnityEngine.MonoBehaviour: script base class with coroutines and Invoke; the player loop calls its messages.
+// Stand-in for UnityEngine.MonoBehaviour: script base class with coroutines and CancelInvoke; the player loop calls its messages.
 using System;
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_awoken, m_started;
-
-		public static void print(object message) => Debug.Log(message);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
 		Coroutine StartCoroutine(IEnumerator routine, string methodName)
@@ -27,7 +24,6 @@ namespace UnityEngine
 		}
 		public void StopAllCoroutines() => PlayerLoop.StopCoroutines(c => c.m_owner == this);
 
-		public void Invoke(string methodName, float time) => PlayerLoop.AddInvoke(this, methodName, time, -1f);
 		public void CancelInvoke() => PlayerLoop.s_invokes.RemoveAll(i => i.owner == this);
 	}
 }

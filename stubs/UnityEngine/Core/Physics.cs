@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics.Raycast, LayerMask, Collider and BoxCollider: rays hit colliders' world bounds.
+// Stand-in for UnityEngine.Physics.Raycast, LayerMask and Collider: rays hit colliders' world bounds.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +10,6 @@ namespace UnityEngine
 		static readonly List<string> s_layers = new List<string>(s_names);
 
 		int m_Mask;
-		public int value { get => m_Mask; set => m_Mask = value; }
 
 		public static implicit operator int(LayerMask mask) => mask.m_Mask;
 		public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
@@ -61,7 +60,5 @@ namespace UnityEngine
 			}
 			return hit;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-			Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
 	}
 }

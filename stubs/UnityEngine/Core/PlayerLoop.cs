@@ -84,9 +84,6 @@ namespace UnityEngine
 			s_coroutines.RemoveAll(c => c.m_done);
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) =>
-			s_invokes.Add(new InvokeEntry { owner = owner, method = method, at = Time.time + time, repeat = repeat });
-
 		static void RunInvokes()
 		{
 			foreach (InvokeEntry i in s_invokes.ToArray())

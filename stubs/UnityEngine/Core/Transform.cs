@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Transform: the hierarchy (parent, children, siblings) and local/world position, rotation and scale.
+// Stand-in for UnityEngine.Transform: the hierarchy (parent, children) and local/world position, rotation and scale.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -66,14 +66,6 @@ namespace UnityEngine
 			Quaternion q = Quaternion.Euler(eulers);
 			if (relativeTo == Space.Self) localRotation = m_localRotation * q;
 			else rotation = q * rotation;
-		}
-		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-		public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
-		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-		{
-			Vector3 d = worldPosition - position;
-			if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, worldUp);
 		}
 
 		// hierarchy

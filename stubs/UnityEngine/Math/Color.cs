@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Color and Color32: RGBA colours (floats 0..1 and bytes).
+// Stand-in for UnityEngine.Color: RGBA colours (floats 0..1).
 using System;
 
 namespace UnityEngine
@@ -17,9 +17,6 @@ namespace UnityEngine
 		public static Color black => new Color(0f, 0f, 0f, 1f);
 		public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f, 1f);
 		public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1f);
-
-		public static Color LerpUnclamped(Color a, Color b, float t) =>
-			new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 
 		public static bool operator ==(Color a, Color b) => (Vector4)a == (Vector4)b;
 		public static bool operator !=(Color a, Color b) => !(a == b);

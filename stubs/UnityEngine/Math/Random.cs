@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Random: seeded pseudo-random numbers, points and rotations.
+// Stand-in for UnityEngine.Random: pseudo-random numbers and points.
 namespace UnityEngine
 {
 	public static class Random
