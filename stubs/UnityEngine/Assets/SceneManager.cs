@@ -40,7 +40,7 @@ namespace UnityEngine.SceneManagement
 				}
 				var scene = new Scene(m_name);
 				if (m_mode == LoadSceneMode.Single)
-					Object.DestroySceneObjects();
+					PlayerLoop.DestroySceneObjects();
 				sceneLoaded?.Invoke(scene, m_mode);
 				return true;
 			}

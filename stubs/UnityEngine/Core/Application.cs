@@ -29,7 +29,6 @@ namespace UnityEngine
 
 		public static event LogCallback logMessageReceived;
 		public static event LogCallback logMessageReceivedThreaded;
-		static LogCallback s_legacyHandler;
 
 		public static string dataPath { get; internal set; } = Path.GetFullPath("Assets");
 		public static string streamingAssetsPath { get; internal set; } = Path.GetFullPath("Assets/StreamingAssets");
@@ -58,7 +57,6 @@ namespace UnityEngine
 
 		internal static void RaiseLog(string condition, string stackTrace, LogType type)
 		{
-			s_legacyHandler?.Invoke(condition, stackTrace, type);
 			logMessageReceived?.Invoke(condition, stackTrace, type);
 			logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
 		}

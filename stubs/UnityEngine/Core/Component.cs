@@ -71,7 +71,7 @@ namespace UnityEngine
 				m_on = false;
 				if (this is MonoBehaviour mb) PlayerLoop.CallMessage(mb, "OnDisable", null);
 			}
-			if (this is MonoBehaviour m) { m.StopAllCoroutines(); m.CancelInvoke(); PlayerLoop.Unregister(m); }
+			if (this is MonoBehaviour m) { m.StopAllCoroutines(); PlayerLoop.Unregister(m); }
 		}
 	}
 }

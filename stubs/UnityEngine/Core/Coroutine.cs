@@ -38,8 +38,6 @@ namespace UnityEngine
 		internal enum Wait { Frame, Seconds, EndOfFrame, FixedUpdate, Routine, Waitable }
 
 		internal readonly MonoBehaviour m_owner;
-		internal readonly IEnumerator m_routine;
-		internal readonly string m_methodName;
 		readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal bool m_done;
 		internal Wait m_wait;
@@ -47,11 +45,9 @@ namespace UnityEngine
 		internal float m_until;
 		internal object m_on;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			m_owner = owner;
-			m_routine = routine;
-			m_methodName = methodName;
 			m_stack.Push(routine);
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.MonoBehaviour: script base class with coroutines and CancelInvoke; the player loop calls its messages.
+// Stand-in for UnityEngine.MonoBehaviour: script base class with coroutines; the player loop calls its messages.
 using System;
 using System.Collections;
 
@@ -8,8 +8,7 @@ namespace UnityEngine
 	{
 		internal bool m_awoken, m_started;
 
-		public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
-		Coroutine StartCoroutine(IEnumerator routine, string methodName)
+		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
 			if (m_destroyed || m_go == null || !m_go.activeInHierarchy)
@@ -17,13 +16,11 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine(this, routine, methodName);
+			var c = new Coroutine(this, routine);
 			PlayerLoop.s_coroutines.Add(c);
 			c.Step();
 			return c;
 		}
 		public void StopAllCoroutines() => PlayerLoop.StopCoroutines(c => c.m_owner == this);
-
-		public void CancelInvoke() => PlayerLoop.s_invokes.RemoveAll(i => i.owner == this);
 	}
 }

@@ -48,9 +48,6 @@ namespace UnityEngine
 			if (go) go.transform.root.gameObject.m_dontDestroy = true;
 		}
 
-		// for SceneManager: a scene loaded in Single mode replaces every root GameObject not kept by DontDestroyOnLoad
-		internal static void DestroySceneObjects() { PlayerLoop.DestroySceneObjects(); Time.LevelLoaded(); }
-
 		// clone of this object alone (assets); GameObject/Component clone their whole hierarchy
 		internal virtual Object CloneObject()
 		{

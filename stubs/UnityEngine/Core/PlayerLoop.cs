@@ -1,4 +1,4 @@
-// The stand-in's player loop (no Unity API): live behaviours, coroutines, invokes and the destroy queue, run in Unity's order.
+// The stand-in's player loop (no Unity API): live behaviours, coroutines and the destroy queue, run in Unity's order.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -7,12 +7,10 @@ namespace UnityEngine
 {
 	internal static class PlayerLoop
 	{
-		internal struct InvokeEntry { public MonoBehaviour owner; public string method; public float at, repeat; }
 		struct Pending { public Object obj; public float at; }
 
 		static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
-		internal static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 		static readonly List<Pending> s_destroy = new List<Pending>();
 		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static int s_waitSeq;
@@ -84,17 +82,6 @@ namespace UnityEngine
 			s_coroutines.RemoveAll(c => c.m_done);
 		}
 
-		static void RunInvokes()
-		{
-			foreach (InvokeEntry i in s_invokes.ToArray())
-			{
-				if (Time.time < i.at || !s_invokes.Remove(i)) continue;
-				if (i.owner.m_destroyed) continue;
-				if (i.repeat > 0f) s_invokes.Add(new InvokeEntry { owner = i.owner, method = i.method, at = i.at + i.repeat, repeat = i.repeat });
-				if (i.owner.gameObject.activeInHierarchy) CallMessage(i.owner, i.method, null);
-			}
-		}
-
 		internal static void QueueDestroy(Object obj, float t) => s_destroy.Add(new Pending { obj = obj, at = Time.time + t });
 
 		static void RunDestroyQueue()
@@ -103,7 +90,7 @@ namespace UnityEngine
 				if (Time.time >= p.at && s_destroy.Remove(p)) Object.DestroyImmediate(p.obj);
 		}
 
-		// one frame: time, Start, FixedUpdate, Update, coroutines and invokes, LateUpdate, end of frame, destroy
+		// one frame: time, Start, FixedUpdate, Update, coroutines, LateUpdate, end of frame, destroy
 		internal static void RunFrame(float deltaTime)
 		{
 			Time.BeginFrame(deltaTime);
@@ -119,7 +106,6 @@ namespace UnityEngine
 				RunCoroutines(Coroutine.Wait.FixedUpdate);
 			}
 			CallAll("Update", true);
-			RunInvokes();
 			Tick?.Invoke();
 			RunCoroutines(Coroutine.Wait.Frame);
 			CallAll("LateUpdate", true);
@@ -140,7 +126,6 @@ namespace UnityEngine
 				if (go.transform.m_parent == null) Object.DestroyImmediate(go);
 			s_behaviours.Clear();
 			s_coroutines.Clear();
-			s_invokes.Clear();
 			s_destroy.Clear();
 			s_quitRequested = false;
 			s_fixedAccum = 0f;

@@ -6,7 +6,7 @@ namespace UnityEngine
 	public class Time
 	{
 		static readonly Stopwatch s_clock = Stopwatch.StartNew();
-		static float s_deltaTime, s_unscaledDeltaTime, s_time, s_unscaledTime, s_fixedTime, s_levelLoadTime;
+		static float s_deltaTime, s_unscaledDeltaTime, s_time, s_unscaledTime;
 		internal static bool s_inFixedStep;
 
 		public static float deltaTime => s_inFixedStep ? fixedDeltaTime : s_deltaTime;
@@ -26,12 +26,10 @@ namespace UnityEngine
 			s_unscaledTime += dt;
 			s_deltaTime = System.Math.Min(dt, maximumDeltaTime) * timeScale;
 			s_time += s_deltaTime;
-			s_fixedTime = s_time;
 		}
-		internal static void LevelLoaded() => s_levelLoadTime = s_time;
 		internal static void Reset()
 		{
-			s_deltaTime = s_unscaledDeltaTime = s_time = s_unscaledTime = s_fixedTime = s_levelLoadTime = 0f;
+			s_deltaTime = s_unscaledDeltaTime = s_time = s_unscaledTime = 0f;
 			frameCount = 0;
 			timeScale = 1f;
 			fixedDeltaTime = 0.02f;
