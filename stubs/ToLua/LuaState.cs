@@ -178,6 +178,12 @@ return wrap, setmetatable({}, {__mode = 'v'}), traceback, index, newindex
                 LuaDLL.lua_pushvalue(L, LuaDLL.LUA_GLOBALSINDEX);
                 return;
             }
+            PushSubTable(name);
+        }
+
+        // Pushes the table field `name` of the table on top, creating it when missing.
+        void PushSubTable(string name)
+        {
             LuaDLL.lua_pushstring(L, name);
             LuaDLL.lua_rawget(L, -2);
             if (LuaDLL.lua_isnil(L, -1))
@@ -253,16 +259,7 @@ return wrap, setmetatable({}, {__mode = 'v'}), traceback, index, newindex
 
         void RegAccessor(string table, string name, LuaCSFunction fn)
         {
-            LuaDLL.lua_pushstring(L, table);
-            LuaDLL.lua_rawget(L, -2);
-            if (LuaDLL.lua_isnil(L, -1))
-            {
-                LuaDLL.lua_pop(L, 1);
-                LuaDLL.lua_createtable(L, 0, 0);
-                LuaDLL.lua_pushstring(L, table);
-                LuaDLL.lua_pushvalue(L, -2);
-                LuaDLL.lua_rawset(L, -4);
-            }
+            PushSubTable(table);
             RegFunction(name, fn);
             LuaDLL.lua_pop(L, 1);
         }
