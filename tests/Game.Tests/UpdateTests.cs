@@ -11,7 +11,7 @@ using Xunit;
 
 /// <summary>
 /// The update step against the update server's stand-in: a copy of the shipped Assets whose config points
-/// at the server's port (one server for the run: PlatformConfig keeps the config it has read).
+/// at the server's port (one server for the run).
 /// </summary>
 [Collection("Player loop")]
 public class UpdateTests : IDisposable
@@ -55,6 +55,9 @@ public class UpdateTests : IDisposable
         if (Directory.Exists(Path.Combine(Root, "persistent/outerdata")))
             Directory.Delete(Path.Combine(Root, "persistent/outerdata"), true);
         GameEngine.Instance.DataMgr.InitPaths();
+        // PlatformConfig keeps the config that it read first, maybe the shipped one of a game booted before
+        foreach (string field in new[] { "m_allConfig", "m_platformString" })
+            typeof(PlatformConfig).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         AFileWrapper.exp_af_CloseAllFilePackages();
         AFileWrapper.exp_af_SetBaseDir(Outer);
         AFileWrapper.exp_af_SetBackupBaseDir(Inner);
