@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using GameServer;
@@ -69,9 +70,18 @@ public class BootedGame : IDisposable
     {
         PlayerHost.Reset();
         PlayerHost.Setup(Path.Combine(Repo(), "Assets"), persistent);
+        ForgetStatics();
         Application.logMessageReceived += OnLog;
         var entry = new GameObject("GameEntry").AddComponent<GameEntry>();
         RunUntil(() => entry.deviceID != null);
+    }
+
+    /// <summary>What a new process starts without: the config that PlatformConfig read, the update UI's root.</summary>
+    public static void ForgetStatics()
+    {
+        foreach (string field in new[] { "m_allConfig", "m_platformString" })
+            typeof(PlatformConfig).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(ECUpdateUIManagerInstance).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new ECUpdateUIManager());
     }
 
     void OnLog(string message, string stack, LogType type)

@@ -70,16 +70,23 @@ public class UITests
         Assert.Equal(-10f, top.transform.localPosition.z);
     }
 
-    [Fact]
-    public void WorldMapPutsAWorldPointUnderItsMarkerAndMovesTheCameraAtOnce()
+    // A map camera 10 units over its target, looking down.
+    internal static GameObject MapCameraOver(GameObject target)
     {
-        var target = new GameObject("map target");
         var camGo = new GameObject("map camera");
         camGo.AddComponent<Camera>();
         camGo.transform.SetPositionAndRotation(new Vector3(0f, 10f, 0f), Quaternion.Euler(90f, 0f, 0f));
         MapCamera mapCamera = camGo.AddComponent<MapCamera>();
         mapCamera.target = target;
         mapCamera.followOffset = new Vector3(0f, 10f, 0f);
+        return camGo;
+    }
+
+    [Fact]
+    public void WorldMapPutsAWorldPointUnderItsMarkerAndMovesTheCameraAtOnce()
+    {
+        var target = new GameObject("map target");
+        GameObject camGo = UITests.MapCameraOver(target);
         Camera ui = new GameObject("ui camera").AddComponent<Camera>();
         ui.orthographic = true;
         ui.orthographicSize = 1f;

@@ -55,9 +55,7 @@ public class UpdateTests : IDisposable
         if (Directory.Exists(Path.Combine(Root, "persistent/outerdata")))
             Directory.Delete(Path.Combine(Root, "persistent/outerdata"), true);
         GameEngine.Instance.DataMgr.InitPaths();
-        // PlatformConfig keeps the config that it read first, maybe the shipped one of a game booted before
-        foreach (string field in new[] { "m_allConfig", "m_platformString" })
-            typeof(PlatformConfig).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        BootedGame.ForgetStatics();
         AFileWrapper.exp_af_CloseAllFilePackages();
         AFileWrapper.exp_af_SetBaseDir(Outer);
         AFileWrapper.exp_af_SetBackupBaseDir(Inner);

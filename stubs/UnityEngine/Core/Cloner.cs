@@ -62,6 +62,22 @@ namespace UnityEngine
 			}
 		}
 
+		// Unity's serializer creates a script's fields of a [Serializable] class (and theirs, some levels deep)
+		internal static void CreateSerializedFields(object obj, int depth = 0)
+		{
+			for (Type t = obj.GetType(); t.Assembly != typeof(Object).Assembly && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(Fields))
+				{
+					Type ft = f.FieldType;
+					if (f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || depth > 7) continue;
+					if (!ft.IsClass || ft.IsAbstract || ft.IsArray || ft.IsGenericType || ft.Assembly == typeof(object).Assembly
+						|| typeof(Object).IsAssignableFrom(ft) || typeof(Delegate).IsAssignableFrom(ft) || !ft.IsSerializable || f.GetValue(obj) != null) continue;
+					object value = Activator.CreateInstance(ft, true);
+					f.SetValue(obj, value);
+					CreateSerializedFields(value, depth + 1);
+				}
+		}
+
 		static bool Serializable(Type t)
 		{
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;

@@ -69,6 +69,7 @@ namespace UnityEngine
 			}
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			c.m_go = this;
+			if (c is MonoBehaviour) Cloner.CreateSerializedFields(c);
 			m_components.Add(c);
 			if (c is Behaviour b) b.RefreshState();
 			return c;

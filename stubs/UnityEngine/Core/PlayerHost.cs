@@ -14,6 +14,10 @@ namespace UnityEngine
 		// one player-loop frame of deltaTime seconds
 		public static void RunFrame(float deltaTime) => PlayerLoop.RunFrame(deltaTime);
 
+		// the input of the coming frames, as a device feeds it: it holds from the next frame until another is handed in
+		public static void SetInput(Touch[] touches, Vector3 mousePosition = default, bool mouseButton = false, params KeyCode[] keysDown) =>
+			Input.Hand(touches, mousePosition, mouseButton, keysDown);
+
 		public static bool QuitRequested => PlayerLoop.s_quitRequested;
 
 		// the player quits: OnApplicationQuit to every live behaviour

@@ -94,6 +94,7 @@ namespace UnityEngine
 		internal static void RunFrame(float deltaTime)
 		{
 			Time.BeginFrame(deltaTime);
+			Input.BeginFrame();
 			foreach (MonoBehaviour b in s_behaviours.ToArray())
 				if (b.m_on && !b.m_started && !b.m_destroyed) { b.m_started = true; CallMessage(b, "Start", null); }
 			s_fixedAccum += Time.deltaTime;
@@ -109,6 +110,7 @@ namespace UnityEngine
 			Tick?.Invoke();
 			RunCoroutines(Coroutine.Wait.Frame);
 			CallAll("LateUpdate", true);
+			CallAll("OnGUI", true);
 			RunCoroutines(Coroutine.Wait.EndOfFrame);
 			RunDestroyQueue();
 		}
@@ -130,6 +132,7 @@ namespace UnityEngine
 			s_quitRequested = false;
 			s_fixedAccum = 0f;
 			Time.Reset();
+			Input.Reset();
 		}
 	}
 }
