@@ -151,9 +151,27 @@ public static class AFileWrapper
     {
         foreach (string dir in new[] { s_baseDir, s_backupBaseDir })
         {
-            string file = Path.Combine(dir, Normalize(path));
-            if (dir.Length > 0 && File.Exists(file))
+            string file = dir.Length > 0 ? dir : null;
+            foreach (string name in Normalize(path).Split('/'))
+                file = file != null ? Entry(file, name) : null;
+            if (file != null && File.Exists(file))
                 return file;
+        }
+        return null;
+    }
+
+    /// <summary>The folder's file or folder of that name, its case ignored as in the packs; null if none.</summary>
+    static string Entry(string folder, string name)
+    {
+        string exact = Path.Combine(folder, name);
+        if (File.Exists(exact) || Directory.Exists(exact))
+            return exact;
+        if (!Directory.Exists(folder))
+            return null;
+        foreach (string entry in Directory.EnumerateFileSystemEntries(folder))
+        {
+            if (string.Equals(Path.GetFileName(entry), name, StringComparison.OrdinalIgnoreCase))
+                return entry;
         }
         return null;
     }

@@ -113,11 +113,10 @@ public class ServerManager
         if (!Directory.Exists(GameEngine.Instance.DataMgr.ServerListPath))
             Directory.CreateDirectory(GameEngine.Instance.DataMgr.ServerListPath);
 
-        var strPathOverwrite = Path.Combine(GameEngine.Instance.DataMgr.ServerListPath, "serverlist.txt");
         try
         {
             // FileMode.Create replaces any earlier saved list.
-            FileStream fs = new FileStream(strPathOverwrite, FileMode.Create, FileAccess.Write, FileShare.None);
+            FileStream fs = new FileStream(strPath, FileMode.Create, FileAccess.Write, FileShare.None);
             BinaryWriter writer = new BinaryWriter(fs);
             writer.Write(Encoding.UTF8.GetBytes(result.value_1));
             writer.Close();

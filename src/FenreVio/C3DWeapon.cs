@@ -1,5 +1,4 @@
 using UnityEngine;
-using Analysis;
 using FenreVio;
 
 

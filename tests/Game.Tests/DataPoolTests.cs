@@ -74,6 +74,22 @@ public class DataPoolTests : IDisposable
     }
 
     [Fact]
+    public void WithNoPackThePoolsAndTheirLuaTablesAreReadLooseWhateverTheCaseOfTheirPaths()
+    {
+        AFileWrapper.exp_af_CloseAllFilePackages();
+        string from = Path.Combine(PackFolders.Data(), "datapool");
+        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(f.Inner, "datapool", Path.GetRelativePath(from, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+
+        Assert.True(DataPoolMgr.Instance.Init());
+        Assert.Equal("Oak Shield", Lua("function f() return loadstring(sys.LoadLuaTbl('item', 'base'))()[102].name end"));
+    }
+
+    [Fact]
     public void GetQueryTableGivesATableToLuaWithStructsArraysAndValues()
     {
         Assert.True(DataPoolMgr.Instance.Init());

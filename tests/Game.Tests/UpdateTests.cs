@@ -190,27 +190,39 @@ public class UpdateTests : IDisposable
     }
 
     [Fact]
-    public void ServerListIsDownloadedSavedReloadedAndLuaIsTold()
+    public void ServerListIsSavedUnderTheProgramsNameOnceAndLuaIsToldOnce()
     {
-        Server.Put("serverlist.txt", "{\"version\": 5}");
+        string config = Path.Combine(Root, "Assets/StreamingAssets/config/all_platform_config.xml");
+        string shipped = File.ReadAllText(config);
+        File.WriteAllText(config, shipped.Replace("program_id=\"\"", "program_id=\"7\""));
+        BootedGame.ForgetStatics();
+        Server.Put("serverlist-7.txt", "{\"version\": 5}");
         Assert.True(PackFolders.Open("configs", true));
         Assert.True(LuaClient.Instance.Init());
         try
         {
-            var servers = new ServerManager();
-            Assert.True(servers.Init());
-            Assert.Equal(1, servers.serverList.Version);
+            string saved = Path.Combine(Outer, "serverlist/serverlist-7.txt");
             MethodInfo update = typeof(ServerManager).GetMethod("UpdateServerListCoroutine", BindingFlags.Instance | BindingFlags.NonPublic);
+            for (int start = 0; start < 2; start++)
+            {
+                var servers = new ServerManager();
+                Assert.True(servers.Init());
+                Assert.Equal(start == 0 ? 1 : 5, servers.serverList.Version);
+                DateTime before = File.Exists(saved) ? File.GetLastWriteTimeUtc(saved) : DateTime.MinValue;
 
-            Run(new EnumerableOf((IEnumerator)update.Invoke(servers, null)));
+                Run(new EnumerableOf((IEnumerator)update.Invoke(servers, null)));
 
-            Assert.Equal("{\"version\": 5}", File.ReadAllText(Path.Combine(Outer, "serverlist/serverlist.txt")));
-            Assert.Equal(5, servers.serverList.Version);
-            Assert.Contains("NetworkCmdEventMgr.ReloadServerList()", log);
+                Assert.Equal("{\"version\": 5}", File.ReadAllText(saved));
+                Assert.Equal(start == 0, File.GetLastWriteTimeUtc(saved) != before);
+                Assert.Equal(5, servers.serverList.Version);
+            }
+            Assert.Single(log, "NetworkCmdEventMgr.ReloadServerList()");
         }
         finally
         {
             LuaClient.Instance.Release();
+            File.WriteAllText(config, shipped);
+            BootedGame.ForgetStatics();
         }
     }
 
