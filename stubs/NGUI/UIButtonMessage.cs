@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIButtonMessage: a click on its object sends functionName to the target (its own object if none).
+// Stand-in for NGUI's UIButtonMessage: a click on its object sends functionName to the target.
 using UnityEngine;
 
 public class UIButtonMessage : MonoBehaviour
@@ -8,7 +8,6 @@ public class UIButtonMessage : MonoBehaviour
 
     void OnClick()
     {
-        GameObject go = target != null ? target : gameObject;
-        go.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+        target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -59,9 +59,9 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			Hand(new Touch[0], Vector3.zero, false, new KeyCode[0]);
+			s_button = false;
+			s_keys = s_nextKeys;
 			BeginFrame();
-			s_buttonUp = false;
-			s_keysDown = s_keys;
 		}
 	}
 }
