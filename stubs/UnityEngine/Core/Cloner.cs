@@ -55,8 +55,7 @@ namespace UnityEngine
 				bool engine = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (f.IsNotSerialized && !engine || f.IsInitOnly) continue;
-					if (!engine && !((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType))) continue;
+					if (f.IsInitOnly || !engine && !(ScriptField(f) && Serializable(f.FieldType))) continue;
 					f.SetValue(to, Copy(f.GetValue(from), map, depth));
 				}
 			}
@@ -65,18 +64,22 @@ namespace UnityEngine
 		// Unity's serializer creates a script's fields of a [Serializable] class (and theirs, some levels deep)
 		internal static void CreateSerializedFields(object obj, int depth = 0)
 		{
+			if (depth > 7) return;
 			for (Type t = obj.GetType(); t.Assembly != typeof(Object).Assembly && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
 					Type ft = f.FieldType;
-					if (f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || depth > 7) continue;
-					if (!ft.IsClass || ft.IsAbstract || ft.IsArray || ft.IsGenericType || ft.Assembly == typeof(object).Assembly
-						|| typeof(Object).IsAssignableFrom(ft) || typeof(Delegate).IsAssignableFrom(ft) || !ft.IsSerializable || f.GetValue(obj) != null) continue;
+					if (!ScriptField(f) || !Serializable(ft) || !ft.IsClass || ft.IsArray || ft.IsGenericType || ft.Assembly == typeof(object).Assembly
+						|| typeof(Object).IsAssignableFrom(ft) || f.GetValue(obj) != null) continue;
 					object value = Activator.CreateInstance(ft, true);
 					f.SetValue(obj, value);
 					CreateSerializedFields(value, depth + 1);
 				}
 		}
+
+		// a script's field that Unity serializes: public or [SerializeField], neither [NonSerialized] nor readonly
+		static bool ScriptField(FieldInfo f) =>
+			!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
 
 		static bool Serializable(Type t)
 		{
