@@ -86,7 +86,7 @@ public class UITests
     public void WorldMapPutsAWorldPointUnderItsMarkerAndMovesTheCameraAtOnce()
     {
         var target = new GameObject("map target");
-        GameObject camGo = UITests.MapCameraOver(target);
+        GameObject camGo = MapCameraOver(target);
         Camera ui = new GameObject("ui camera").AddComponent<Camera>();
         ui.orthographic = true;
         ui.orthographicSize = 1f;

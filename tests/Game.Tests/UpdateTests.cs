@@ -222,7 +222,6 @@ public class UpdateTests : IDisposable
         {
             LuaClient.Instance.Release();
             File.WriteAllText(config, shipped);
-            BootedGame.ForgetStatics();
         }
     }
 
