@@ -222,6 +222,7 @@ public class UpdateTests : IDisposable
         {
             LuaClient.Instance.Release();
             File.WriteAllText(config, shipped);
+            BootedGame.ForgetStatics(); // a later start that does not forget (StartTests) reads the shipped config
         }
     }
 
