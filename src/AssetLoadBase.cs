@@ -39,6 +39,7 @@ public class AsyncResourcesLoadInfo : AsyncLoadInfo, INoKeyPoolObj
 {
 	private UnityEngine.Object m_asset;
 	private ResourceRequest m_request;
+	private bool m_triedInner;
 	public Type m_assetType;
 
 	public override UnityEngine.Object asset
@@ -54,10 +55,12 @@ public class AsyncResourcesLoadInfo : AsyncLoadInfo, INoKeyPoolObj
 
 	public override bool DoLoad()
 	{
+		m_triedInner = false;
 		m_request = Resources.LoadAsync(m_path, this.m_assetType);
 		if (m_request == null)
 		{
 			// Retried under the "inner/" folder when the first request comes back null.
+			m_triedInner = true;
 			string innerPath = string.Format("inner/{0}", m_path);
 			m_request = Resources.LoadAsync(innerPath, this.m_assetType);
 		}
@@ -72,6 +75,13 @@ public class AsyncResourcesLoadInfo : AsyncLoadInfo, INoKeyPoolObj
 		{
 			if (m_request.isDone)
 			{
+				// A finished request with no asset is retried once under the "inner/" folder.
+				if (m_request.asset == null && !m_triedInner)
+				{
+					m_triedInner = true;
+					m_request = Resources.LoadAsync(string.Format("inner/{0}", m_path), this.m_assetType);
+					return false;
+				}
 				m_asset = m_request.asset;
 				// A finished request with no asset counts as invalid, so waiters take the bad
 				// resource path.

@@ -17,7 +17,7 @@ public static class ResTestData
 
     static string Repo([CallerFilePath] string file = "") => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
 
-    /// <summary>A dataPath whose Resources hold the shipped other/*.prefab, test/box.prefab, test/stone.png and sound/*.wav.</summary>
+    /// <summary>A dataPath whose Resources hold the shipped other/*.prefab, test/box.prefab, inner/test/lamp.prefab, test/stone.png and sound/*.wav.</summary>
     public static string Assets()
     {
         string root = Path.Combine(Path.GetTempPath(), "res-tests-" + Guid.NewGuid().ToString("N"));
@@ -26,6 +26,7 @@ public static class ResTestData
         foreach (string file in Directory.GetFiles(Path.Combine(Repo(), "Assets", "Resources", "other")))
             File.Copy(file, Path.Combine(res, "other", Path.GetFileName(file)));
         Write(res, "test/box.prefab", "GameObject box\n  GameObject lid\n");
+        Write(res, "inner/test/lamp.prefab", "GameObject lamp\n");
         Write(res, "test/stone.png", "png");
         Wav(res, "sound/bgm1.wav", 10f);
         Wav(res, "sound/bgm2.wav", 10f);

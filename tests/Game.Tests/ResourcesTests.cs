@@ -69,12 +69,14 @@ public class ResourcesTests
     [Fact]
     public void WaitersGetTheirCallbackAndAMissingResourceTakesTheBadPath()
     {
-        Waiter ok = new Waiter(), missing = new Waiter();
+        Waiter ok = new Waiter(), inner = new Waiter(), missing = new Waiter();
         ok.WaitforResource(AsyncObjectQueue.instance, ResourcesManager.Instance.AsyncLoadGameObject("test/box", LoadPriority.eNormal));
+        inner.WaitforResource(AsyncObjectQueue.instance, ResourcesManager.Instance.AsyncLoadGameObject("test/lamp", LoadPriority.eNormal));
         missing.WaitforResource(AsyncObjectQueue.instance, ResourcesManager.Instance.AsyncLoadGameObject("test/none", LoadPriority.eNormal));
-        ResTestData.Frames(2, Tick);
+        ResTestData.Frames(3, Tick);
         Assert.Equal("box", ok.got);
         Assert.Null(ok.bad);
+        Assert.Equal("lamp", inner.got);
         Assert.Equal("test/none", missing.bad);
         Assert.True(ok.isProcessing && missing.isProcessing);
     }
