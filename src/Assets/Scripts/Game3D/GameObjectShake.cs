@@ -53,13 +53,15 @@ namespace Assets.Scripts.Game3D
         }
 
         /// <summary>
-        /// ShakeTime is never set here, so the damped mode divides by whatever value the field
-        /// holds.
+        /// ShakeTime is set to the shake duration, so the damped mode scales by the remaining
+        /// share of it.
         /// </summary>
         private void ShakeBuilding(float time, float power, float timeDec,short mode)
         {
-            _originPos      = gameObject.transform.localPosition;
+            if (!Active)
+                _originPos  = gameObject.transform.localPosition;
             _shake          = time;
+            ShakeTime       = time;
             _shakeAmount    = power;
             _decreaseFactor = timeDec;
             _mode = mode;
@@ -67,7 +69,8 @@ namespace Assets.Scripts.Game3D
         }
 
         /// <summary>
-        /// Reuses an existing shake component or adds one, and restarts from the current position.
+        /// Reuses an existing shake component or adds one, and restarts from the current position,
+        /// or from the original one if a shake is still running.
         /// </summary>
         public static void ShakeBuild(GameObject go, float time, float power, float timeDec = 1f)
         {
