@@ -194,14 +194,16 @@ public class AudioManager : MonoBehaviour
         {
             // Only one AudioListener is enabled at a time; the old one is disabled before
             // switching.
-            _listener.enabled = false;
+            if (_listener != null)
+                _listener.enabled = false;
             // Null restores the listener on this manager's own object.
             _listener = GetComponent<AudioListener>();
             _listener.enabled = true;
         }
         else
         {
-            _listener.enabled = false;
+            if (_listener != null)
+                _listener.enabled = false;
             _listener = go.GetComponent<AudioListener>();
             if (_listener == null)
             {
