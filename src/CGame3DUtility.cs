@@ -6,13 +6,13 @@ using UnityEngine;
 public static class CGame3DUtility
 {
     /// <summary>
-    /// Angle is in degrees, measured from +Z towards +X; 90 gives direction (1, from.y, 0).
+    /// Angle is in degrees, measured from +Z towards +X; 90 gives direction (1, 0, 0).
     /// </summary>
     public static Vector3 GetDestPos(Vector3 from, float angle, float distance)
     {
-        // The y part of the direction is from.y, so with a nonzero height the destination also
-        // moves vertically by from.y times distance.
-        Vector3 dir = new Vector3(Mathf.Sin(angle * Mathf.PI/180), from.y, Mathf.Cos(angle * Mathf.PI/180));
+        // The direction is horizontal and of unit length, so the destination keeps the height
+        // of from.
+        Vector3 dir = new Vector3(Mathf.Sin(angle * Mathf.PI/180), 0, Mathf.Cos(angle * Mathf.PI/180));
         Vector3 dest = from + dir * distance;
 
         Vector3 reachablePos = dest;

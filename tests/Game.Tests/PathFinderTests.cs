@@ -38,6 +38,8 @@ public class PathFinderTests
         Assert.InRange(stop.x, 3f, 4f);
         Assert.Equal(3.5f, stop.z);
         Assert.True(Vector3.Distance(stop, CGame3DUtility.GetDestPos(from, 90, 9)) < 0.001f);
+        // A start above the ground keeps its height.
+        Assert.True(Vector3.Distance(new Vector3(1.5f, 2, 3.5f), CGame3DUtility.GetDestPos(new Vector3(0.5f, 2, 3.5f), 90, 1)) < 0.001f);
     }
 
     [Fact]
