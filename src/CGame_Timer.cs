@@ -25,9 +25,8 @@ public sealed class CGame_Timer : INoKeyPoolObj
         // forward by 1.
         curTick += (deltaTime * velocity);
 
-        // At most one event fires per Tick, so several events falling due in one frame are spread
-        // over the following frames.
-        if (timerEvents.Count > eventIndex && timerEvents[eventIndex].frame <= curTick)
+        // Every event falling due by curTick fires in this Tick, in order.
+        while (timerEvents.Count > eventIndex && timerEvents[eventIndex].frame <= curTick)
         {
             timerEvents[eventIndex].OnTime();
             eventIndex++;
