@@ -165,6 +165,7 @@ public class CLauncher
                 }
                 catch (Exception ex)
                 {
+                    ErrCode = e_ErrorCode.Fail;
                     if (exHandler != null)
                     {
                         exHandler(ex);

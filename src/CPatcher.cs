@@ -558,6 +558,7 @@ public partial class CPatcher
                     }
                     catch (Exception ex)
                     {
+                        ErrCode = e_ErrorCode.Fail;
                         if (exHandler != null)
                         {
                             exHandler(ex);
