@@ -12,6 +12,8 @@ public class ECM : MonoBehaviour
         List<CombineInstance> combineInstances = new List<CombineInstance>();
         List<Material> materials = new List<Material>();
         List<Transform> bones = new List<Transform>();
+        List<BoneWeight> boneWeights = new List<BoneWeight>();
+        List<Matrix4x4> bindposes = new List<Matrix4x4>();
 
         // Bones are matched by name against this hierarchy, so when two transforms share a name
         // the first one found wins.
@@ -22,6 +24,10 @@ public class ECM : MonoBehaviour
         foreach(SkinnedMeshRenderer smr in smrs)
         {
             materials.AddRange(smr.materials);
+            int boneOffset = bones.Count;
+            Transform[] smrBones = smr.bones;
+            Matrix4x4[] smrBindposes = smr.sharedMesh.bindposes;
+            BoneWeight[] smrWeights = smr.sharedMesh.boneWeights;
 
             // Each submesh gets its own combine entry. Keeping submeshes separate lets them line
             // up one-to-one with the materials added in the same order.
@@ -31,6 +37,15 @@ public class ECM : MonoBehaviour
                 combineInstance.mesh = smr.sharedMesh;                
                 combineInstance.subMeshIndex = sub;
                 combineInstances.Add(combineInstance);
+                foreach (BoneWeight bw in smrWeights)
+                {
+                    BoneWeight w = bw;
+                    w.boneIndex0 += boneOffset;
+                    w.boneIndex1 += boneOffset;
+                    w.boneIndex2 += boneOffset;
+                    w.boneIndex3 += boneOffset;
+                    boneWeights.Add(w);
+                }
             }
 
             foreach(Transform bone in smr.bones)
@@ -39,6 +54,7 @@ public class ECM : MonoBehaviour
                 {
                     if (newBone.name != bone.name) continue;
                     bones.Add(newBone);
+                    bindposes.Add(smrBindposes[System.Array.IndexOf(smrBones, bone)]);
                     break;
                 }
             }
@@ -51,6 +67,8 @@ public class ECM : MonoBehaviour
         // Passing false for useMatrices keeps vertices in each mesh's own space, with no transform
         // applied.
         r.sharedMesh.CombineMeshes(combineInstances.ToArray(), false, false);
+        r.sharedMesh.boneWeights = boneWeights.ToArray();
+        r.sharedMesh.bindposes = bindposes.ToArray();
         r.bones = bones.ToArray();
         r.materials = materials.ToArray();
 

@@ -58,7 +58,7 @@ public class HelperBehaviourTests
         var root = new GameObject("model");
         root.AddComponent<Animation>();
         GameObject hand = Child(root, "hand");
-        var mesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.up, Vector3.right } };
+        var mesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.up, Vector3.right }, bindposes = new Matrix4x4[1] };
         mesh.SetIndices(new[] { 0, 1, 2 }, MeshTopology.Triangles, 0);
         mesh.SetIndices(new[] { 2, 1, 0 }, MeshTopology.Triangles, 1);
         GameObject part = Child(root, "body");

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Mesh, CombineInstance and StaticBatchingUtility: vertex, uv and index data kept and combined, nothing drawn.
+// Stand-in for UnityEngine.Mesh, BoneWeight, CombineInstance and StaticBatchingUtility: vertex, uv and index data kept and combined, nothing drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -35,6 +35,10 @@ namespace UnityEngine
 		public int subMeshCount => m_indices.Count;
 
 		public Bounds bounds { get; set; }
+
+		public BoneWeight[] boneWeights { get; set; } = new BoneWeight[0];
+
+		public Matrix4x4[] bindposes { get; set; } = new Matrix4x4[0];
 
 		public void Clear()
 		{
@@ -111,6 +115,17 @@ namespace UnityEngine
 			m.m_topologies = new List<MeshTopology>(m_topologies);
 			return m;
 		}
+	}
+
+	public struct BoneWeight
+	{
+		public int boneIndex0 { get; set; }
+
+		public int boneIndex1 { get; set; }
+
+		public int boneIndex2 { get; set; }
+
+		public int boneIndex3 { get; set; }
 	}
 
 	public struct CombineInstance
