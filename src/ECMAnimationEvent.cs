@@ -127,6 +127,12 @@ public class ECMAnimationEvent : MonoBehaviour
                 }
             }
                           
+            // With no LINK and no name found, the effect is placed at the model root, as with LINK.
+            if (point == null)
+            {
+                point = gameObject.transform;
+            }
+
             // A new object is created only when Index has reached the end of the list. Otherwise
             // the existing object is toggled off and on to restart it, or rebuilt if it was
             // destroyed.
@@ -226,6 +232,7 @@ public class ECMAnimationEvent : MonoBehaviour
         if (!SimRun) return;
         foreach(var key in points)
         {         
+          if (key.Key == null) continue;
           // Static effects stay where they spawned. Others are moved back to their point each
           // frame and offset by vPos. When rotate is set, vRot isn't reapplied.
           if ( gfxParams[key.Key] != null && !gfxParams[key.Key].isStatic)
