@@ -584,7 +584,7 @@ public class ExpansionPackManager
             {
                 //retry
                 bool ok = StartDownload(id, args.TaskInfo.quiet_mode, true);
-                if (ok || args.TaskInfo.quiet_mode)
+                if (ok)
                 {
                     return;
                 }
