@@ -120,6 +120,7 @@ namespace FenreVio
             // of 1 and a fade-out of 1.5.
             alpha.m_fadein = fadeinPercent * duration;
             alpha.m_fadeout = fadeoutPercent * duration;
+            alpha.m_restore = true;
             alpha.m_includeBinders = includeBinders;
             alpha.Play();
             return alpha.m_id;
