@@ -58,11 +58,11 @@ namespace FenreVio
 				headTextTF.parent = gameObject.transform;
 
                 // Rounds the yaw to a quarter turn, e.g. 181.0 gives 181, then 2.01 + 0.5, which
-                // truncates to 2. A yaw near 360 gives 4, which matches no case and leaves the
-                // label at the origin.
+                // truncates to 2. A yaw near 360 gives 4, which wraps to 0, the front
+                // position.
                 int angle = (int)(gameObject.transform.eulerAngles.y + 0.5);
 				angle = (360 + angle ) % 360;
-				angle = (int)(angle / 90f + 0.5f);
+				angle = (int)(angle / 90f + 0.5f) % 4;
 
 			    Vector3 localPos = Vector3.zero; 
 				// 默认姓名板在人物前方
