@@ -136,18 +136,14 @@ namespace FenreVio
 
         public void PartOff(int idx)
         {
-            // Recycles only when nothing was loading, so an equipped object is kept when this call
-            // just cancels a pending load.
+            // A pending load is cancelled first; the equipped object is always recycled.
             if (m_waittingDatas[idx].isLoading)
             {
                 CancelWaitResources(m_waittingDatas[idx].loadInfo);
                 ResourcesManager.Instance.RecycleLoader(m_waittingDatas[idx].loadInfo);
                 m_waittingDatas[idx].loadInfo = null;
             }
-            else
-            {
-                recycleEquip(idx);
-            }
+            recycleEquip(idx);
             m_waittingDatas[idx] = EquipWaitingData.defaultValue;
             m_equipParts[idx].reset();
 
