@@ -34,17 +34,14 @@ namespace FenreVio
         public void SetCutsceneCameraTarget()
         {
             C3DCharacter playerObj = MainPlayerController.Instance.GetChar();
-            if (playerObj == null)
+            if (playerObj == null || mTarget == null)
             {
                 return;
             }
             playerObj.SetTarget(false);
-            if (mTarget != null)
-            {
-                mTarget.SetTarget(true);
-            }
-            // The listener is moved to mTarget even if it is null; the null check above only
-            // guards SetTarget.
+            mTarget.SetTarget(true);
+            // The listener is moved to mTarget, which the early return above ensures is not
+            // null.
             AudioManager.Instance.SetLinster(mTarget.gameObject);
 
             isChangeTarget = true;
