@@ -474,6 +474,7 @@ namespace FenreVio
                 // Disabling shows everything; enabling hides everything before the neighbourhood
                 // around the current cell is switched back on.
                 SetSceneNodeActive(m_cells[i].m_nodeList, !enable);
+                m_cells[i].m_activeState = false;
             }
             if (enable)
             {
