@@ -18,8 +18,9 @@ namespace FenreVio
             // Drops any earlier objects first, so repeated calls do not leak them.
             DestoryMesh();
             m_go = new GameObject("GridDebuger");
-            // Raised 0.5 above the start height so the lines draw above the ground.
-            m_go.transform.position = grid.m_startPos + new Vector3(0,0.5f,0);
+            // Raised 0.5 above the start height so the lines draw above the ground. The cell bounds
+            // already hold m_startPos, so the object adds only the height.
+            m_go.transform.position = new Vector3(0,0.5f,0);
             MeshFilter meshf = m_go.AddComponent<MeshFilter>();
             meshf.mesh = BuildGridMesh(grid.m_cells);
             MeshRenderer mr = m_go.AddComponent<MeshRenderer>();
@@ -32,9 +33,9 @@ namespace FenreVio
             m_tar = new GameObject("targetCell");
             m_tar.transform.position = m_go.transform.position;
             meshf = m_tar.AddComponent<MeshFilter>();
-            // The mesh is built at m_startPos while the object also sits at m_startPos, so the
-            // start offset is applied twice; UpdateTarCellPos later moves it to the cell origin.
-            meshf.mesh = BuildCellMesh(grid.m_startPos,C3DSceneGrid.CellSizeW,C3DSceneGrid.CellSizeH);
+            // The mesh is built at the local origin, so the object position alone places it;
+            // UpdateTarCellPos later moves it to the cell origin.
+            meshf.mesh = BuildCellMesh(Vector3.zero,C3DSceneGrid.CellSizeW,C3DSceneGrid.CellSizeH);
             mr = m_tar.AddComponent<MeshRenderer>();
             mr.material = new Material(Shader.Find("Legacy Shaders/Transparent/Diffuse"));
             Color color = Color.yellow;
@@ -44,7 +45,7 @@ namespace FenreVio
             m_activeCell = new GameObject("ActiveCell");
             // At 0.4, just under the grid lines at 0.5, so the lines stay visible over the filled
             // cells.
-            m_activeCell.transform.position = grid.m_startPos + new Vector3(0, 0.4f, 0);
+            m_activeCell.transform.position = new Vector3(0, 0.4f, 0);
             meshf = m_activeCell.AddComponent<MeshFilter>();
             meshf.mesh = null;
             mr = m_activeCell.AddComponent<MeshRenderer>();
