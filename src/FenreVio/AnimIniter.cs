@@ -59,8 +59,12 @@ namespace FenreVio
         /// </summary>
         public void OnAnimClipLoaded(AnimationClip ac, string path)
         {
-            AnimationClipCache.CacheAnimClip(ac.name, ac);
-            m_animToAdd.Add(ac.name);
+            // A failed load passes no clip; its path still leaves the set, as in DoSyncLoad.
+            if (ac != null)
+            {
+                AnimationClipCache.CacheAnimClip(ac.name, ac);
+                m_animToAdd.Add(ac.name);
+            }
             m_animPathToLoad.Remove(path);
         }
 

@@ -82,7 +82,7 @@ namespace FenreVio
             {
                 m_scaleDirty = true;
                 m_scale = value;
-                if (m_uiModel != null)
+                if (m_uiModel != null && isReady)
                 {
                     m_uiModel.transform.localScale = new Vector3(m_scale, m_scale, m_scale);
                 }
@@ -278,10 +278,23 @@ namespace FenreVio
                 SetUIGameObject(go);
                 this.InitCompoment();
             }
-            else if (loadInfo.assetType != typeof(AnimationClip))
+            else
             {
-                // 不是本体资源，就其他Entity级资源
-                m_resLoader.OnResLoaded(loadInfo, false);
+                if (loadInfo.assetType == typeof(AnimationClip))
+                {
+                    m_animIniter.OnAnimClipLoaded(loadInfo.asset as AnimationClip, loadInfo.m_path);
+                }
+                else
+                {
+                    // 不是本体资源，就其他Entity级资源
+                    m_resLoader.OnResLoaded(loadInfo, false);
+                }
+
+                if (m_uiModel != null && m_animIniter.CheckReady() && m_resLoader.CheckReady())
+                {
+                    m_resLoader.FlushEntityState(m_uiModel);
+                    InitCompoment();
+                }
             }
             base.updateForBadResource(loadInfo);
         }

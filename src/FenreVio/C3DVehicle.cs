@@ -189,10 +189,23 @@ namespace FenreVio
             {
                 AllPassengerOff();
             }
-            else if (loadInfo.assetType != typeof(AnimationClip))
+            else
             {
-                // 不是本体资源，就其他Entity级资源
-                m_resLoader.OnResLoaded(loadInfo, false);
+                if (loadInfo.assetType == typeof(AnimationClip))
+                {
+                    m_animIniter.OnAnimClipLoaded(loadInfo.asset as AnimationClip, loadInfo.m_path);
+                }
+                else
+                {
+                    // 不是本体资源，就其他Entity级资源
+                    m_resLoader.OnResLoaded(loadInfo, false);
+                }
+
+                if (m_gameObj != null && m_animIniter.CheckReady() && m_resLoader.CheckReady())
+                {
+                    m_resLoader.FlushEntityState(m_gameObj);
+                    InitCompoment();
+                }
             }
 
             base.updateForBadResource(loadInfo);

@@ -422,8 +422,8 @@ public class C3DCharacter : Entity
     protected override void updateForBadResource(AsyncLoadInfo loadInfo)
     {
 		Debug.LogError(string.Format("character resources {0} loaded failed !", loadInfo.m_path));		
-		// A failed model is replaced with the default character. A failed clip is ignored. Other
-		// resources are marked as loaded-with-failure so readiness can still be reached.
+		// A failed model is replaced with the default character. A failed clip or other resource
+		// counts as done, so readiness can still be reached.
 		if (loadInfo.assetType == typeof(GameObject))
 		{
 			m_BadResFlag = true;
@@ -431,13 +431,22 @@ public class C3DCharacter : Entity
 			m_gameObj = GameObjectPool.Instance.Instantiate(tmpObj);
 			InitCompoment();
 		}
-		else if (loadInfo.assetType == typeof(AnimationClip))
-		{
-			//NO Error Process
-		}
 		else
 		{
-			m_resLoader.OnResLoaded(loadInfo, false);
+			if (loadInfo.assetType == typeof(AnimationClip))
+			{
+				m_animIniter.OnAnimClipLoaded(loadInfo.asset as AnimationClip, loadInfo.m_path);
+			}
+			else
+			{
+				m_resLoader.OnResLoaded(loadInfo, false);
+			}
+
+			if (m_gameObj != null && m_animIniter.CheckReady() && m_resLoader.CheckReady())
+			{
+				m_resLoader.FlushEntityState(m_gameObj);
+				InitCompoment();
+			}
 		}
 
         ResourcesManager.Instance.RecycleLoader(loadInfo);

@@ -453,9 +453,21 @@ namespace FenreVio
 				// bound.
 				this.AllPassengerOff();
 			}
-			else if (loadInfo.assetType != typeof(AnimationClip))
+			else
 			{
-				this.m_resLoader.OnResLoaded(loadInfo, false);
+				if (loadInfo.assetType == typeof(AnimationClip))
+				{
+					this.m_animIniter.OnAnimClipLoaded(loadInfo.asset as AnimationClip, loadInfo.m_path);
+				}
+				else
+				{
+					this.m_resLoader.OnResLoaded(loadInfo, false);
+				}
+				if (this.m_uiModel != null && this.m_animIniter.CheckReady() && this.m_resLoader.CheckReady())
+				{
+					this.m_resLoader.FlushEntityState(this.m_uiModel);
+					this.InitCompoment();
+				}
 			}
 			base.updateForBadResource(loadInfo);
 		}

@@ -50,9 +50,9 @@ public class EntityTests
         CGame.Instance.LateTick(dt);
     }
 
-    static C3DCharacter Player(C3DObjectManager mgr, Vector3 pos)
+    static C3DCharacter Player(C3DObjectManager mgr, Vector3 pos, int animClusterID = 1)
     {
-        C3DCharacter player = mgr.CreateCharacter(1, (int)ObjectType.e_Player, "models/character/hero", pos);
+        C3DCharacter player = mgr.CreateCharacter(1, (int)ObjectType.e_Player, "models/character/hero", pos, 0f, true, animClusterID);
         player.SetTarget(true);
         player.UpdateSceneNode();
         for (int i = 0; i < 10 && !player.isReady; i++)
@@ -78,6 +78,19 @@ public class EntityTests
             Assert.Equal(new Vector3(8, 0, 4), player.gameObject.transform.position);
             Assert.Equal(90f, player.angleY, 3);
             Assert.True(player.gameObject.GetComponent<Animation>()["hero_idle"].enabled);
+        }
+        finally { Done(); }
+    }
+
+    [Fact]
+    public void ACharacterWhoseClipFailsToLoadStillGetsReady()
+    {
+        C3DObjectManager mgr = Scene();
+        try
+        {
+            AnimDB.RegAnimationCluster(7, 1, 0, 7);
+            AnimDB.AddInitAnim(7, "none");
+            Player(mgr, new Vector3(4, 0, 4), 7);
         }
         finally { Done(); }
     }
