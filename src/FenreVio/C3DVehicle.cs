@@ -410,6 +410,7 @@ namespace FenreVio
             {
                 return false;
             }
+            _cacheList.RemoveAll(d => d.m_rider == cc);
             if (m_driver == cc)
             {
                 m_driver = null;
@@ -439,6 +440,7 @@ namespace FenreVio
             {
                 return;
             }
+            _cacheList.RemoveAll(d => d.m_rider == cc);
             if (m_driver == cc) { 
                 m_driver = null;
             }
