@@ -128,7 +128,7 @@ namespace FenreVio
             // position.
             Vector3 pos = Vector3.up * target.transform.position.y;
 
-            target.transform.position = central.Position + pos;
+            target.transform.position = new Vector3(central.Position.x, 0f, central.Position.z) + pos;
 
         }
 
