@@ -124,8 +124,8 @@ public class C3DCharacter : Entity
                 rotationCache = value;
             else
                 base.Rotation = value;
-            // While a stop-on-arrival move is pending, each new rotation becomes the facing that
-            // is restored on arrival.
+            // While a stop-on-arrival move is pending, each new rotation set outside the smooth
+            // turn becomes the facing that is restored on arrival.
             if(stopAnim_when_reach)
                 stopFace_dir = angleY;
         }
@@ -481,7 +481,9 @@ public class C3DCharacter : Entity
         
         if (m_smoothRotater.isRotating)
         {
+            float keptFaceDir = stopFace_dir;
             Rotation = m_smoothRotater.OnUpdate(Rotation, deltaTime);
+            stopFace_dir = keptFaceDir;
         }
         
         // Moves along the path, and on the frame the move ends with stop-on-arrival pending it
@@ -690,6 +692,7 @@ public class C3DCharacter : Entity
         {
             // For a driver, time is converted into speed and the facing is taken from the
             // direction to dest.
+            time = time == 0 ? 0.0001f : time;
             float speed = Vector3.Distance(dest, Position) / time;
             var dir = this.LookAt(dest, true);
             m_Ride.StopMoveTo(dest, speed, (int)dir.eulerAngles.y);

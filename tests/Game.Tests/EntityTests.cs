@@ -78,6 +78,12 @@ public class EntityTests
             Assert.Equal(new Vector3(8, 0, 4), player.gameObject.transform.position);
             Assert.Equal(90f, player.angleY, 3);
             Assert.True(player.gameObject.GetComponent<Animation>()["hero_idle"].enabled);
+
+            // A facing other than the way there is kept through the turn toward the point.
+            player.StopMoveTo(new Vector3(8, 0, 8), 2f, 180);
+            for (int i = 0; i < 30; i++)
+                Tick();
+            Assert.Equal(180f, player.angleY, 3);
         }
         finally { Done(); }
     }
