@@ -118,29 +118,33 @@ namespace FenreVio
 			//执行任务，和管理所有任务
 			int currentFrame = UnityEngine.Time.frameCount;
 			LinkedListNode<DelayTaskBase> node = this._tasks.First;
+			LinkedListNode<DelayTaskBase> endNode = this._tasks.Last;
 			LinkedListNode<DelayTaskBase> lastNode = null;
 			while (node != null)
 			{
 				DelayTaskBase task = node.Value;
+				bool isEnd = node == endNode;
 				if (currentFrame - task.m_addFrame >= task.m_delayFrame)
 				{
-					// The callback runs before the node is unlinked, so a RemoveTask on this id
-					// from inside the callback still finds it in the lookup.
-					task.callDelayMethod();
+					// The node is unlinked before the callback runs, so a RemoveTask on this id
+					// from inside the callback is ignored.
 					this._tasks.Remove(node);
+					this._queryDic.Remove(task.m_id);
+					task.callDelayMethod();
 					// After removal the walk resumes from the previous node, since the removed
 					// node's Next is no longer valid.
 					if (lastNode == null)
 						node = this._tasks.First;
 					else
 						node = lastNode.Next;
-					this._queryDic.Remove(task.m_id);
 					_taskPool.recycle(task);
 				}
 				else
 				{
 					node = node.Next;
 				}
+				if (isEnd || endNode.List == null)
+					break;
 			}
 		}
 

@@ -53,6 +53,25 @@ public class TimerTests
     }
 
     [Fact]
+    public void ADelayTaskThatAddsOrRemovesItselfRunsOncePerUpdate()
+    {
+        DelayTaskManager tasks = DelayTaskManager.instance;
+        int runs = 0, self = 0;
+        NoParamDelayTask.DelayMethod again = null;
+        again = () => { if (++runs < 100) tasks.DoItDelay(again, 0); };
+        tasks.DoItDelay(again, 0);
+        self = tasks.DoItDelay(() => tasks.RemoveTask(self), 0);
+        try
+        {
+            tasks.OnUpdate();
+            Assert.Equal(1, runs);
+            tasks.OnUpdate();
+            Assert.Equal(2, runs);
+        }
+        finally { tasks.Clear(); }
+    }
+
+    [Fact]
     public void EventsFireInTimeOrderAsTheManagerTicks()
     {
         CGameTimerManager.Init();
