@@ -856,6 +856,10 @@ namespace FenreVio
             public Transform FindMountPoint(string name)
             {
                 Transform target = null;
+                if (_rootNode == null)
+                {
+                    return null;
+                }
                 // Only found transforms are cached, so a missing mount point is searched for again
                 // on every call.
                 if (!m_mountCache.TryGetValue(name, out target))
