@@ -123,7 +123,14 @@ namespace FenreVio
         public void PartOff(int idx, bool bCreateLimbs)
         {
             recycleEquip(idx);
+            if (m_waittingDatas[idx].isLoading)
+            {
+                CancelWaitResources(m_waittingDatas[idx].loadInfo);
+                ResourcesManager.Instance.RecycleLoader(m_waittingDatas[idx].loadInfo);
+                m_waittingDatas[idx].loadInfo = null;
+            }
             m_waittingDatas[idx] = WaitingData.defaultValue;
+            FlushReadyState();
             m_switchRenders[idx] = null;
             m_modelDirty = true;
         }
