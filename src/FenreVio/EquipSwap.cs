@@ -33,12 +33,14 @@ namespace FenreVio
 		/// </summary>
 		public static bool RegEquipRenderInfo(string name, int idx, int pos, string mesh, string mat, int rootbone, string bones)
 		{
-			if (idx < 0 || idx > 4)
+			if (idx < 0)
 			{
 				return false;
 			}
 			EquipDisplayStatic staticData = null;
 			if (!m_data.TryGetValue(name, out staticData))
+				return false;
+			if (idx >= staticData.m_renderSt.Length)
 				return false;
 			if (staticData.m_renderSt[idx] != null)
 			{
