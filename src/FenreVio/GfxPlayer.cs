@@ -57,9 +57,6 @@ namespace FenreVio
             m_limitLife_define_flag = needLimitLife;
             m_limitLife_define = limitLife;
 
-            // Captured here and used by reset to undo the bind scaling, even when BindTo runs
-            // later after an async load.
-            m_bindLossyScale = bindTo != null ? bindTo.lossyScale : Vector3.one;
             if (m_obj != null)
             {
                 m_isReady = true;
@@ -137,7 +134,9 @@ namespace FenreVio
 		
 
             // Scales particles by the bind's world scale and by m_scale. reset divides both back
-            // out, so the pooled GameObject returns at its original scale.
+            // out, so the pooled GameObject returns at its original scale. The scale is captured
+            // here, when it is applied, even when this runs later after an async load.
+            m_bindLossyScale = m_bindRoot != null ? m_bindRoot.lossyScale : Vector3.one;
             if (m_bindRoot != null && m_bindRoot.lossyScale != Vector3.one)
             {
                 for (int i = 0; i < _particles.Length; ++i)
@@ -172,6 +171,10 @@ namespace FenreVio
             if (m_inheritRotation == true)
             {
                 m_obj.transform.rotation = m_bindRoot.rotation;
+            }
+            else
+            {
+                m_obj.transform.rotation = Quaternion.identity;
             }
             // Translate and Rotate act in the effect's local space, and the offset is scaled by
             // the bind's world scale. For example, offset (0,1,0) under lossyScale (2,2,2) moves 2
