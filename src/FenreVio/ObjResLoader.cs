@@ -314,7 +314,8 @@ namespace FenreVio
             for (int i = 0; i < m_resToLoad.Count; i++)
             {
                 if (m_resToLoad[i].m_res != null)
-                    Singleton<ResourcesCacheHandler>.instance.decreaseReferenceCount(m_resToLoad[i].m_res);
+                    for (int j = 0; j < m_resToLoad[i].m_refcount; j++)
+                        Singleton<ResourcesCacheHandler>.instance.decreaseReferenceCount(m_resToLoad[i].m_res);
             }
             EntityResFactory.RecycleLoader(this);
             m_resToLoad.Clear();
