@@ -85,10 +85,14 @@ namespace FenreVio
 			{
 				Renderer renderer = rs.m_render;
 				// The normal map path comes from the diffuse texture name with its last underscore
-				// suffix cut off; "hero_d" gives "models/tex/normal/hero_n". A name with no
-				// underscore makes LastIndexOf return -1 and Substring throw.
+				// suffix cut off; "hero_d" gives "models/tex/normal/hero_n". A renderer whose
+				// texture name has no underscore keeps its material.
 				string diffusePath = renderer.material.mainTexture.name;
 				int lastIndex = diffusePath.LastIndexOf('_');
+				if (lastIndex < 0)
+				{
+					continue;
+				}
 				diffusePath = diffusePath.Substring(0, lastIndex);
 				diffusePath = string.Format("models/tex/normal/{0}_n", diffusePath);
 				Texture2D normalTex = ResourcesManager.Instance.LoadResource<Texture2D>(diffusePath, ".tga", AssetBundleSystem.AssetBundleUnloadMode.Early, false);
