@@ -321,6 +321,7 @@ namespace FenreVio
 				this.m_uiModel.transform.localScale = this.m_oldScale;
 				this.m_uiModel.name = this._prefixName;
 				GameObjectPool.Instance.Recycle(this.m_uiModel);
+				this.m_uiModel = null;
 			}
 			base.DestoryObject();
 			this.m_animIniter.Reset();
@@ -596,6 +597,7 @@ namespace FenreVio
 				this.m_driver = null;
 			}
 			this.m_BinderMgr.UnBind(cc);
+			this._cacheList.RemoveAll((UIC3DVehicle.RiderCacheData d) => d.m_rider == cc);
 			return true;
 		}
 
