@@ -18,7 +18,7 @@ namespace GameToolAbout
         public long endTick;
         public string GetString(string tab)
         {
-            double cost = new System.TimeSpan(endTick - beginTick).TotalMilliseconds;
+            double cost = (endTick - beginTick) * 1000.0 / Stopwatch.Frequency;
             return string.Format("{0}{1}:\tbegin: {2} end: {3} cost: {4}", tab, title, beginTick, endTick, cost);
         }
     }
@@ -44,7 +44,7 @@ namespace GameToolAbout
             string timeRet = string.Empty;
             for (int i = 0; i < timeSamps.Count; i++)
             {
-                double cost = new System.TimeSpan(timeSamps[i].endTick - timeSamps[i].beginTick).TotalMilliseconds;
+                double cost = (timeSamps[i].endTick - timeSamps[i].beginTick) * 1000.0 / Stopwatch.Frequency;
                 timeRet = string.Format("{0}{1}{2}:begin: {3} end: {4} cost: {5}\n",
                     timeRet, tab, i, timeSamps[i].beginTick, timeSamps[i].endTick, cost);
             }
