@@ -84,6 +84,7 @@ public class JoyStickBackground : MonoBehaviour
     }
     void OnDrag(Vector2 delta)
     {
+        if (!mPressed || mTouchID != UICamera.currentTouchID) return;
 
         Ray mRay = UICamera.currentCamera.ScreenPointToRay(UICamera.currentTouch.pos);
         float mDistance = 0.0f;
@@ -129,7 +130,8 @@ public class JoyStickBackground : MonoBehaviour
 
     void UpdateVector3FromOrigin(Vector3 pos)
     {
-        OffsetFromOrigin = pos - originPos;
+        Vector3 localPos = thumb.parent != null ? thumb.parent.InverseTransformPoint(pos) : pos;
+        OffsetFromOrigin = localPos - originPos;
     }
 
 }
