@@ -172,34 +172,34 @@ namespace LANRAREL.IO {
                         iomap[kvExisting.Key] = kvExisting.Value;
                     ionew.Clear();
                 }
-            }
-            // channelset and the three lists are used only by the polling thread, outside the
-            // locks.
-            channelset.Clear();
-            // Iterate over a snapshot, because UpdateEvent can remove entries from iomap. A PollIO
-            // mapped under two sockets is visited once.
-            HashSet<PollIO> ios = new HashSet<PollIO>();
-            foreach (KeyValuePair<Socket, PollIO> kv in iomap) {
-                if (kv.Value != null) {
-                    ios.Add(kv.Value);
+                // iomap, channelset and the three lists are used under poll_locker, which ShutDown
+                // also takes before clearing iomap.
+                channelset.Clear();
+                // Iterate over a snapshot, because UpdateEvent can remove entries from iomap. A PollIO
+                // mapped under two sockets is visited once.
+                HashSet<PollIO> ios = new HashSet<PollIO>();
+                foreach (KeyValuePair<Socket, PollIO> kv in iomap) {
+                    if (kv.Value != null) {
+                        ios.Add(kv.Value);
+                    }
                 }
-            }
-            foreach (PollIO io in ios) {
-                UpdateEvent(io);
-            }
-            if (channelset.Count > 0) {
-                // Select removes sockets that are not ready from each list. The timeout is in
-                // microseconds, so 10000 is 10 ms.
-                Socket.Select(rlist, wlist, elist, timeout);
-                foreach (Socket channel in channelset) {
-                    TriggerEvent(channel);
+                foreach (PollIO io in ios) {
+                    UpdateEvent(io);
                 }
-                rlist.Clear();
-                wlist.Clear();
-                elist.Clear();
-            } else {
-                // With nothing to watch, sleep instead of calling Select.
-                Thread.Sleep(20);
+                if (rlist.Count > 0 || wlist.Count > 0 || elist.Count > 0) {
+                    // Select removes sockets that are not ready from each list. The timeout is in
+                    // microseconds, so 10000 is 10 ms.
+                    Socket.Select(rlist, wlist, elist, timeout);
+                    foreach (Socket channel in channelset) {
+                        TriggerEvent(channel);
+                    }
+                    rlist.Clear();
+                    wlist.Clear();
+                    elist.Clear();
+                } else {
+                    // With nothing to watch, sleep instead of calling Select.
+                    Thread.Sleep(20);
+                }
             }
         }
 
