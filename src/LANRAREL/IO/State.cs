@@ -32,7 +32,7 @@ namespace LANRAREL.IO
         }
         public static void Import(Dictionary<String, State> m)
         {
-            if (State.map == null)
+            if (State.map == null || State.map.Count == 0)
                 State.map = m;
         }
         public void AddProtocolType(int type)
