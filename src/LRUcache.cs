@@ -163,6 +163,7 @@ public class LRUcache
         UILabel newLabel = p.Own.GetComponent<UILabel>();
         newLabel.color = color;
         newLabel.text = text;
+        newLabel.alpha = tweenAlphaStart;
         p.Own.position = Pos;
         p.Own.localPosition = new Vector3(p.Own.localPosition.x, p.Own.localPosition.y, 0);
         // Constant is not set here, so drift keeps the slot's last direction, which starts as 1.
