@@ -36,6 +36,8 @@ namespace PatcherSpace
                 //循环读取字符串映射表并保存
                 foreach (XmlNode n in node)
                 {
+                    if (n.Attributes == null)
+                        continue;
                     var attrOrigin = n.Attributes["origin"];
                     var attrTranslation = n.Attributes["translation"];
                     if (attrOrigin != null && attrTranslation != null)
