@@ -358,7 +358,7 @@ public class ProgramUpdate
 
         var errorCode = CLauncher.Instance.ErrCode;
 
-        result.value_0 = ProgrameUpdateResult.Success;
+        result.value_0 = (errorCode == CLauncher.e_ErrorCode.OK) ? ProgrameUpdateResult.Success : ProgrameUpdateResult.Fail;
 
         if(errorCode == CLauncher.e_ErrorCode.OK)
         {
