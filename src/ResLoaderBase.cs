@@ -119,6 +119,7 @@ abstract class ResLoaderBase
             }
             else
             {
+                _queryProcessingMap.Remove(loader.m_path);
                 Debug.LogError(string.Format("load asset failed ! path : {0}", loader.m_path));
             }
         }
