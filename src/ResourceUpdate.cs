@@ -70,7 +70,7 @@ public static class ResourceUpdate
                 });
             }, result))
             {
-                yield return null;
+                yield return res;
             }
             // The update stage runs only when init succeeded and updating is not skipped.
             if (CPatcher.instance.ErrCode == CPatcher.e_ErrorCode.OK && !bSkipResourceUpdate)
