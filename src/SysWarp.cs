@@ -119,6 +119,11 @@ public class SysWarp
                         // can push many values.
                         while (afile.Read(t1, 0, t1.Length, out rs))
                         {
+                            if (LuaDLL.lua_checkstack(L, 1) == 0)
+                            {
+                                afile.Close();
+                                throw new Exception("Lua stack cannot grow");
+                            }
                             LuaDLL.lua_pushlstring(L, t1, rs);
                             ++ret;
                         }

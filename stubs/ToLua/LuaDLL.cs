@@ -36,6 +36,7 @@ namespace LuaInterface
         [DllImport(LUADLL)] public static extern void lua_close(IntPtr L);
         [DllImport(LUADLL)] public static extern int lua_gettop(IntPtr L);
         [DllImport(LUADLL)] public static extern void lua_settop(IntPtr L, int idx);
+        [DllImport(LUADLL)] public static extern int lua_checkstack(IntPtr L, int sz);
         [DllImport(LUADLL)] public static extern void lua_pushvalue(IntPtr L, int idx);
         [DllImport(LUADLL)] public static extern void lua_remove(IntPtr L, int idx);
         [DllImport(LUADLL)] public static extern void lua_insert(IntPtr L, int idx);

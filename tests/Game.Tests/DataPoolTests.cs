@@ -129,5 +129,7 @@ public class DataPoolTests : IDisposable
 
         string text = File.ReadAllText(Path.Combine(PackFolders.Data(), "datapool", "Lua", "item+base.lua"));
         Assert.Equal(((text.Length + 39) / 40) + " " + text, Lua("function f() local parts = { sys.LoadLuaTblEx('item', 'base', 40) } return #parts .. ' ' .. table.concat(parts) end"));
+        // One byte a chunk gives more values than Lua's stack holds at first.
+        Assert.Equal(text.Length + " " + text, Lua("function f() local parts = { sys.LoadLuaTblEx('item', 'base', 1) } return #parts .. ' ' .. table.concat(parts) end"));
     }
 }
