@@ -156,6 +156,7 @@ public class SfxTimerEvent : TimerEvent, INoKeyPoolObj
 {
     public OutLivedSoundParam param;
     public Entity entity;
+    public int soundID = -1;
 
     public SfxTimerEvent()
     {
@@ -177,13 +178,12 @@ public class SfxTimerEvent : TimerEvent, INoKeyPoolObj
     {
         try
         {
-            // Only 3D sounds (sound_type 1) get a handle stored in id; UI sounds cannot be stopped
-            // in OnKilled.
+            // Only 3D sounds (sound_type 1) get a handle stored in soundID; UI sounds cannot be
+            // stopped in OnKilled.
             if (param.sound_type == 1)
             {
-                // The played sound's handle is stored in the same id field that reset later hands
-                // back to TimerEventPool's allocator.
-                id = AudioManager.Instance.Play3DSound(param.strFilePath, entity.Position, 10f, param.isFollow ? entity.gameObject.transform : null, 1.0f);
+                // The played sound's handle is stored in soundID, separate from the timer id.
+                soundID = AudioManager.Instance.Play3DSound(param.strFilePath, entity.Position, 10f, param.isFollow ? entity.gameObject.transform : null, 1.0f);
             }
             else
             {
@@ -197,9 +197,9 @@ public class SfxTimerEvent : TimerEvent, INoKeyPoolObj
     }
     public override void OnKilled()
     {
-        if (param.sound_type == 1)
+        if (param.sound_type == 1 && soundID != -1)
         {
-            AudioManager.Instance.Stop3DSound(id);
+            AudioManager.Instance.Stop3DSound(soundID);
         }
         base.OnKilled();
     }
@@ -219,6 +219,7 @@ public class SfxTimerEvent : TimerEvent, INoKeyPoolObj
             }
             param = null;
             entity = null;
+            soundID = -1;
             frame = 0f;
             id = -1;
     }
