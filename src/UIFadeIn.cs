@@ -9,6 +9,7 @@ public class UIFadeIn : MonoBehaviour
 
     void Awake()
     {
+        cachePosition = transform.localPosition;
         // Added once here; OnEnable replays them.
         tweenAlpha = gameObject.AddComponent<TweenAlpha>();
         tweenPosition = gameObject.AddComponent<TweenPosition>();
