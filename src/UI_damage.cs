@@ -100,10 +100,10 @@ public class UI_damage : MonoBehaviour
 		{
 			return;
 		}
-		// This overload projects the position with the UI camera. The main camera only has to
+		// This overload projects the position with the main camera. The UI camera also has to
 		// exist.
-		mainCam = UICamera.currentCamera;
-		if (mainCam == null)
+		Camera uiCam = UICamera.currentCamera;
+		if (uiCam == null)
 		{
 			return;
 		}
