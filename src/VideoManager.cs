@@ -9,7 +9,7 @@ public class VideoManager : MonoBehaviour {
     public static VideoManager Instance
     {
         get {
-            return _instance ?? Init();
+            return _instance != null ? _instance : Init();
         }
     }
 
