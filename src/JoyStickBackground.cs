@@ -125,7 +125,7 @@ public class JoyStickBackground : MonoBehaviour
             Vector3 localPos = thumb.localPosition;
             thumb.localPosition = localPos;
         }
-        mTargetPos = thumb != null ? (Vector3)thumb.position : Vector3.zero;
+        mTargetPos = thumb != null ? thumb.position : Vector3.zero;
     }
 
     void UpdateVector3FromOrigin(Vector3 pos)

@@ -110,7 +110,7 @@ public class UI_damage : MonoBehaviour
 		Vector3 vector = mainCam.WorldToScreenPoint(position);
 		// Positions that land off screen show nothing. For example, x of -5 or x above
 		// Screen.width returns early.
-		if (vector.x < 0f || vector.y < 0f || vector.x > (float)Screen.width || vector.y > (float)Screen.height)
+		if (vector.x < 0f || vector.y < 0f || vector.x > Screen.width || vector.y > Screen.height)
 		{
 			return;
 		}
@@ -134,7 +134,7 @@ public class UI_damage : MonoBehaviour
 			return;
 		}
 		Vector3 vector = mainCam.WorldToScreenPoint(position);
-		if (vector.x < 0f || vector.y < 0f || vector.x > (float)Screen.width || vector.y > (float)Screen.height)
+		if (vector.x < 0f || vector.y < 0f || vector.x > Screen.width || vector.y > Screen.height)
 		{
 			return;
 		}
@@ -160,7 +160,7 @@ public class UI_damage : MonoBehaviour
 			return;
 		}
 		Vector3 vector = mainCam.WorldToScreenPoint(position);
-		if (vector.x < 0f || vector.y < 0f || vector.x > (float)Screen.width || vector.y > (float)Screen.height)
+		if (vector.x < 0f || vector.y < 0f || vector.x > Screen.width || vector.y > Screen.height)
 		{
 			return;
 		}
@@ -175,7 +175,7 @@ public class UI_damage : MonoBehaviour
 	{
 		Vector3 position = pos1;
 		Vector3 vector = Util.GetMainCam().WorldToScreenPoint(position);
-		if (vector.x < 0f || vector.y < 0f || vector.x > (float)Screen.width || vector.y > (float)Screen.height)
+		if (vector.x < 0f || vector.y < 0f || vector.x > Screen.width || vector.y > Screen.height)
 		{
 			return;
 		}
