@@ -78,6 +78,7 @@ namespace FenreVio
             int texHeight = 0;
             int uvCount = 0;
             List<Vector2[]> uvsOld = new List<Vector2[]>();
+            List<int> uvRects = new List<int>();
             for (int j = 0; j < renders.Count; j++)
             {
                 SkinnedMeshRenderer render = renders[j];
@@ -95,6 +96,7 @@ namespace FenreVio
 
                 uvsOld.Add(render.sharedMesh.uv);
                 uvCount += render.sharedMesh.uv.Length;
+                uvRects.Add(render.material.mainTexture != null ? texs.Count : -1);
                 if (render.material.mainTexture != null)
                 {
                     texs.Add(render.GetComponent<Renderer>().material.mainTexture as Texture2D);
@@ -168,17 +170,18 @@ namespace FenreVio
             //3.替换贴图UV信息
             Vector2[] uvTanks = new Vector2[uvCount];
             int uvKeep = 0;
-            // Assumes each renderer contributed one texture, so texture rect i matches mesh uv set
-            // i; a renderer without a texture shifts this pairing.
+            // Each uv set maps into the rect of its renderer's texture; a renderer without a
+            // texture has no rect, and its uvs are left at zero.
             for (int i = 0; i < uvsOld.Count; i++)
             {
                 Vector2[] uvarray = uvsOld[i];
+                if (uvRects[i] < 0) { uvKeep += uvarray.Length; continue; }
                 foreach (var uv in uvarray)
                 {
                     // Maps 0-1 UVs into the packed rect; uv.x 0.5 in rect xMin 0.25 to xMax 0.75
                     // becomes 0.5.
-                    uvTanks[uvKeep].x = Mathf.Lerp(uvs[i].xMin, uvs[i].xMax, uv.x);
-                    uvTanks[uvKeep].y = Mathf.Lerp(uvs[i].yMin, uvs[i].yMax, uv.y);
+                    uvTanks[uvKeep].x = Mathf.Lerp(uvs[uvRects[i]].xMin, uvs[uvRects[i]].xMax, uv.x);
+                    uvTanks[uvKeep].y = Mathf.Lerp(uvs[uvRects[i]].yMin, uvs[uvRects[i]].yMax, uv.y);
                     uvKeep++;
                 }
             }

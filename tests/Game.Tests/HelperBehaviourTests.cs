@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -74,6 +75,26 @@ public class HelperBehaviourTests
         Assert.Equal(2, merged.sharedMaterials.Length);
         Assert.Same(hand.transform, merged.bones.Single());
         Assert.True(part == null);
+    }
+
+    [Fact]
+    public void CombineMeshMapsEachTexturedPartIntoItsOwnAtlasRectPastAnUntexturedOne()
+    {
+        SkinnedMeshRenderer Part(string name, Texture2D tex)
+        {
+            var mesh = new Mesh { name = name, vertices = new[] { Vector3.zero, Vector3.up }, uv = new[] { Vector2.zero, new Vector2(1f, 1f) } };
+            mesh.SetIndices(new[] { 0, 1, 0 }, MeshTopology.Triangles, 0);
+            var skin = new GameObject(name).AddComponent<SkinnedMeshRenderer>();
+            skin.sharedMesh = mesh;
+            skin.material = new Material((Shader)null) { mainTexture = tex };
+            return skin;
+        }
+        var root = new GameObject("combined");
+        var main = root.AddComponent<SkinnedMeshRenderer>();
+        main.material = new Material((Shader)null);
+
+        FenreVio.C3DGameAssist.CombineMesh(main, new List<SkinnedMeshRenderer> { Part("bare-part", null), Part("left-part", new Texture2D(4, 4)), Part("right-part", new Texture2D(4, 4)) }, root.transform);
+        Assert.Equal(new[] { Vector2.zero, Vector2.zero, Vector2.zero, new Vector2(0.5f, 1f), new Vector2(0.5f, 0f), new Vector2(1f, 1f) }, main.sharedMesh.uv);
     }
 
     [Fact]
