@@ -39,6 +39,8 @@ namespace FenreVio
 				other.m_binderSlot[i].isWaitting = false;
 				other.m_binderSlot[i].bindEntity = null;
 				other.m_binderSlot[i].customData = m_binderSlot[i].customData;
+				other.m_binderSlot[i].materialPath = m_binderSlot[i].materialPath;
+				other.m_binderSlot[i].scale = m_binderSlot[i].scale;
 			}
 		}
         public bool SyncFlag
@@ -165,10 +167,10 @@ namespace FenreVio
 			if (slotIdx < 0 || slotIdx >= m_binderSlot.Length)
                 return;
 			int depentsSlot = EntityMountSlotConst.GetBindSlotIdx(dependMount);
-			// A live attachment with the same prefab but another material path is left unchanged,
-			// and the new settings are dropped.
+			// A live attachment with the same prefab and material path is left unchanged, and the
+			// new settings are dropped.
 			if (m_binderSlot[slotIdx].bindEntity != null && m_binderSlot[slotIdx].prefabPath == prefabPath && 
-				m_binderSlot[slotIdx].materialPath != materialPath )
+				m_binderSlot[slotIdx].materialPath == materialPath )
 			{
 				return;
 			}
@@ -188,6 +190,8 @@ namespace FenreVio
 		public void UnBind(string mount)
 		{
 			int slotIdx = EntityMountSlotConst.GetBindSlotIdx(mount);
+			if (slotIdx < 0)
+				return;
 			UnBind(slotIdx);
 		}
 		/// <summary>

@@ -146,6 +146,18 @@ public class EntityTests
             Assert.StartsWith("sword", sword.name);
             Assert.Equal(Vector3.zero, sword.localPosition);
 
+            // The same bind again keeps the live attachment; a clone rebuilds it at its scale.
+            player.Bind("models/weapon/sword", "weapon", 7, 1f);
+            Assert.Same(sword, mount.GetChild(0));
+            C3DCharacter twin = (C3DCharacter)mgr.Clone(2, player, true);
+            Transform twinMount = twin.GetMountPoint("weapon", 0);
+            for (int i = 0; i < 10 && twinMount.childCount == 0; i++)
+                Tick();
+            Assert.Equal(new Vector3(1f, 1f, 1f), twinMount.GetChild(0).localScale);
+            mgr.DestoryObj(twin);
+
+            // A mount with no slot is not bound, so there is nothing to take off.
+            player.Unbind("no-such-mount");
             player.Unbind("weapon");
             Assert.Equal(0, mount.childCount);
             Assert.False(sword.gameObject.activeSelf);
