@@ -200,9 +200,9 @@ public class UIChatFormat : MonoBehaviour
 
                 if (WIDTH > BASELINEWIDTH - 24)
                 {
-                    // On overflow the line is cut back to end after the last break character.
-                    // Index 0 counts as none found.
-                    if (lastBlankIndex != 0)
+                    // On overflow the line is cut back to end after the last break character on
+                    // this line. Index 0 counts as none found.
+                    if (lastBlankIndex != 0 && lastBlankIndex >= lastBidingIndex)
                     {
                         curIndex = lastBlankIndex;
                         WIDTH = Mathf.RoundToInt(NGUIText.CalculatePrintedSize(text.Substring(lastBidingIndex, curIndex - lastBidingIndex + 1)).x);

@@ -40,5 +40,11 @@ public class ChatTests
         Transform face = emotions.Find("12");
         Assert.Equal(new Vector3(30f, 0f, -1f), face.localPosition);
         Assert.Equal("01", face.Find("pic").GetComponent<UISprite>().spriteName);
+
+        // a run with no break character after the first wrap is cut where it overflows
+        string run = new string('x', 18);
+        text = "Hi there " + run + run + "xxxx";
+        Assert.True(System.Threading.Tasks.Task.Run(() => chat.CalculateExpressionPos(ref text)).Wait(5000));
+        Assert.Equal("Hi there \n" + run + "\n" + run + "\nxxxx", label.text);
     }
 }
