@@ -176,12 +176,13 @@ namespace FenreVio
             {
                 Vector2[] uvarray = uvsOld[i];
                 if (uvRects[i] < 0) { uvKeep += uvarray.Length; continue; }
+                Rect rect = uvs[uvRects[i]];
                 foreach (var uv in uvarray)
                 {
                     // Maps 0-1 UVs into the packed rect; uv.x 0.5 in rect xMin 0.25 to xMax 0.75
                     // becomes 0.5.
-                    uvTanks[uvKeep].x = Mathf.Lerp(uvs[uvRects[i]].xMin, uvs[uvRects[i]].xMax, uv.x);
-                    uvTanks[uvKeep].y = Mathf.Lerp(uvs[uvRects[i]].yMin, uvs[uvRects[i]].yMax, uv.y);
+                    uvTanks[uvKeep].x = Mathf.Lerp(rect.xMin, rect.xMax, uv.x);
+                    uvTanks[uvKeep].y = Mathf.Lerp(rect.yMin, rect.yMax, uv.y);
                     uvKeep++;
                 }
             }
